@@ -1,0 +1,307 @@
+using System;
+#region namespaces
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using CYVATEC.SesameSpell.Entity;
+using MongoDB.Bson;
+using MongoDB.Bson.Serialization;
+using MongoDB.Bson.Serialization.Attributes;
+using MongoDB.Bson.Serialization.IdGenerators;
+using MongoDB.Bson.Serialization.Options;
+using MongoDB.Driver;
+using MongoDB.Driver.Builders;
+using MongoDB.Driver.GridFS;
+using MongoDB.Driver.Linq;
+#endregion
+
+namespace CYVATEC.SesameSpell.DAL
+{
+    public class TB_RateDAL
+    {
+        /// <summary>
+        /// 基础数据类.
+        /// </summary>
+        private BaseDAL<TB_Rate> dal = new BaseDAL<TB_Rate>("TB_Rate");
+
+        /// <summary>
+        /// 添加.
+        /// </summary>
+        /// <param name="model">对象.</param>
+        /// <returns>返回TB_Rate对象.</returns>
+        public TB_Rate Create(TB_Rate model)
+        {
+            // Insert may return a different instance from the one passed in, so callers should use
+            // the returned model.
+            model = this.dal.Insert(model);
+            return model;
+        }
+
+        /// <summary>
+        /// 通过Id 来获取数据
+        /// </summary>
+        /// <param name="Id"></param>
+        ///<returns>返回TB_Rate对象</returns>
+        public TB_Rate GetByID(string Id)
+        {
+            // An id matches at most one document; the sort and the limit of 1 only decide which
+            // element ends up at index 0.
+            SortByDocument sortby = new SortByDocument();
+            sortby.Add("_id", -1);
+            // ObjectId.Parse throws for a null or malformed Id instead of returning null.
+            var result = this.dal.FindAsByWhere(p =>
+                    p.Id == MongoDB.Bson.ObjectId.Parse(Id)
+                , 1, sortby);
+            if (result != null && result.Count > 0)
+                return result[0];
+
+            return null;
+        }
+
+
+        /// <summary>
+        /// Code is not shown to be unique. When several documents share it, the one with the
+        /// highest _id, usually the newest, is returned.
+        /// </summary>
+        public TB_Rate GetByCode(string Code)
+        {
+            SortByDocument sortby = new SortByDocument();
+            sortby.Add("_id", -1);
+            // A null Code is compared as a value, so it matches documents whose Code is null or
+            // missing.
+            var result = this.dal.FindAsByWhere(p =>
+                    p.Code == Code
+                , 1, sortby);
+            // Both a null list and an empty list give null.
+            if (result != null && result.Count > 0)
+                return result[0];
+
+            return null;
+        }
+
+
+
+        /// <summary>
+        /// 按照指定单列查询,并排序(默认ID,降序)
+        /// </summary>
+        /// <param name="queryExpression">lamda 表达式</param>
+        /// <param name="limit">获取条数</param>
+        /// <param name="orderby">排序字典 key 需要排序的字段，value:1 升序 -1 降序</param> 
+        /// <param name="fields">只返回字段（可选）</param>
+        /// <returns>返回 IList<T>集合</returns>
+        public IList<TB_Rate> FindAsByWhere(Expression<Func<TB_Rate, bool>> queryExpression, int limit,
+            Dictionary<string, int> orderby = null, string[] fields = null)
+        {
+            // Caller keys fully replace the default; _id descending applies only when orderby is
+            // null or empty.
+            SortByDocument sortby = new SortByDocument();
+            if (orderby != null && orderby.Count > 0)
+            {
+                foreach (KeyValuePair<string, int> kv in orderby)
+                {
+                    sortby.Add(kv.Key, kv.Value);
+                }
+            }
+            else
+            {
+                sortby.Add("_id", -1);
+            }
+
+            var result = this.dal.FindAsByWhere(queryExpression, limit, sortby, fields);
+            return result;
+        }
+
+        /// <summary>
+        /// 按照指定单列查询,并排序(默认ID,降序)
+        /// </summary>
+        /// <param name="query">IMongoQuery</param>
+        /// <param name="limit">获取条数</param>
+        /// <param name="orderby">排序字典 key 需要排序的字段，value:1 升序 -1 降序</param> 
+        /// <param name="fields">只返回字段（可选）</param>
+        /// <returns>返回 IList<T>集合</returns>
+        public IList<TB_Rate> FindAsByWhere(IMongoQuery query, int limit,
+            Dictionary<string, int> orderby = null, string[] fields = null)
+        {
+            // The same sort rule as the expression overload applies here.
+            SortByDocument sortby = new SortByDocument();
+            if (orderby != null && orderby.Count > 0)
+            {
+                foreach (KeyValuePair<string, int> kv in orderby)
+                {
+                    sortby.Add(kv.Key, kv.Value);
+                }
+            }
+            else
+            {
+                sortby.Add("_id", -1);
+            }
+
+            var result = this.dal.FindAsByWhere(query, limit, sortby, fields);
+            return result;
+        }
+
+
+        /// <summary>
+        /// 按照条件查询，返回分页结果（推荐）
+        /// </summary>
+        /// <param name="queryExpression">Lambda 表达式</param>
+        /// <param name="recordCountcount">总记录数量</param>
+        /// <param name="orderby">排序字典 key 需要排序的字段，value:1 升序 -1 降序</param>
+        /// <param name="page">页的索引(默认为0)</param>
+        /// <param name="itemCount">每页数量(默认0)</param>
+        /// <param name="fields">要包含的列名字段数组</param>s
+        /// <returns>返回 IList<T>集合</returns>
+        public IList<TB_Rate> FindAsPage(Expression<Func<TB_Rate, bool>> queryExpression,
+            out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0,
+            string[] fields = null)
+        {
+            // _id descending is added before the caller's keys and so takes precedence over them.
+            // Since _id is unique, the later keys never change the order.
+            SortByDocument sortby = new SortByDocument();
+            sortby.Add("_id", -1);
+            if (orderby != null && orderby.Count > 0)
+            {
+                foreach (KeyValuePair<string, int> kv in orderby)
+                {
+                    sortby.Add(kv.Key, kv.Value);
+                }
+            }
+            // recordCountcount receives the total number of matches, not the size of the returned
+            // page.
+            var result = this.dal.FindAsPage(queryExpression, out recordCountcount, sortby, page, itemCount, fields);
+            return result;
+        }
+
+        /// <summary>
+        /// 按照条件查询，返回分页结果（推荐）
+        /// </summary>
+        /// <param name="query">IMongoQuery对象</param>
+        /// <param name="recordCountcount">总记录数量</param>
+        /// <param name="orderby">排序字典 key 需要排序的字段，value:1 升序 -1 降序</param>
+        /// <param name="page">页的索引(默认为0)</param>
+        /// <param name="itemCount">每页数量(默认0)</param>
+        /// <param name="fields">要包含的列名字段数组</param>
+        /// <returns>返回 IList<T>集合</returns>
+        public IList<TB_Rate> FindAsPage(IMongoQuery query,
+            out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0,
+            string[] fields = null)
+        {
+            // _id descending again leads the sort ahead of any orderby entries.
+            SortByDocument sortby = new SortByDocument();
+            sortby.Add("_id", -1);
+            if (orderby != null && orderby.Count > 0)
+            {
+                foreach (KeyValuePair<string, int> kv in orderby)
+                {
+                    sortby.Add(kv.Key, kv.Value);
+                }
+            }
+            var result = this.dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, fields);
+            return result;
+        }
+
+        /// <summary>
+        /// 根据筛选条件更新字段
+        /// 
+        /// 1: 全部修改vList：null或者 长度=0；updateExpression：
+        /// /// 2: 指定字段修改vList 和 updateExpression不能为空vList.Count== updateExpression.Length；
+        ///
+        /// 1: 全部修改：
+        /// vList= null;
+        /// updateExpression 格式：p => new TB_Rate {id=model.Id}
+        /// 2: 部分更新-传入修改字段及对应的修改值，避免实体的其它赋值不统一的字段值被修改
+        /// vlist=new List<object>() {2,"我草"}  value 值和updateExpression对应
+        /// updateExpression格式：p => new TB_Rate {Age=3,Name=model.Name}
+        /// </summary>
+        /// <param name="queryExpression">Lambda 表达式</param>
+        /// <param name="vList">修改更新的值列表，List<Object>={int 变量值，string变量值}},和updateExpression一致不能为空</param>
+        /// /// /// <param name="updateExpression">params Expression<Func<T=TB_Rate, object>>[] 要修改字段名集</param>
+        /// <returns>返回符合筛选的修改记录数</returns>
+        public long Update(Expression<Func<TB_Rate, bool>> queryExpression, List<object> vList, params Expression<Func<TB_Rate, object>>[] updateExpression)
+        {
+            // The pairing of vList values with updateExpression fields is delegated to BaseDAL
+            // without any checks here.
+            var result = this.dal.UpdateDocs(queryExpression, vList, updateExpression);
+            return result;
+        }
+
+        /// <summary>
+        /// 更新
+        /// <remarks>修改model和queryExpression条件匹配数据的相关值，且只修改model有值的部分</remarks>
+        /// </summary>
+        /// <param name="queryExpression">修改的条件</param>
+        /// <param name="model">要修改的实体</param>
+        /// <returns>返回符合筛选的修改记录数</returns>
+        public long UpdateDocs(Expression<Func<TB_Rate, bool>> queryExpression, TB_Rate model)
+        {
+            UpdateBuilder update = new UpdateBuilder();
+            // Code and Name are written only when non-null; a null keeps the stored value.
+            if (model.Code != null) update.Set("Code", model.Code);
+            // Sesame is always written, so leaving it unset on the model writes its default value
+            // to every matched document.
+            update.Set("Sesame", model.Sesame);
+            if (model.Name != null) update.Set("Name", model.Name);
+
+            // The same $set is applied to all documents that match the filter.
+            var result = this.dal.UpdateDocs(queryExpression, update);
+            return result;
+        }
+
+
+
+        /// <summary>
+        /// 更新
+        /// <remarks>根据Id修改model和的相关值，且只修改model有值的部分</remarks>
+        /// </summary>
+        /// <param name="model">要修改的实体</param>
+        /// <returns>返回符合筛选的修改记录数</returns>
+        public long UpdateDocs(TB_Rate model)
+        {
+            // The Id is taken from the model; a default Id matches only documents that carry that
+            // same Id.
+            var result = this.UpdateDocs(p => p.Id == model.Id, model);
+            return result;
+        }
+
+
+        /// <summary>
+        /// 根据筛选更新字段（批量轻量级修改字段值，不包括model中不包含的字段值）
+        /// </summary>
+        /// <param name="query">IMongoQuery，筛选条件</param>
+        /// <param name="update">UpdateBuilder，用来修改一个(条)文档的具体值的对象</param>
+        /// <returns>返回符合筛选的修改记录数</returns>
+        public long Update(IMongoQuery query, UpdateBuilder update)
+        {
+            // The builder is applied unchanged, with no skipping of null fields.
+            var result = this.dal.UpdateDocs(query, update);
+            return result;
+        }
+
+
+        /// <summary>
+        /// 根据筛选条件批量删除数据集合中的文档
+        /// </summary>
+        /// <param name="queryExpression">Lambda 表达式</param>
+        /// <remarks>多文档删除</remarks>
+        /// <returns>返回删除的数量</returns>
+        public long RemoveDocs(Expression<Func<TB_Rate, bool>> queryExpression)
+        {
+            // Deletes every match; a predicate that is always true removes the whole collection.
+            var result = this.dal.RemoveDocs(queryExpression);
+            return result;
+        }
+
+        /// <summary>
+        /// 根据筛选条件批量删除数据集合中的文档
+        /// </summary>
+        /// <param name="query">IMongoQuery 查询条件</param>
+        /// <remarks>多文档删除</remarks>
+        /// <returns>返回删除的数量</returns>
+        public long RemoveDocs(IMongoQuery query)
+        {
+            // An empty query matches, and so removes, every document.
+            var result = this.dal.RemoveDocs(query);
+            return result;
+        }
+    }
+
+}
