@@ -1,0 +1,9 @@
+namespace CYVATEC.SesameSpell.Entity
+{
+    /// <summary>
+    /// 菜单功能
+    /// </summary>
+    public class System_Function
+    {
+    }
+}
