@@ -243,7 +243,7 @@ namespace CYVATEC.SesameSpell.DAL
             if (query != null)
                 cursor = mCollection.FindAs<T>(query).SetSortOrder(sort);
             else
-                cursor = mCollection.FindAll();
+                cursor = mCollection.FindAll().SetSortOrder(sort);
             cursor.SetLimit(limit);
             if (fields != null && fields.Length > 0)
                 cursor.Fields = Fields.Include(fields);

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MongoDB.Driver.Builders;
-using MongoDB.Driver.Linq;
-using MongoDB.Driver.GridFS;
 
 using CYVATEC.SesameSpell.Entity;
 using MongoDB.Driver;

@@ -70,9 +70,7 @@ namespace CYVATEC.SesameSpell.DAL
             ///设置排序
             SortByDocument sort = new SortByDocument { { "_id", -1 } };
 
-            // Despite returning a list, the limit of 1 means at most the newest link for the
-            // account is returned.
-            var result = dal.FindAsByWhere(p => p.AccountId == AccountId, 1, sort);
+            var result = dal.FindAsByWhere(p => p.AccountId == AccountId, 0, sort);
 
             return result;
 

@@ -167,17 +167,15 @@ namespace CYVATEC.SesameSpell.DAL
             var update = new UpdateBuilder();
             if (model.Title != null)
             {
-                // AddToSetWrapped is the array add-to-set operator, not a plain assignment. Title,
-                // Email and Desc are written through it.
-                update.AddToSetWrapped<string>("Title", model.Title);
+                update.Set("Title", model.Title);
             }
             if (model.Email != null)
             {
-                update.AddToSetWrapped<string>("Email", model.Email);
+                update.Set("Email", model.Email);
             }
             if (model.Desc != null)
             {
-                update.AddToSetWrapped<string>("Desc", model.Desc);
+                update.Set("Desc", model.Desc);
             }
             // Returns the count reported by the wrapper for the documents matched by
             // queryExpression.

@@ -139,11 +139,10 @@ namespace CYVATEC.SesameSpell.DAL
         {
             var update = new UpdateBuilder();
 
-                    // Friends is added with AddToSetWrapped, so entries already stored are not
+                    // Each friend is added with AddToSetEachWrapped, so entries already stored are not
                     // duplicated; a null field is left untouched, not cleared.
-                    if (model.Friends != null) update.AddToSetWrapped("Friends", model.Friends);
-                    // The Account value is written to the field "AccountId", not "Account".
-                    if (model.Account != null) update.Set("AccountId", model.Account);
+                    if (model.Friends != null) update.AddToSetEachWrapped("Friends", model.Friends);
+                    if (model.Account != null) update.Set("Account", model.Account);
             
 
             var count = dal.UpdateDocs(queryExpression, update);

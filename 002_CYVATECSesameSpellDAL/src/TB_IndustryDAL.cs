@@ -155,8 +155,8 @@ namespace CYVATEC.SesameSpell.DAL
             var updateBuilder = new UpdateBuilder();
 
             if (model.Field1 != null) updateBuilder.Set("Field1", model.Field1);
-            if (model.Field1 != null) updateBuilder.Set("Field1", model.Field1);
-            if (model.Field1 != null) updateBuilder.Set("Field1", model.Field1);
+            if (model.Field2 != null) updateBuilder.Set("Field2", model.Field2);
+            if (model.Field3 != null) updateBuilder.Set("Field3", model.Field3);
 
             var result = dal.UpdateDocs(queryExpression, updateBuilder);
             return result;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CYVATEC.SesameSpell.Entity;
 
 using MongoDB.Driver.Builders;
-using MongoDB.Driver.Linq;
 using MongoDB.Bson;
 using MongoDB.Driver;
 

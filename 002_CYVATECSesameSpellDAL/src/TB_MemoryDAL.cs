@@ -149,7 +149,7 @@ namespace CYVATEC.SesameSpell.DAL
 
             // When Matrix is null, no operator is added, so the builder holds no field changes.
             if (model.Matrix != null)
-                builder.AddToSetWrapped("Matrix", model.Matrix);
+                builder.SetWrapped("Matrix", model.Matrix);
           
             long aa = dal.UpdateDocs(queryExpression, builder);
             return aa;

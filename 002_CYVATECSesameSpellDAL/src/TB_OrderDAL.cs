@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CYVATEC.SesameSpell.Entity;
 using System.Linq.Expressions;
-using MongoDB.Driver.Linq;
 using MongoDB.Driver;
 using MongoDB.Driver.Builders;
 using MongoDB.Bson;

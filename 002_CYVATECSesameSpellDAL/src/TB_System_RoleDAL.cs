@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using CYVATEC.SesameSpell.Entity;
-using MongoDB.Driver.Linq;
 
 namespace CYVATEC.SesameSpell.DAL
 {

@@ -6,7 +6,6 @@ using MongoDB.Driver.Builders;
 using MongoDB.Driver;
 using System.Linq.Expressions;
 using MongoDB.Bson;
-using MongoDB.Driver.Linq;
 
 namespace CYVATEC.SesameSpell.DAL
 {

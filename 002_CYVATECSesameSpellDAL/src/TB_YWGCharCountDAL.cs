@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CYVATEC.SesameSpell.Entity;
 using System.Linq.Expressions;
-using MongoDB.Driver.Linq;
 using MongoDB.Driver;
 using MongoDB.Driver.Builders;
 using MongoDB.Bson;
