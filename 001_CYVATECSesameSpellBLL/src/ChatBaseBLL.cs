@@ -220,7 +220,7 @@ namespace CYVATEC.SesameSpell.BLL
         public TB_Visitor ReconnectVisitor(string connectionId)
         {
             TB_Visitor visitor = null;
-            IList<TB_Visitor> List = VisitorManager.FindAsByWhere(p => p.ConnectionId == connectionId);
+            IList<TB_Visitor> List = VisitorManager.FindAsByWhere(p => p.ConnectionId == connectionId, 1);
             if (List != null && List.Count > 0)
             {
                 visitor = List[0];
@@ -578,7 +578,7 @@ namespace CYVATEC.SesameSpell.BLL
                     }
                 }
 
-                Log.WriteLog("TranslationBLL-1：" + msg.SrcLangTxt);
+                Logger.WriteLog("TranslationBLL-1：" + msg.SrcLangTxt);
                 if (Cachemsg != null)
                     return Cachemsg;
                 TB_ExpressionBLL tbexpbll = new TB_ExpressionBLL();
@@ -630,7 +630,7 @@ namespace CYVATEC.SesameSpell.BLL
 
                 }
 
-                Log.WriteLog("TranslationBLL-2：" + msg.SrcLangTxt);
+                Logger.WriteLog("TranslationBLL-2：" + msg.SrcLangTxt);
                 //查询Memory
                 if (!IsTran)
                 {
@@ -640,7 +640,7 @@ namespace CYVATEC.SesameSpell.BLL
                         msg.Matrix.Add(new MseesageMatrix { IsManual = false, Language = msg.TgtLangCode, Message = transtring ,WhereTrans="Memory"});
                         IsTran = true;
                     }
-                    Log.WriteLog("TranslationBLL-3：" + msg.SrcLangTxt);
+                    Logger.WriteLog("TranslationBLL-3：" + msg.SrcLangTxt);
                 }
 
                 //查询缓存
@@ -652,7 +652,7 @@ namespace CYVATEC.SesameSpell.BLL
                         msg.Matrix.Add(new MseesageMatrix { IsManual = false, Language = msg.TgtLangCode, Message = transtring ,WhereTrans="Caches"});
                         IsTran = true;
                     }
-                    Log.WriteLog("TranslationBLL-4：" + msg.SrcLangTxt);
+                    Logger.WriteLog("TranslationBLL-4：" + msg.SrcLangTxt);
                 }
 
                 //调用WCF翻译（2或4，存翻译备忘或产生不翻译词条） 符包括 visitor  service
@@ -675,12 +675,12 @@ namespace CYVATEC.SesameSpell.BLL
                         matrix.Message = targettext;
                     //存储caches
                     CachesSave(msg, targettext);
-                    Log.WriteLog("TranslationBLL-5：" + msg.SrcLangTxt);
+                    Logger.WriteLog("TranslationBLL-5：" + msg.SrcLangTxt);
                 }
             }
             catch (Exception ex)
             {
-                Log.WriteLog(msg.Id + " 错误：" + ex.Message);
+                Logger.WriteLog(msg.Id + " 错误：" + ex.Message);
                 msg = null;
             }
             //需要更新chathistory中的message
@@ -765,13 +765,13 @@ namespace CYVATEC.SesameSpell.BLL
                         WcfExtensions.Using(tclient2, (tranclient) => { TgtLangTxt = tranclient.Translate(SrcLangTxt, SrcLangCode, TgtLangCode, TranslationKey); });
                     }
                 }
-                Log.WriteLog("WCFTranslation-1：" + SrcLangTxt[0]);
+                Logger.WriteLog("WCFTranslation-1：" + SrcLangTxt[0]);
                 if (TgtLangTxt == null || TgtLangTxt.Count <= 0)
                     return null;
             }
             catch (Exception ex)
             {
-                Log.WriteLog(SrcLangTxt + " WCF错误：" + ex.Message);
+                Logger.WriteLog(SrcLangTxt + " WCF错误：" + ex.Message);
                 TgtLangTxt = null;
             }
             return TgtLangTxt;
@@ -1080,7 +1080,7 @@ namespace CYVATEC.SesameSpell.BLL
             }
             str = "<div><ul>" + strbuilder.ToString() + "</ul></div>";
             System.Configuration.Configuration cfg = WebConfigurationManager.OpenWebConfiguration("~/web.config");
-            SmtpSection smtpSetting = NetSectionGroup.GetSectionGroup(cfg).MailSettings.Smtp;
+            SmtpSection smtpSetting = ((NetSectionGroup)cfg.GetSectionGroup("system.net")).MailSettings.Smtp;
             MailMessage email = new MailMessage();
             email.To.Add(new MailAddress(Mail));                    //收件人EMAIL地址 
             email.Subject = Name + "的对话记录";                                   //主题 

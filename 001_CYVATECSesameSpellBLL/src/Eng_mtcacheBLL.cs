@@ -100,7 +100,7 @@ namespace CYVATEC.SesameSpell.BLL
         public long MonifyCachesTrans(string transtext, string language, string oldtranstext)
         {
             long result = -1;
-            var query = Query.EQ("Matrix." + language, oldtranstext);
+            var query = Query.EQ("Matrix." + language + ".Text", oldtranstext);
             var update = new UpdateBuilder();
             update.SetWrapped<cacheinfo>("Matrix." + language, new cacheinfo() { Text = transtext, Time = DateTime.Now });
             result = dal.Update(query, update);
@@ -122,7 +122,7 @@ namespace CYVATEC.SesameSpell.BLL
             if (srcText == tgtText)
                 return -1;
             IMongoQuery query = null;
-            query = Query.EQ("Matrix." + srcLangCode, srcText);
+            query = Query.EQ("Matrix." + srcLangCode + ".Text", srcText);
             var existlist = dal.FindAsByWhere(query, 0);
             if (existlist.Count > 0)
             {

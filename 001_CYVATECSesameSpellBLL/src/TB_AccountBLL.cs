@@ -391,7 +391,7 @@ namespace CYVATEC.SesameSpell.BLL
         {
             loginuser = new SessionID_LoginID();
             loginuser.IsActived = false;
-            loginuser.userType = EnumUserType.NULL;
+            loginuser.userType = (int)EnumConst.UserType.游客;
 
             errorNum = 0;
             connectionId = string.Empty;
@@ -441,7 +441,7 @@ namespace CYVATEC.SesameSpell.BLL
                 {
                     loginList.Remove(loginList.Find(p => p.LoginName == user.Email));
                     loginuser.ServerId = user.Id.ToString();
-                    loginuser.userType = EnumUserType.AGENTS;
+                    loginuser.userType = (int)EnumConst.UserType.客服用户;
 
                     loginuser.userName = user.SS.UserName;
                     loginuser.loginName = user.Email;
@@ -503,7 +503,7 @@ namespace CYVATEC.SesameSpell.BLL
             if (Maillist == null || Maillist.Count <= 0)
                 Maillist = this._TB_MailClassBLL.FindAsByWhere(Query.Null, 0);
 
-            SmtpSection smtp = NetSectionGroup.GetSectionGroup(WebConfigurationManager.OpenWebConfiguration("~/web.config")).MailSettings.Smtp;
+            SmtpSection smtp = ((NetSectionGroup)WebConfigurationManager.OpenWebConfiguration("~/web.config").GetSectionGroup("system.net")).MailSettings.Smtp;
             var tomailhost = userMail.Split('@')[1];
             if (MailInfo == null || MailInfo.IsFail || MailInfo.sendCount >= MailInfo.totalCount || MailInfo.mailtype != tomailhost)
             {
@@ -730,7 +730,7 @@ namespace CYVATEC.SesameSpell.BLL
 
         public void SendResetPwdEmal(string email)
         {
-            SmtpSection smtp = NetSectionGroup.GetSectionGroup(WebConfigurationManager.OpenWebConfiguration("~/web.config")).MailSettings.Smtp;
+            SmtpSection smtp = ((NetSectionGroup)WebConfigurationManager.OpenWebConfiguration("~/web.config").GetSectionGroup("system.net")).MailSettings.Smtp;
             MailMessage mm = new MailMessage();
             mm.To.Add(new MailAddress(email));
             mm.Subject = "密码重置";
@@ -809,6 +809,7 @@ namespace CYVATEC.SesameSpell.BLL
             if (rs > 0)
             {
                 TB_SesameLogBLL sllbll = new TB_SesameLogBLL();
+                sllbll.SesameLog(AccountId, Sesame, (double)model.Credits, OrderNo, IP);
                 flag = true;
             }
 

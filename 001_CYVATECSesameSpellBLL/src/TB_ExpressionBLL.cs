@@ -220,8 +220,8 @@ namespace CYVATEC.SesameSpell.BLL
             var query4 = MongoDB.Driver.Builders.Query.Null;
             IList<TB_Expression> result = null;
             var sort = new Dictionary<string, int>();
-            // Results are sorted by "count" in descending order, so the highest counts come first.
-            sort.Add("count", -1);
+            // Results are sorted by "Count" in descending order, so the highest counts come first.
+            sort.Add("Count", -1);
             if (IsFuzzyQuery)
             {
                 if (IsVisitor)
@@ -260,10 +260,9 @@ namespace CYVATEC.SesameSpell.BLL
                     {
                         foreach (var p in result)
                         {
-                            // Documents are matched on Answer.Code, but the text picked is the
-                            // first answer whose Value contains the question. If none does, Find
-                            // returns the default element, and reading .Value can throw.
-                            answers.Add(p.Matrix[lang].Answer.Find(pp => pp.Value.Contains(Problem)).Value);
+                            // Documents are matched on Answer.Code, so the text picked is the
+                            // first answer whose Code contains the question.
+                            answers.Add(p.Matrix[lang].Answer.Find(pp => pp.Code.Contains(Problem)).Value);
                         }
                     }
                 }

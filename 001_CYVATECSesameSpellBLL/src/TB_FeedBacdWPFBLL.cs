@@ -6,7 +6,6 @@ using CYVATEC.SesameSpell.DAL;
 using CYVATEC.SesameSpell.Entity;
 using MongoDB.Driver;
 using MongoDB.Driver.Builders;
-using CYVATEC.SesameSpell.Entity.Enums;
 
 namespace CYVATEC.SesameSpell.BLL
 {

@@ -185,7 +185,7 @@ namespace CYVATEC.SesameSpell.BLL
             // SMTP settings are read from the web application's web.config, so this needs a hosted
             // ASP.NET context.
             var webConfig = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration("~/web.config");
-            System.Net.Configuration.NetSectionGroup netSectionGroup = System.Net.Configuration.NetSectionGroup.GetSectionGroup(webConfig);
+            System.Net.Configuration.NetSectionGroup netSectionGroup = (System.Net.Configuration.NetSectionGroup)webConfig.GetSectionGroup("system.net");
             var smtpSection = netSectionGroup.MailSettings.Smtp;
             System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage();
             // MailAddress throws on a null, empty or malformed address before any mail is sent.
