@@ -1,0 +1,88 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using System.Web;
+using System.Web.Hosting;
+using System.Web.SessionState;
+
+namespace CYVATEC.SesameSpell.Tests
+{
+    /// <summary>
+    /// The host's part, as the example does it: a request with a remote address and a session,
+    /// the thread's culture, and the outside servers the jobs talk to.
+    /// </summary>
+    public static class Host
+    {
+        class Request : SimpleWorkerRequest
+        {
+            readonly string ip;
+            public Request(string ip) : base("/", AppDomain.CurrentDomain.BaseDirectory, "default.aspx", "", new StringWriter()) { this.ip = ip; }
+            public override string GetRemoteAddress() { return ip; }
+            public override string MapPath(string virtualPath) { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, virtualPath.TrimStart('~', '/')); }
+        }
+
+        /// <summary>A new request with a new session, set as HttpContext.Current.</summary>
+        public static HttpContext NewRequest(string ip = "127.0.0.1", string culture = "zh-CN")
+        {
+            // A hosted application with its root (and web.config) here, as Mono's ASP.NET host declares it.
+            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            var ctx = new HttpContext(new Request(ip));
+            SessionStateUtility.AddHttpSessionStateToContext(ctx, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = ctx;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            return ctx;
+        }
+
+        static bool hubStarted;
+        /// <summary>Hosts the translation hub stand-in in this process, once.</summary>
+        public static void StartHub()
+        {
+            if (hubStarted) return;
+            hubStarted = true;
+            new Thread(() => SoapHub.Program.Main(new string[0])) { IsBackground = true }.Start();
+            WaitForPort(8733);
+        }
+
+        /// <summary>Starts Debian's aiosmtpd on 127.0.0.1:2525, keeping each mail in a maildir.</summary>
+        public static Smtp StartSmtp() { return new Smtp(); }
+
+        public sealed class Smtp : IDisposable
+        {
+            public readonly string Dir = Path.Combine(Path.GetTempPath(), "mail-" + Guid.NewGuid().ToString("N"));
+            readonly Process process;
+            public Smtp()
+            {
+                process = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox " + Dir) { UseShellExecute = false });
+                WaitForPort(2525);
+            }
+            /// <summary>The mails received so far, each as its raw text.</summary>
+            public string[] Mails()
+            {
+                string newDir = Path.Combine(Dir, "new");
+                return Directory.Exists(newDir) ? Directory.GetFiles(newDir).Select(File.ReadAllText).ToArray() : new string[0];
+            }
+            public void Dispose()
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
+        }
+
+        static void WaitForPort(int port)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try { using (new TcpClient("127.0.0.1", port)) return; }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+            throw new TimeoutException("nothing listens on port " + port);
+        }
+    }
+}
