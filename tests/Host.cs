@@ -1,13 +1,10 @@
 using System;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using System.Web;
-using System.Web.Hosting;
-using System.Web.SessionState;
 
 namespace CYVATEC.SesameSpell.Tests
 {
@@ -17,27 +14,11 @@ namespace CYVATEC.SesameSpell.Tests
     /// </summary>
     public static class Host
     {
-        class Request : SimpleWorkerRequest
-        {
-            readonly string ip;
-            public Request(string ip) : base("/", AppDomain.CurrentDomain.BaseDirectory, "default.aspx", "", new StringWriter()) { this.ip = ip; }
-            public override string GetRemoteAddress() { return ip; }
-            public override string MapPath(string virtualPath) { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, virtualPath.TrimStart('~', '/')); }
-        }
-
         /// <summary>A new request with a new session, set as HttpContext.Current.</summary>
         public static HttpContext NewRequest(string ip = "127.0.0.1", string culture = "zh-CN")
         {
-            // A hosted application with its root (and web.config) here, as Mono's ASP.NET host declares it.
-            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            var ctx = new HttpContext(new Request(ip));
-            SessionStateUtility.AddHttpSessionStateToContext(ctx, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
-                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            HttpContext.Current = ctx;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
-            return ctx;
+            Example.Program.Start();
+            return Example.Program.Enter(null, ip, culture);
         }
 
         static bool hubStarted;
