@@ -19,6 +19,7 @@ namespace CYVATEC.SesameSpell.Entity
         /// <summary>
         /// 托管的 Key
         /// </summary>
+        [BsonIgnoreIfNull]
         public string[] TransKeys { get; set; }
         /// <summary>
         /// 姓名

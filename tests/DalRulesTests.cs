@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Linq;
+using CYVATEC.SesameSpell.BLL;
+using CYVATEC.SesameSpell.Entity;
+using MongoDB.Driver.Builders;
+using Xunit;
+
+namespace CYVATEC.SesameSpell.Tests
+{
+    /// <summary>How the store answers the queries and updates the DAL builds (via the BLL).</summary>
+    public class DalRulesTests
+    {
+        readonly TB_AccountBLL accounts = new TB_AccountBLL();
+
+        [Fact]
+        public void Id_lists_find_and_remove_exactly_those_accounts()
+        {
+            var a = Data.Agent();
+            var b = Data.Agent();
+            var c = Data.Agent();
+            Assert.Equal(new[] { b.Id, a.Id }, accounts.GetByIDs(new[] { a.Id.ToString(), b.Id.ToString() }).Select(x => x.Id));
+            Assert.Equal(2, accounts.RemoveDocs(a.Id + "," + b.Id));
+            Assert.Null(accounts.GetByID(a.Id.ToString()));
+            Assert.NotNull(accounts.GetByID(c.Id.ToString()));
+        }
+
+        [Fact]
+        public void RemoveBelongKeys_pulls_the_group_and_gives_an_emptied_account_its_own_key_back()
+        {
+            var group = Data.Agent();
+            var member = Data.Agent(alsoBelongsTo: group.SS.Key);
+            Assert.Equal(2, accounts.RemoveBelongKeys(group.Id + "," + member.Id, group.SS.Key));
+            Assert.Equal(new[] { group.SS.Key }, accounts.GetByID(group.Id.ToString()).SS.BelongKeys);
+            Assert.Equal(new[] { member.SS.Key }, accounts.GetByID(member.Id.ToString()).SS.BelongKeys);
+        }
+
+        [Fact]
+        public void Company_keyword_matches_literally_and_case_sensitively()
+        {
+            var owner = Data.Agent();
+            var companies = new TB_CompanyBLL();
+            var dotted = companies.Create(new TB_Company { AccountId = owner.Id.ToString(), Name = "x.y " + owner.SS.Key });
+            companies.Create(new TB_Company { AccountId = owner.Id.ToString(), Name = "xzy " + owner.SS.Key });
+            Assert.Equal(dotted.Id, companies.GetByKeys(new[] { owner.SS.Key }, "x.y").Single().Id);
+            Assert.Empty(companies.GetByKeys(new[] { owner.SS.Key }, "X.Y"));
+            Assert.Equal(2, companies.GetByKeys(new[] { owner.SS.Key }, null).Count);
+        }
+
+        [Fact]
+        public void Role_level_and_admin_checks_sort_limit_and_filter_the_given_ids()
+        {
+            var roles = new TB_RoleBLL();
+            string lv3 = roles.Create(new TB_Role { LV = 3 }).Id.ToString();
+            string lv1 = roles.Create(new TB_Role { LV = 1 }).Id.ToString();
+            string admin = roles.Create(new TB_Role { LV = 2, IsAdministrator = true }).Id.ToString();
+            string unknown = MongoDB.Bson.ObjectId.GenerateNewId().ToString();
+
+            Assert.Equal(1, roles.GetMaxLV(new[] { lv3, lv1, admin }));
+            Assert.Equal(-1, roles.GetMaxLV(new[] { unknown }));
+            Assert.False(roles.GetIsAdmin(new[] { lv3, lv1 }));
+            Assert.True(roles.GetIsAdmin(new[] { lv3, admin }));
+        }
+
+        [Fact]
+        public void Paging_page_below_one_gives_all_and_item_count_zero_gives_one_per_page()
+        {
+            var news = new TB_SesameDynamicBLL();
+            string title = Data.U();
+            var made = new[] { "a", "b", "c" }.Select(c => news.Create(new TB_SesameDynamic { Title = title, Content = c })).ToList();
+            var query = Query.EQ("Title", title);
+            long total;
+
+            Assert.Equal(3, news.FindAsPage(query, out total, null, 0, 2).Count);
+            Assert.Equal(3, total);
+            Assert.Equal(new[] { "a" }, news.FindAsPage(query, out total, null, 2, 2).Select(n => n.Content)); // newest first
+            Assert.Equal(new[] { "b" }, news.FindAsPage(query, out total, null, 2, 0).Select(n => n.Content));
+            Assert.Equal(3, total);
+        }
+    }
+}
