@@ -490,7 +490,8 @@ namespace CYVATEC.SesameSpell.BLL
 
         public void SendActiveMail(string userName, string userMail, string userActiveCode, string activeType = "agents", string SalerCode = "CYVATEC")
         {
-            if (DateTime.Now.Hour == 0)
+            // A retry after a failed sender (below) does not reset the pool again, or it would pick the same sender forever.
+            if (DateTime.Now.Hour == 0 && (MailInfo == null || !MailInfo.IsFail))
             {
                 UpdateBuilder update = new UpdateBuilder();
                 update.Set("sendCount", 0);
