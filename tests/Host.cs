@@ -21,14 +21,18 @@ namespace CYVATEC.SesameSpell.Tests
             return Example.Program.Enter(null, ip, culture);
         }
 
-        static bool hubStarted;
-        /// <summary>Hosts the translation hub stand-in in this process, once.</summary>
+        static System.ServiceModel.ServiceHost hub;
+        /// <summary>Hosts the translation hub stand-in in this process, unless it runs already.</summary>
         public static void StartHub()
         {
-            if (hubStarted) return;
-            hubStarted = true;
-            new Thread(() => SoapHub.Program.Main(new string[0])) { IsBackground = true }.Start();
-            WaitForPort(8733);
+            if (hub == null) hub = SoapHub.Program.Open(SoapHub.Program.DefaultAddress);
+        }
+
+        /// <summary>Stops the hub stand-in, as when the hub is down.</summary>
+        public static void StopHub()
+        {
+            if (hub != null) hub.Close();
+            hub = null;
         }
 
         /// <summary>Starts Debian's aiosmtpd on 127.0.0.1:2525, keeping each mail in a maildir.</summary>

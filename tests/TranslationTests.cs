@@ -76,15 +76,14 @@ namespace CYVATEC.SesameSpell.Tests
         }
 
         [Fact]
-        public void Translation_IsNull_WhenTheHubCallFails()
+        public void Translation_IsNull_WhenTheHubIsDown()
         {
-            // The hub runs in this process on a fixed port, so it cannot be stopped here; a text
-            // that cannot be encoded for the hub (a lone surrogate) makes the call fail instead.
-            Host.StartHub();
+            Host.StopHub();
             visitor = Make.Visitor(Make.Id());
-            string text = "坏 \uD800 " + Make.Id();
+            string text = "坏 " + Make.Id();
             Assert.Null(Ask(text));
             Assert.Empty(new TB_TCachesBLL().FindAsByWhere(Query.EQ("Matrix." + visitor.Language, text), 0));
+            Host.StartHub();
         }
 
         [Fact]

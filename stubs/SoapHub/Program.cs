@@ -48,12 +48,18 @@ namespace SoapHub
     {
         public const string DefaultAddress = "http://127.0.0.1:8733/SoapHubService";
 
-        public static int Main(string[] args)
+        public static ServiceHost Open(string address)
         {
-            string address = args.Length > 0 ? args[0] : DefaultAddress;
             var host = new ServiceHost(new SoapHubService(), new Uri(address));
             host.AddServiceEndpoint(typeof(ISoapHubService), new BasicHttpBinding(), "");
             host.Open();
+            return host;
+        }
+
+        public static int Main(string[] args)
+        {
+            string address = args.Length > 0 ? args[0] : DefaultAddress;
+            Open(address);
             Console.WriteLine("SoapHub listening on " + address);
             Console.Out.Flush();
             // Runs until the process is stopped (SIGTERM, Ctrl-C); needs no stdin.
