@@ -41,19 +41,20 @@ namespace CYVATEC.SesameSpell.Tests
         {
             Host.StartHub();
             visitor = Make.Visitor(Make.Id());
-            string lang = visitor.Language, phrase = "谢谢 " + Make.Id(), remembered = "再见 " + Make.Id(), fresh = "你好 " + Make.Id();
+            string lang = visitor.Language, phrase = "谢谢 " + Make.Id(), remembered = "再见 " + Make.Id(), fresh = "Hello " + Make.Id();
             new TB_ExpressionBLL().Create(new TB_Expression { IsInner = true, Matrix = Phrase(lang, phrase, "Thanks") });
             new TB_MemoryBLL().Create(new TB_Memory { Approve = true, Matrix = new Dictionary<string, string> { { lang, remembered }, { "en", "Bye" } } });
 
             Assert.Equal("Expression: Thanks", English(Ask(phrase)));
             Assert.Equal("Memory: Bye", English(Ask(remembered)));
             Message first = Ask(fresh);
-            Assert.Equal("WCF: [en] " + fresh, English(first));
-            Assert.Single(new TB_TCachesBLL().FindAsByWhere(Query.EQ("Matrix." + lang, fresh), 0));
-            Assert.Equal("Caches: [en] " + fresh, English(Ask(fresh)));
+            // The text goes to the hub, and into the cache, in lower case.
+            Assert.Equal("WCF: [en] " + fresh.ToLower(), English(first));
+            Assert.Single(new TB_TCachesBLL().FindAsByWhere(Query.EQ("Matrix." + lang, fresh.ToLower()), 0));
+            Assert.Equal("Caches: [en] " + fresh.ToLower(), English(Ask(fresh)));
 
             Message stored = new TB_ChatHistoryBLL().GetByID(chat.GetChat(visitor.GroupId).Id.ToString()).Msgs.Single(m => m.Id == first.Id);
-            Assert.Equal("WCF: [en] " + fresh, English(stored));
+            Assert.Equal("WCF: [en] " + fresh.ToLower(), English(stored));
         }
 
         [Fact]
@@ -83,7 +84,24 @@ namespace CYVATEC.SesameSpell.Tests
             string text = "坏 " + Make.Id();
             Assert.Null(Ask(text));
             Assert.Empty(new TB_TCachesBLL().FindAsByWhere(Query.EQ("Matrix." + visitor.Language, text), 0));
+            Assert.Equal("", new TB_LeaveMsgBLL().Translation(new TB_LeaveMsg { Msg = text, Language = visitor.Language, AppKey = Make.Id() }, "en"));
             Host.StartHub();
+        }
+
+        [Fact]
+        public void Translation_OfAMessageNoLongerKeptInMemory_IsReadBackFromTheHistory()
+        {
+            Host.StartHub();
+            visitor = Make.Visitor(Make.Id());
+            Message first = chat.VisitorSendMessage(visitor.CookiesId, visitor.GroupId, "早 " + Make.Id(), null, visitor.ConnectionId, null);
+            first.TgtLangCode = "en";
+            chat.Translation(first);
+            for (int i = 0; i < 10; i++)
+                Ask("又 " + i + Make.Id());
+            Assert.DoesNotContain(chat.GetChat(visitor.GroupId).Msgs, m => m.Id == first.Id);
+
+            var again = new Message { Id = first.Id, Group = first.Group, SrcLangTxt = first.SrcLangTxt, SrcLangCode = first.SrcLangCode, SenderId = first.SenderId, TgtLangCode = "en", Matrix = new List<MseesageMatrix>() };
+            Assert.Equal("WCF: [en] " + first.SrcLangTxt, English(chat.Translation(again)));
         }
 
         [Fact]
@@ -94,6 +112,11 @@ namespace CYVATEC.SesameSpell.Tests
             Assert.Equal(1, memory.MonifyMemoryTrans(src, "zh-CN", "Price " + tag, "en", key));   // added
             Assert.Equal(1, memory.MonifyMemoryTrans(src, "zh-CN", "The price " + tag, "en", key));   // edited
             Assert.Equal(new[] { "The price " + tag }, memory.GetMemory(tag, "", "en", "en", true, false, Make.Id(), key));
+            // Ten phrase hits leave no room for memory suggestions.
+            string account = Make.Id();
+            for (int i = 0; i < 5; i++)
+                new TB_ExpressionBLL().Create(new TB_Expression { AccountId = account, AppKey = key, Identity = "", Matrix = new Dictionary<string, TSeg> { { "en", new TSeg { Txt = tag + i, Answer = new List<AnswerItem> { new AnswerItem { Code = tag + "#" + i, Value = "a" + i } } } } } });
+            Assert.Equal(10, memory.GetMemory(tag, "", "en", "en", true, false, account, key).Count);
 
             var caches = new TB_TCachesBLL();
             caches.MonifyCachesTrans(src, "zh-CN", "Cost " + tag, "en", key);

@@ -570,7 +570,7 @@ namespace CYVATEC.SesameSpell.BLL
                     chat = ChatBaseDAL.ChatHistorys.Find(p => p.GroupId == msg.Group);
                     if (chat != null)
                     {
-                        IList<TB_ChatHistory> ViList = ChatHistoryManager.FindAsByWhere(Query.And(Query.EQ("_id", chat.Id), Query.EQ("Msgs._id", msg.Id), Query.Exists("Msgs.Matrix." + msg.TgtLangCode)), 1, null, new string[] { "Msgs" });
+                        IList<TB_ChatHistory> ViList = ChatHistoryManager.FindAsByWhere(Query.And(Query.EQ("_id", chat.Id), Query.EQ("Msgs._id", msg.Id), Query.EQ("Msgs.Matrix.Language", msg.TgtLangCode)), 1, null, new string[] { "Msgs" });
                         if (ViList != null && ViList.Count > 0)
                         {
                             Cachemsg = ViList[0].Msgs.Find(i => i.Id == msg.Id && i.Matrix.Any(o => o.Language == msg.TgtLangCode));
@@ -726,7 +726,7 @@ namespace CYVATEC.SesameSpell.BLL
         {
             string transtring = string.Empty;
             TB_TCachesBLL tcachesbll = new TB_TCachesBLL();
-            IMongoQuery query = Query.And(Query.EQ("Matrix." + SrcLangCode, SrcLangTxt), Query.Exists("Matrix." + TgtLangCode));
+            IMongoQuery query = Query.And(Query.EQ("Matrix." + SrcLangCode, IMGRemove(SrcLangTxt)), Query.Exists("Matrix." + TgtLangCode));
             IList<TB_TCaches> TCachesList = tcachesbll.FindAsByWhere(query, 1, null, null);
             if (TCachesList != null && TCachesList.Count > 0)
                 transtring = TCachesList[0].Matrix[TgtLangCode];

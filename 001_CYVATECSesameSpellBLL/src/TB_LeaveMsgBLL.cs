@@ -169,7 +169,7 @@ namespace CYVATEC.SesameSpell.BLL
                 List<string> templist = chatBLL.WCFTranslation(list, model.Language, Language);
                 // Translated lines are rejoined with the lowercase form, so "<BR />" in the source
                 // comes back as "<br />".
-                result = string.Join("<br />", templist.ToArray());
+                result = templist == null ? result : string.Join("<br />", templist.ToArray());
 
                 //若接口返回翻译信息，则保存到缓存中
                 if (!string.IsNullOrEmpty(result)) chatBLL.CachesSave(model, Language, result);

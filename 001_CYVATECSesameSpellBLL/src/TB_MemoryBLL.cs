@@ -228,14 +228,14 @@ namespace CYVATEC.SesameSpell.BLL
             if (IsFuzzyQuery && !IsVisitor)
             {
                 // Caps the total at 10 suggestions. For example, 3 expression hits leave 7 memory
-                // slots. If expressions already gave exactly 10, count is 0, which the DAL reads
-                // as "return all", so the cap fails here.
+                // slots. If expressions already gave 10, no memory is searched (a limit of 0 would
+                // mean "return all").
                 int count = 10 - data.Count;
                 // Regex.Escape makes Problem a literal substring match, so regex characters in
                 // user text do not act as patterns. Entries for the user's group and entries with
                 // an empty or missing Key are both allowed.
                 query = Query.And(Query.Or(Query.EQ("Key", UserGroup), Query.EQ("Key", ""), Query.EQ("Key", BsonNull.Value)), Query.Matches("Matrix." + TranslatedLang, new BsonRegularExpression(new System.Text.RegularExpressions.Regex(System.Text.RegularExpressions.Regex.Escape(Problem)))));//对表达式无记录就进行模糊匹配
-                IList<TB_Memory> fuzzyList = dal.FindAsByWhere(query, count);
+                IList<TB_Memory> fuzzyList = count > 0 ? dal.FindAsByWhere(query, count) : null;
                 if (fuzzyList != null && fuzzyList.Count > 0)
                 {
                     foreach (var item in fuzzyList)
