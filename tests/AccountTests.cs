@@ -12,7 +12,6 @@ namespace CYVATEC.SesameSpell.Tests
     /// <summary>Data the tests set up as an admin or a sign-up would; unique values keep tests apart.</summary>
     static class Data
     {
-        public static string U() { return Guid.NewGuid().ToString("N"); }
 
         public static Permissions Perm(string url, string key)
         {
@@ -22,7 +21,7 @@ namespace CYVATEC.SesameSpell.Tests
         /// <summary>A usable agent with its own key (first in BelongKeys) and a DES-encrypted password.</summary>
         public static TB_Account Agent(string pw = "secret", string[] roleIds = null, params string[] alsoBelongsTo)
         {
-            string key = U();
+            string key = Make.Id();
             return new TB_AccountBLL().Create(new TB_Account
             {
                 Email = key + "@example.com",
@@ -96,8 +95,8 @@ namespace CYVATEC.SesameSpell.Tests
             var ctx = Host.NewRequest();
             Assert.False(new TB_CultureInfoBLL().PurviewDetermine("/agents", "add")); // nobody logged in
 
-            string url = "/agents/" + Data.U();
-            SessionHelperBLL.SetLoginInfomation(ctx, null, new SessionID_LoginID { ServerId = Data.U(), Permissions = new List<Permissions> { Data.Perm(url, "add") } });
+            string url = "/agents/" + Make.Id();
+            SessionHelperBLL.SetLoginInfomation(ctx, null, new SessionID_LoginID { ServerId = Make.Id(), Permissions = new List<Permissions> { Data.Perm(url, "add") } });
             GlobalConfigManage.ItemURL["alias" + url] = url;
             var bll = new TB_CultureInfoBLL();
             Assert.True(bll.PurviewDetermine(url, "add"));
@@ -110,14 +109,14 @@ namespace CYVATEC.SesameSpell.Tests
         public void J3_sign_up_makes_the_trial_account_its_roles_and_a_pooled_friend()
         {
             var roles = new TB_RoleBLL();
-            string adminUrl = "/admin/" + Data.U();
+            string adminUrl = "/admin/" + Make.Id();
             roles.Create(new TB_Role { IsInner = true, Key = "", IsAdministrator = true, RolePermission = new List<Permissions> { Data.Perm(adminUrl, "all") } });
             roles.Create(new TB_Role { IsInner = true, Key = "", IsAdministrator = false, RolePermission = new List<Permissions>() });
             new TB_System_ConfigBLL().Create(new TB_System_Config { SOIsFree = true });
             var friend = Data.Agent();
             var pool = new TB_CYVATECAgentsBLL().Create(new TB_CYVATECAgents { AccountId = friend.Id.ToString(), IsUsed = false });
 
-            string email = Data.U() + "@example.com";
+            string email = Make.Id() + "@example.com";
             var made = accounts.SignAccount(new TB_Account { Email = email, Pw = Security.DESEncrypt("pw"), SL = new SLInfo() }, "saler", "Ann", null, "zh-CN", new[] { "r" });
 
             var stored = accounts.GetByEmail(email);
@@ -166,7 +165,7 @@ namespace CYVATEC.SesameSpell.Tests
         {
             Host.NewRequest();
             var agent = Data.Agent("secret");
-            Assert.False(Login("nobody-" + Data.U(), "secret"));
+            Assert.False(Login("nobody-" + Make.Id(), "secret"));
             Assert.Equal(0, errors);
 
             Login(agent.Email, "wrong");
@@ -193,7 +192,7 @@ namespace CYVATEC.SesameSpell.Tests
         public void A_session_older_than_48_hours_counts_as_logged_out()
         {
             var ctx = Host.NewRequest();
-            var login = new SessionID_LoginID { ServerId = Data.U(), loginName = "x", userType = 10 };
+            var login = new SessionID_LoginID { ServerId = Make.Id(), loginName = "x", userType = 10 };
             SessionHelperBLL.SetLoginInfomation(ctx, null, login);
 
             login.loginDateTime = DateTime.Now.AddHours(-47);
@@ -208,7 +207,7 @@ namespace CYVATEC.SesameSpell.Tests
         public void Slip7_an_industry_update_writes_all_three_fields()
         {
             var bll = new TB_IndustryBLL();
-            string u = Data.U();
+            string u = Make.Id();
             var industry = bll.Create(new TB_Industry { Type = 1, Field1 = "a" + u, Field2 = "b" + u, Field3 = "c" + u });
             Assert.Equal(1, bll.UpdateDocs(new TB_Industry { Id = industry.Id, Type = 1, Field1 = "A" + u, Field2 = "B" + u, Field3 = "C" + u }));
             var stored = bll.GetByID(industry.Id.ToString());
@@ -219,7 +218,7 @@ namespace CYVATEC.SesameSpell.Tests
         public void Slip9_all_of_an_accounts_common_urls_come_back_newest_first()
         {
             var bll = new TB_CommonUrlBLL();
-            string account = Data.U();
+            string account = Make.Id();
             foreach (var name in new[] { "one", "two", "three" })
                 bll.Create(new TB_CommonUrl { AccountId = account, Name = name, Url = "http://x/" + name });
             Assert.Equal(new[] { "three", "two", "one" }, bll.GetByAccountId(account).Select(c => c.Name));

@@ -15,7 +15,7 @@ namespace CYVATEC.SesameSpell.Tests
         [Fact]
         public void J5_plan_orders_numbered_per_day_soft_delete_and_upgrade_of_the_whole_key()
         {
-            var set = new TB_SetBLL().Create(new TB_Set { SetName = "Pro " + Data.U(), Price = 99, SeatNum = 10 });
+            var set = new TB_SetBLL().Create(new TB_Set { SetName = "Pro " + Make.Id(), Price = 99, SeatNum = 10 });
             string setId = set.Id.ToString();
             Assert.Equal(set.SetName, new TB_SetBLL().GetByID(setId).SetName);
             var owner = Data.Agent();
@@ -60,7 +60,7 @@ namespace CYVATEC.SesameSpell.Tests
 
         static string Coupon(int useTimes = 1, int sinceDays = -1, int expiryDays = 1, int type = 0, double qualification = 100)
         {
-            string code = Data.U();
+            string code = Make.Id();
             new TB_CouponBLL().Create(new TB_Coupon
             {
                 Code = code, UseTimes = useTimes, QualificationType = type, Qualification = qualification,
@@ -79,7 +79,7 @@ namespace CYVATEC.SesameSpell.Tests
         public void Coupon_refusal_codes()
         {
             var bll = new TB_CouponBLL();
-            Assert.Equal(0, bll.CouponCheck("none-" + Data.U(), 500, 10, 12));
+            Assert.Equal(0, bll.CouponCheck("none-" + Make.Id(), 500, 10, 12));
             Assert.Equal(1, bll.CouponCheck(Coupon(useTimes: 0, expiryDays: -3), 500, 10, 12)); // first failure wins
             Assert.Equal(2, bll.CouponCheck(Coupon(sinceDays: 2), 500, 10, 12));
             Assert.Equal(3, bll.CouponCheck(Coupon(expiryDays: -2), 500, 10, 12));
@@ -91,7 +91,7 @@ namespace CYVATEC.SesameSpell.Tests
         [Fact]
         public void J17_staff_login_with_role_rights_names_from_master_data_and_logout()
         {
-            string u = Data.U();
+            string u = Make.Id();
             new TB_System_DepartmentBLL().Create(new TB_System_Department { DepCode = "D" + u, DepName = "Sales", Sub = new List<Sub_sector> { new Sub_sector { Code = "S" + u, Name = "Team A" } } });
             new TB_System_PositionBLL().Create(new TB_System_Position { DepCode = "D" + u, PositionCode = "P" + u, PositionName = "Manager" });
             new TB_System_StaffBLL().Create(new TB_System_Staff { JobNumber = "J" + u, Name = "Li", Post = "P" + u, Department = new List<Department> { new Department { One = "D" + u, Second = "S" + u } } });
@@ -123,17 +123,17 @@ namespace CYVATEC.SesameSpell.Tests
         public void J18_language_news_feedback_widget_config_and_newest_bao_config()
         {
             Host.NewRequest(culture: "mt-MT");
-            string code = "mt" + Data.U();
+            string code = "mt" + Make.Id();
             new TB_LanguageBLL().Create(new TB_Language { Code = code, Language = "Malti", Regional = new List<string> { "mt-mt" } });
             Assert.Equal(code, BLLBase.Language);
 
             var news = new TB_SesameDynamicBLL();
-            string title = "news " + Data.U();
+            string title = "news " + Make.Id();
             Assert.Equal(title, news.GetByID(news.Create(new TB_SesameDynamic { Title = title, Content = "c", CreateDate = DateTime.Now, Sort = 1 }).Id.ToString()).Title);
             var feedback = new TB_FeedBackBLL();
             Assert.Equal(title, feedback.GetByID(feedback.Create(new TB_FeedBack { Title = "t", Email = "e@x", Desc = title }).Id.ToString()).Desc);
 
-            string key = Data.U();
+            string key = Make.Id();
             var widgets = new TB_ServerConfigBLL();
             widgets.Create(new TB_ServerConfig { AccountKey = key, WelcomeLang = new Dictionary<string, string> { { "zh-CN", "你好" } }, CreateDate = DateTime.Now });
             Assert.Equal(1, widgets.UpdateDocs(Query.EQ("_id", key), new UpdateBuilder().Set("WelcomeLang.en-US", "Hello")));
@@ -141,7 +141,7 @@ namespace CYVATEC.SesameSpell.Tests
 
             var bao = new TB_BaoConfigBLL();
             bao.Create(new TB_BaoConfig { SesameKey = "older" });
-            var newest = bao.Create(new TB_BaoConfig { SesameKey = Data.U(), QQ = new List<string> { "10001" } });
+            var newest = bao.Create(new TB_BaoConfig { SesameKey = Make.Id(), QQ = new List<string> { "10001" } });
             Assert.Equal(newest.SesameKey, bao.Get().SesameKey);
         }
 

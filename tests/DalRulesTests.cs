@@ -65,7 +65,7 @@ namespace CYVATEC.SesameSpell.Tests
         public void Paging_page_below_one_gives_all_and_item_count_zero_gives_one_per_page()
         {
             var news = new TB_SesameDynamicBLL();
-            string title = Data.U();
+            string title = Make.Id();
             var made = new[] { "a", "b", "c" }.Select(c => news.Create(new TB_SesameDynamic { Title = title, Content = c })).ToList();
             var query = Query.EQ("Title", title);
             long total;
