@@ -12,7 +12,6 @@ namespace CYVATEC.SesameSpell.Tests
     /// <summary>Data the tests set up as an admin or a sign-up would; unique values keep tests apart.</summary>
     static class Data
     {
-
         public static Permissions Perm(string url, string key)
         {
             return new Permissions { ItemURL = url, ItemPermission = new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>(key, key) } };
