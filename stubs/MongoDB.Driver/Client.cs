@@ -13,7 +13,7 @@ namespace MongoDB.Driver
     public interface IMongoFields { }
 
     [Flags]
-    public enum UpdateFlags { None = 0, Upsert = 1, Multi = 2 }
+    public enum UpdateFlags { None = 0, Multi = 2 }
 
     public sealed class WriteConcern
     {
@@ -24,23 +24,15 @@ namespace MongoDB.Driver
     // Refused writes are thrown, so a result that comes back is always Ok.
     public class WriteConcernResult
     {
-        internal WriteConcernResult(long documentsAffected, bool updatedExisting)
-        {
-            DocumentsAffected = documentsAffected;
-            UpdatedExisting = updatedExisting;
-        }
+        internal WriteConcernResult(long documentsAffected) { DocumentsAffected = documentsAffected; }
         public bool Ok { get { return true; } }
         public bool HasLastErrorMessage { get { return false; } }
-        public string LastErrorMessage { get { return null; } }
         public long DocumentsAffected { get; private set; }
-        public bool UpdatedExisting { get; private set; }
     }
 
     public class FindAndModifyResult
     {
-        internal FindAndModifyResult(BsonDocument modifiedDocument) { ModifiedDocument = modifiedDocument; }
         public bool Ok { get { return true; } }
-        public BsonDocument ModifiedDocument { get; private set; }
     }
 
     public class MongoException : Exception
@@ -51,11 +43,6 @@ namespace MongoDB.Driver
     public class MongoWriteConcernException : MongoException
     {
         public MongoWriteConcernException(string message) : base(message) { }
-    }
-
-    public class MongoDuplicateKeyException : MongoWriteConcernException
-    {
-        public MongoDuplicateKeyException(string message) : base(message) { }
     }
 
     // A sort specification: element name -> 1 (ascending) or -1 (descending), in priority order.

@@ -32,7 +32,7 @@ namespace MongoDB.Driver
             {
                 AddDocument(stored);
             }
-            return new WriteConcernResult(0, false);
+            return new WriteConcernResult(0);
         }
 
         // Inserted in order; a refused document stops the batch, the earlier ones stay.
@@ -40,7 +40,7 @@ namespace MongoDB.Driver
         {
             if (documents == null) throw new ArgumentNullException("documents");
             foreach (var document in documents) Insert(document, writeConcern);
-            return new[] { new WriteConcernResult(0, false) };
+            return new[] { new WriteConcernResult(0) };
         }
 
         public MongoCursor<TDocument> FindAs<TDocument>(IMongoQuery query)
@@ -62,13 +62,11 @@ namespace MongoDB.Driver
                     count++;
                     if ((flags & UpdateFlags.Multi) == 0) break;
                 }
-                if (count == 0 && (flags & UpdateFlags.Upsert) != 0)
-                    AddDocument(Evaluator.BuildUpsert(query, updateDocument));
             }
-            return new WriteConcernResult(count, count > 0);
+            return new WriteConcernResult(count);
         }
 
-        // Legacy argument order: (query, sortBy, update, returnNew, upsert).
+        // Legacy argument order: (query, sortBy, update, returnNew, upsert); no caller reads the document, so returnNew changes nothing here.
         public FindAndModifyResult FindAndModify(IMongoQuery query, IMongoSortBy sortBy, IMongoUpdate update, bool returnNew, bool upsert)
         {
             var updateDocument = Evaluator.UpdateDocument(update);
@@ -80,12 +78,10 @@ namespace MongoDB.Driver
                 {
                     var updated = Evaluator.ApplyUpdate(first, updateDocument, query);
                     docs[docs.FindIndex(d => ReferenceEquals(d, first))] = updated;
-                    return new FindAndModifyResult((returnNew ? updated : first).DeepClone().AsBsonDocument);
                 }
-                if (!upsert) return new FindAndModifyResult(null);
-                var inserted = Evaluator.BuildUpsert(query, updateDocument);
-                AddDocument(inserted);
-                return new FindAndModifyResult(returnNew ? inserted.DeepClone().AsBsonDocument : null);
+                else if (upsert)
+                    AddDocument(Evaluator.BuildUpsert(query, updateDocument));
+                return new FindAndModifyResult();
             }
         }
 
@@ -94,7 +90,7 @@ namespace MongoDB.Driver
         {
             lock (store.Sync)
             {
-                return new WriteConcernResult(store.Documents.RemoveAll(d => Evaluator.Matches(d, query)), false);
+                return new WriteConcernResult(store.Documents.RemoveAll(d => Evaluator.Matches(d, query)));
             }
         }
 
@@ -156,7 +152,7 @@ namespace MongoDB.Driver
         {
             var id = document["_id"];
             if (store.Documents.Any(d => Evaluator.Compare(d["_id"], id) == 0))
-                throw new MongoDuplicateKeyException("E11000 duplicate key error collection: " + Database.Name + "." + Name + " index: _id_ dup key: { _id: " + id + " }");
+                throw new MongoWriteConcernException("E11000 duplicate key error collection: " + Database.Name + "." + Name + " index: _id_ dup key: { _id: " + id + " }");
             store.Documents.Add(document);
         }
     }
@@ -188,14 +184,15 @@ namespace MongoDB.Driver
         private int skip;
         private int limit;
 
+        private readonly MongoCollection Collection;
+        private readonly IMongoQuery Query;
+
         internal MongoCursor(MongoCollection collection, IMongoQuery query)
         {
             Collection = collection;
             Query = query;
         }
 
-        public MongoCollection Collection { get; private set; }
-        public IMongoQuery Query { get; private set; }
         public IMongoFields Fields { get; set; }
 
         public MongoCursor<TDocument> SetSortOrder(IMongoSortBy sortBy) { this.sortBy = sortBy; return this; }
