@@ -76,5 +76,13 @@ namespace CYVATEC.SesameSpell.Tests
             Assert.Equal(new[] { "b" }, news.FindAsPage(query, out total, null, 2, 0).Select(n => n.Content));
             Assert.Equal(3, total);
         }
+
+        [Fact]
+        public void Json_id_given_as_the_text_of_its_parts_reads_back_as_that_ObjectId()
+        {
+            var customer = Newtonsoft.Json.JsonConvert.DeserializeObject<TB_Customer>(
+                "{Id: '{_timestamp: 1700000000, _machine: 1, _pid: 2, _increment: 3}'}");
+            Assert.Equal(1700000000, customer.Id.Timestamp);
+        }
     }
 }

@@ -159,6 +159,11 @@ namespace CYVATEC.SesameSpell.Tests
             var kb = new TB_KBBLL();
             TB_KB entry = kb.Create(new TB_KB { Qs = new List<string> { question }, As = new List<string> { "包邮" } });
             Assert.Equal(new[] { "包邮" }, kb.GetByID(entry.Id.ToString()).As);
+            kb.UpdateDocs(new TB_KB { Id = entry.Id, Qs = new List<string> { "多久发货", question } });
+            kb.UpdateDocs(new TB_KB { Id = entry.Id, Qs = new List<string> { "多久发货", "退货" }, As = new List<string> { "七天" } });
+            TB_KB updated = kb.GetByID(entry.Id.ToString());
+            Assert.Equal(new[] { question, "多久发货", "退货" }, updated.Qs);
+            Assert.Equal(new[] { "包邮", "七天" }, updated.As);
 
             var urls = new TB_CommonUrlBLL();
             foreach (string name in new[] { "faq", "shop" })

@@ -134,9 +134,9 @@ namespace CYVATEC.SesameSpell.DAL
              // is not added again; a null property leaves that field untouched.
              var update = new UpdateBuilder();
             if (model.Qs != null)
-                 update.AddToSetWrapped("Qs", model.Qs);
+                 update.AddToSetEachWrapped("Qs", model.Qs);
             if (model.As != null)
-                 update.AddToSetWrapped("As", model.As);
+                 update.AddToSetEachWrapped("As", model.As);
             
              // If both Qs and As are null the builder is empty and goes to BaseDAL as is.
              var cnt = dal.UpdateDocs(queryExpression, update);

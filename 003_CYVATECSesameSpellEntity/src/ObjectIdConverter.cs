@@ -21,7 +21,7 @@ namespace CYVATEC.SesameSpell.Entity
              // For any other type, the raw token value is returned unchanged.
              if(CanConvert(objectType))
              {
-                JArray jobj = JsonConvert.DeserializeObject<JArray>(reader.Value.ToString());
+                JObject jobj = JsonConvert.DeserializeObject<JObject>(reader.Value.ToString());
                 return new ObjectId(int.Parse(jobj["_timestamp"].ToString()), int.Parse(jobj["_machine"].ToString()), short.Parse(jobj["_pid"].ToString()), int.Parse(jobj["_increment"].ToString()));
              }else
                 return reader.Value;
