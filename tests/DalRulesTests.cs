@@ -75,6 +75,9 @@ namespace CYVATEC.SesameSpell.Tests
             Assert.Equal(new[] { "a" }, news.FindAsPage(query, out total, null, 2, 2).Select(n => n.Content)); // newest first
             Assert.Equal(new[] { "b" }, news.FindAsPage(query, out total, null, 2, 0).Select(n => n.Content));
             Assert.Equal(3, total);
+            // A caller's sort replaces the default one, _id included.
+            Assert.Equal(new[] { "a", "b" }, news.FindAsPage(query, out total, new Dictionary<string, int> { { "Content", 1 } }, 1, 2).Select(n => n.Content));
+            Assert.Equal(new[] { "a", "b" }, news.FindAsPage(query, out total, new Dictionary<string, int> { { "_id", 1 } }, 1, 2).Select(n => n.Content));
         }
 
         [Fact]

@@ -209,6 +209,8 @@ namespace CYVATEC.SesameSpell.Tests
 
             Eng_mtcache stored = engine.FindAsByWhere(Query.EQ("Matrix.zh-CN.Text", src), 0).Single();
             Assert.Equal("Sizing " + tag, stored.Matrix["en"].Text);
+            long total;
+            Assert.Null(engine.FindAsPage(Query.EQ("_id", stored.Id), out total, null, 1, 1, new[] { "_id" }).Single().Matrix);   // only the fields asked for
         }
 
         [Fact]

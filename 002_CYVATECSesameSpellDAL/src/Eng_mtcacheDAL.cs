@@ -82,14 +82,14 @@ namespace CYVATEC.SesameSpell.DAL
         }
 
         /// <summary>
-        /// The _id descending key is added before the caller's keys, so it stays the primary sort
-        /// and any keys passed in only matter among equal _id values.
+        /// Caller keys replace the default _id descending sort.
         /// </summary>
         public IList<Eng_mtcache> FindAsPage(Expression<Func<Eng_mtcache, Boolean>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             SortByDocument orderbySort = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                orderbySort.Remove("_id");
                 foreach (var p in orderby)
                 {
                     orderbySort.Add(p.Key, p.Value);
@@ -105,14 +105,13 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument orderbySort = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                orderbySort.Remove("_id");
                 foreach (var p in orderby)
                 {
                     orderbySort.Add(p.Key, p.Value);
                 }
             }
-            // The fields argument is not forwarded here, so this overload always returns full
-            // documents.
-            var list = dal.FindAsPage(query, out recordCountcount, orderbySort, page, itemCount);
+            var list = dal.FindAsPage(query, out recordCountcount, orderbySort, page, itemCount, fields);
             return list;
         }
         #endregion

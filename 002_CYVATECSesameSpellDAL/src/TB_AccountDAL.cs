@@ -153,27 +153,24 @@ namespace CYVATEC.SesameSpell.DAL
                     sortby.Add(item.Key, item.Value);
                 }
             }
-            // The fields parameter is accepted but null is passed on, so every field is always
-            // returned.
-            IList<TB_Account> result = dal.FindAsPage(queryExpression, out recordCount, sortby, page, itemCount, null);
+            IList<TB_Account> result = dal.FindAsPage(queryExpression, out recordCount, sortby, page, itemCount, fields);
             return result;
         }
 
         public IList<TB_Account> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Unlike the expression overload, "_id" descending is never removed, so it is always
-            // the primary sort and caller orderby keys only break ties between equal ids.
+            // As in the expression overload, a caller orderby replaces the default "_id" descending sort.
             SortByDocument sortby = new SortByDocument(new BsonElement("_id", -1));//设置排序条件
 
             if (orderby != null && orderby.Count > 0) //如果排序条件中存在排序条件
             {
+                sortby.Remove("_id");
                 foreach (KeyValuePair<string, int> item in orderby)
                 {
                     sortby.Add(item.Key, item.Value);
                 }
             }
-            // As in the expression overload, fields is ignored and null is passed on.
-            IList<TB_Account> result = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, null);
+            IList<TB_Account> result = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, fields);
             return result;
         }
         

@@ -129,7 +129,7 @@ namespace CYVATEC.SesameSpell.DAL
 
         #region FindAsPage(分页封装成IList对象)
         /// <summary>
-        /// The sort document starts with _id descending, and caller keys are added after it. The
+        /// The sort is _id descending unless the caller gives keys, which replace it. The
         /// total match count comes back through recordCountcount.
         /// </summary>
         public IList<TB_BaoConfig> FindAsPage(System.Linq.Expressions.Expression<Func<TB_BaoConfig, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
@@ -140,6 +140,7 @@ namespace CYVATEC.SesameSpell.DAL
             };
             if (orderby != null && orderby.Count > 0)
             {
+                orderBy.Remove("_id");
                 foreach (var item in orderby)
                 {
                     orderBy.Add(item.Key, item.Value);
@@ -163,6 +164,7 @@ namespace CYVATEC.SesameSpell.DAL
             };
             if (orderby != null && orderby.Count > 0)
             {
+                orderBy.Remove("_id");
                 foreach (var item in orderby)
                 {
                     orderBy.Add(item.Key, item.Value);

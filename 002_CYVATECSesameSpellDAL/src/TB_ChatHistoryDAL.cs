@@ -80,14 +80,14 @@ namespace CYVATEC.SesameSpell.DAL
         }
 
         /// <summary>
-        /// _id descending is always added first, so it is the primary sort key. Because _id is
-        /// unique, caller keys added after it cannot change the order.
+        /// Caller keys replace the default _id descending sort.
         /// </summary>
         public IList<TB_ChatHistory> FindAsPage(Expression<Func<TB_ChatHistory, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             var orderbynew = new SortByDocument { { "_id", -1 } };
             if (orderby!=null&&orderby.Count>0)
             {
+                orderbynew.Remove("_id");
                 foreach (var kp in orderby)
                 {
                     orderbynew.Add(kp.Key, kp.Value);
@@ -97,19 +97,20 @@ namespace CYVATEC.SesameSpell.DAL
         }
 
         /// <summary>
-        /// Sort is built as in the expression overload, with _id always first.
+        /// Sort is built as in the expression overload.
         /// </summary>
         public IList<TB_ChatHistory> FindAsPage(MongoDB.Driver.IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             var orderbynew = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                orderbynew.Remove("_id");
                 foreach (var kp in orderby)
                 {
                     orderbynew.Add(kp.Key, kp.Value);
                 }
             }
-            return dal.FindAsPage(query, out recordCountcount, orderbynew, page, itemCount, null);
+            return dal.FindAsPage(query, out recordCountcount, orderbynew, page, itemCount, fields);
         }
 
         /// <summary>

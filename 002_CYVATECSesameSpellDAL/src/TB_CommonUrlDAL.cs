@@ -120,8 +120,7 @@ namespace CYVATEC.SesameSpell.DAL
         }
 
         /// <summary>
-        /// _id descending is always the first sort key, so the unique _id alone fixes the order and
-        /// orderby entries after it have no effect.
+        /// Caller keys replace the default _id descending sort.
         /// </summary>
         public IList<TB_CommonUrl> FindAsPage(Expression<Func<TB_CommonUrl, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
@@ -129,6 +128,7 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sort = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sort.Add(item.Key, item.Value);
@@ -140,7 +140,7 @@ namespace CYVATEC.SesameSpell.DAL
             return result;
         }
         /// <summary>
-        /// Same fixed _id-first sort as the expression overload.
+        /// Same sort as the expression overload.
         /// </summary>
         public IList<TB_CommonUrl> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
@@ -148,6 +148,7 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sort = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sort.Add(item.Key, item.Value);

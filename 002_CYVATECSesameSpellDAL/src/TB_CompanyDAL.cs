@@ -133,11 +133,11 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_Company> FindAsPage(Expression<Func<TB_Company, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             SortByDocument sortby = new SortByDocument();
-            // Unlike FindAsByWhere, _id descending is always added first, before any caller keys.
-            // Because _id is unique, it decides the order by itself.
+            // As in FindAsByWhere, caller keys replace the default _id descending sort.
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortby.Add(item.Key, item.Value);
@@ -161,10 +161,11 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_Company> FindAsPage(MongoDB.Driver.IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             SortByDocument sortby = new SortByDocument();
-            // _id descending is always the leading sort key here, as in the expression overload.
+            // The sort is built as in the expression overload.
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortby.Add(item.Key, item.Value);

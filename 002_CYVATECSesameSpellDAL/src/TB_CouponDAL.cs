@@ -176,8 +176,7 @@ namespace CYVATEC.SesameSpell.DAL
             {
                 sort.Add("_id", -1); //降序
             }
-            // Unlike the expression overload, this call does not forward fields to dal.FindAsPage.
-            IList<TB_Coupon> list = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount);
+            IList<TB_Coupon> list = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
             return list;
 
         }

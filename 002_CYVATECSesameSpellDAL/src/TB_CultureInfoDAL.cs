@@ -112,11 +112,11 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_CultureInfo> FindAsPage(Expression<Func<TB_CultureInfo, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             SortByDocument sortby = new SortByDocument();
-            // _id descending always leads the sort, ahead of any caller keys. Since _id is unique,
-            // it alone fixes the page order.
+            // Caller keys replace the default _id descending sort.
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortby.Add(item.Key, item.Value);
@@ -140,10 +140,11 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_CultureInfo> FindAsPage(MongoDB.Driver.IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             SortByDocument sortby = new SortByDocument();
-            // As in the expression overload, _id descending is the first sort key.
+            // As in the expression overload, caller keys replace the default _id descending sort.
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortby.Add(item.Key, item.Value);

@@ -100,14 +100,14 @@ namespace CYVATEC.SesameSpell.DAL
         }
 
         /// <summary>
-        /// _id descending is always the first sort key. Caller keys come after it and so never
-        /// change the order, since _id is unique.
+        /// Caller keys replace the default _id descending sort.
         /// </summary>
         public IList<TB_Customer> FindAsPage(Expression<Func<TB_Customer, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             var orderbynew = new SortByDocument { { "_id", -1 } };
             if (orderby!=null&&orderby.Count>0)
             {
+                orderbynew.Remove("_id");
                 foreach (var kp in orderby)
                 {
                     orderbynew.Add(kp.Key, kp.Value);
@@ -124,12 +124,13 @@ namespace CYVATEC.SesameSpell.DAL
             var orderbynew = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                orderbynew.Remove("_id");
                 foreach (var kp in orderby)
                 {
                     orderbynew.Add(kp.Key, kp.Value);
                 }
             }
-            return dal.FindAsPage(query, out recordCountcount, orderbynew, page, itemCount, null);
+            return dal.FindAsPage(query, out recordCountcount, orderbynew, page, itemCount, fields);
         }
 
         /// <summary>

@@ -189,8 +189,7 @@ namespace CYVATEC.SesameSpell.DAL
 			{
 				other.Add("_id", -1);
 			}
-			// The fields argument is not passed on here.
-			IList<TB_Face> queryable = dal.FindAsPage(query, out recordCountcount, other, page, itemCount);
+			IList<TB_Face> queryable = dal.FindAsPage(query, out recordCountcount, other, page, itemCount, fields);
 
 			return queryable;
 		}

@@ -105,11 +105,11 @@ namespace CYVATEC.SesameSpell.DAL
 
         public IList<TB_FeedBack> FindAsPage(Expression<Func<TB_FeedBack, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Unlike FindAsByWhere, _id descending is always added first here. Because _id is
-            // unique, it decides the order, and the caller's keys come after it.
+            // As in FindAsByWhere, caller keys replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument().Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var ort in orderby)
                 {
                     sortby.Add(ort.Key, ort.Value);
@@ -123,18 +123,18 @@ namespace CYVATEC.SesameSpell.DAL
         }
         public IList<TB_FeedBack> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // The same sort rule as the expression overload: _id descending comes first.
+            // The same sort rule as the expression overload.
             SortByDocument sortby = new SortByDocument().Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var ort in orderby)
                 {
                     sortby.Add(ort.Key, ort.Value);
 
                 }
             }
-            // The fields argument is not forwarded here; null is passed instead.
-            IList<TB_FeedBack> ls = this.dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, null);
+            IList<TB_FeedBack> ls = this.dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, fields);
             return ls;
         }
 

@@ -101,11 +101,11 @@ namespace CYVATEC.SesameSpell.DAL
         //搜索表，根据指定的条件, 分页返回指定的字段数据
         public IList<TB_Friend> FindAsPage(Expression<Func<TB_Friend, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Unlike FindAsByWhere, _id -1 is added first, so it is the primary sort key and
-            // caller keys only break ties between equal _id values.
+            // As in FindAsByWhere, caller keys replace the default _id -1 sort.
             SortByDocument sort = new SortByDocument().Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var v in orderby)
                 {
                     sort.Add(v.Key, v.Value);
@@ -119,6 +119,7 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sort = new SortByDocument().Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var v in orderby)
                 {
                     sort.Add(v.Key, v.Value);

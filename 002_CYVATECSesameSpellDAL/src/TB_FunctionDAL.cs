@@ -144,11 +144,11 @@ namespace CYVATEC.SesameSpell.DAL
 
         public IList<TB_Function> FindAsPage(Expression<Func<TB_Function, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Here _id descending is always added first. Because _id is unique, it fixes the
-            // order, and the caller's keys come after it.
+            // Caller keys replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument().Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var ort in orderby)
                 {
                     sortby.Add(ort.Key, ort.Value);
@@ -162,18 +162,18 @@ namespace CYVATEC.SesameSpell.DAL
         }
         public IList<TB_Function> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // The same sort rule as the expression overload: _id descending comes first.
+            // The same sort rule as the expression overload.
             SortByDocument sortby = new SortByDocument().Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var ort in orderby)
                 {
                     sortby.Add(ort.Key, ort.Value);
 
                 }
             }
-            // The fields argument is not forwarded; null is passed instead.
-            IList<TB_Function> ls = this.dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, null);
+            IList<TB_Function> ls = this.dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, fields);
             return ls;
         }
 

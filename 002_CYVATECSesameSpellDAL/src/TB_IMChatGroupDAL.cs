@@ -172,8 +172,7 @@ namespace CYVATEC.SesameSpell.DAL
             {
                 sort.Add("_id", -1); //降序
             }
-            // The fields parameter is accepted here but not passed on to dal.FindAsPage.
-            IList<TB_IMChatGroup> list = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount);
+            IList<TB_IMChatGroup> list = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
             return list;
 
         }

@@ -75,11 +75,12 @@ namespace CYVATEC.SesameSpell.DAL
         //搜索表，根据指定的条件, 分页返回指定的字段数据
         public IList<TB_IMMessage> FindAsPage(Expression<Func<TB_IMMessage, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // _id -1 leads the sort here, so caller keys only order documents with equal _id;
-            // paging therefore always runs highest _id first.
+            // Caller keys replace the default _id -1 sort; without them paging runs highest _id
+            // first.
             SortByDocument sort = new SortByDocument().Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var v in orderby)
                 {
                     sort.Add(v.Key, v.Value);
@@ -93,6 +94,7 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sort = new SortByDocument().Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var v in orderby)
                 {
                     sort.Add(v.Key, v.Value);

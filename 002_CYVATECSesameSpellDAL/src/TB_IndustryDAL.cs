@@ -104,10 +104,10 @@ namespace CYVATEC.SesameSpell.DAL
         {
             //默认按ID倒排
             SortByDocument sort = new SortByDocument {{"_id", -1}};
-            // The sort already holds _id descending, so caller keys are appended after it and _id
-            // stays the first sort key.
+            // Caller keys replace the default _id descending sort.
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var d in orderby)
                 {
                     sort.Add(d.Key, d.Value);
@@ -128,12 +128,13 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sort = new SortByDocument {{"_id", -1}};
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var d in orderby)
                 {
                     sort.Add(d.Key, d.Value);
                 }
             }
-            IList<TB_Industry> list = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount);
+            IList<TB_Industry> list = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
             return list;
         }
 

@@ -100,12 +100,12 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_Item> FindAsPage(Expression<Func<TB_Item, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby
             , int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Here _id descending is always added first, so it is the primary sort and any caller
-            // keys follow it.
+            // Caller keys replace the default _id descending sort.
             var dOrderby = new SortByDocument().Add("_id", -1);
 
             if (orderby != null && orderby.Count > 0)
             {
+                dOrderby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     dOrderby.Add(item.Key, item.Value);
@@ -129,6 +129,7 @@ namespace CYVATEC.SesameSpell.DAL
 
             if (orderby != null && orderby.Count > 0)
             {
+                dOrderby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     dOrderby.Add(item.Key, item.Value);

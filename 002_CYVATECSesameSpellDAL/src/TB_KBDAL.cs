@@ -90,6 +90,7 @@ namespace CYVATEC.SesameSpell.DAL
              sort.Add("_id", -1);
              if (orderby != null && orderby.Count > 0)
              {
+                 sort.Remove("_id");
                  foreach (var item in orderby)
                      sort.Add(item.Key, item.Value);
              }
@@ -107,13 +108,12 @@ namespace CYVATEC.SesameSpell.DAL
              sort.Add("_id", -1);
              if (orderby != null && orderby.Count > 0)
              {
+                 sort.Remove("_id");
                  foreach (var item in orderby)
                      sort.Add(item.Key, item.Value);
              }
 
-             // The fields argument is not forwarded here, so full documents come back whatever
-             // projection the caller passes.
-             var tpf = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, null);
+             var tpf = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
 
              return tpf;
          }

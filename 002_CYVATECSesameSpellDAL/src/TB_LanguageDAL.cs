@@ -155,14 +155,14 @@ namespace CYVATEC.SesameSpell.DAL
 		/// </summary>
 		public IList<TB_Language> FindAsPage(Expression<Func<TB_Language, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page =0, int itemCount = 0, string[] fields = null)
 		{
-			// _id descending is added first, so any caller sort keys come after it; since _id is
-			// unique, those later keys never change the order of results.
+			// Caller sort keys replace the default _id descending sort.
 			var orderby1 = new SortByDocument 
 		    {
 		        {"_id" , -1}
 		    };
 			if (null != orderby && orderby.Count > 0)
 			{
+				orderby1.Remove("_id");
 				foreach (var item in orderby)
 				{
 					orderby1.Add(item.Key, item.Value);
@@ -184,6 +184,7 @@ namespace CYVATEC.SesameSpell.DAL
 		    };
 			if (null != orderby && orderby.Count > 0)
 			{
+				orderby1.Remove("_id");
 				foreach (var item in orderby)
 				{
 					orderby1.Add(item.Key, item.Value);

@@ -89,6 +89,7 @@ namespace CYVATEC.SesameSpell.DAL
              sort.Add("_id", -1);
              if (orderby != null && orderby.Count > 0)
              {
+                 sort.Remove("_id");
                  foreach (var item in orderby)
                      sort.Add(item.Key, item.Value);
              }
@@ -106,13 +107,12 @@ namespace CYVATEC.SesameSpell.DAL
              sort.Add("_id", -1);
              if (orderby != null && orderby.Count > 0)
              {
+                 sort.Remove("_id");
                  foreach (var item in orderby)
                      sort.Add(item.Key, item.Value);
              }
 
-             // fields is passed as null, so the caller's projection is ignored and whole documents
-             // are returned.
-             var tpf = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, null);
+             var tpf = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
 
              return tpf;
          }

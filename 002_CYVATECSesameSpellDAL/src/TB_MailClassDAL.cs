@@ -95,11 +95,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public IList<TB_MailClass> FindAsPage(System.Linq.Expressions.Expression<System.Func<TB_MailClass, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // _id descending is always the leading sort key here, with the caller's keys added
-            // after it.
+            // Caller keys replace the default _id descending sort.
             SortByDocument sortBy = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortBy.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortBy.Add(item.Key, item.Value);
@@ -117,6 +117,7 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sortBy = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortBy.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortBy.Add(item.Key, item.Value);

@@ -97,11 +97,12 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public IList<CYVATEC.SesameSpell.Entity.TB_Memory> FindAsPage(Expression<Func<CYVATEC.SesameSpell.Entity.TB_Memory, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Here _id descending is always the primary sort, and orderby keys only break ties on
-            // _id. For example, {Key: 1} gives {_id: -1, Key: 1}.
+            // Caller keys replace the default _id descending sort. For example, {Key: 1} gives
+            // {Key: 1}.
             var order = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                order.Remove("_id");
                 foreach (KeyValuePair<string, int> item in orderby)
                 {
                     order.Add(item.Key, item.Value);
@@ -115,17 +116,17 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public IList<CYVATEC.SesameSpell.Entity.TB_Memory> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // As in the expression overload, caller keys come after the fixed _id descending key.
+            // As in the expression overload, caller keys replace the default _id descending key.
             var order = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                order.Remove("_id");
                 foreach (KeyValuePair<string, int> item in orderby)
                 {
                     order.Add(item.Key, item.Value);
                 }
             }
-            // The fields argument is not passed on here; null goes to the underlying call instead.
-            IList<CYVATEC.SesameSpell.Entity.TB_Memory> list = dal.FindAsPage(query, out recordCountcount, order, page, itemCount, null);
+            IList<CYVATEC.SesameSpell.Entity.TB_Memory> list = dal.FindAsPage(query, out recordCountcount, order, page, itemCount, fields);
             return list;
         }
 

@@ -141,12 +141,12 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_Order> FindAsPage(Expression<Func<TB_Order, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // _id descending is always the first sort key here, and the caller's keys are appended
-            // after it.
+            // Caller keys replace the default _id descending sort.
             var sortby = new SortByDocument();
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortby.Add(item.Key, item.Value);
@@ -170,18 +170,18 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_Order> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
 
-            // _id descending always leads the sort. The caller's keys follow it in enumeration
-            // order.
+            // Caller keys replace the default _id descending sort, in enumeration order.
             var sortby = new SortByDocument();
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortby.Add(item.Key, item.Value);
                 }
             }
-            var l = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount); 
+            var l = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, fields); 
             return l;
         }
 

@@ -152,12 +152,12 @@ namespace CYVATEC.SesameSpell.DAL
             out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0,
             string[] fields = null)
         {
-            // _id descending is added before the caller's keys and so takes precedence over them.
-            // Since _id is unique, the later keys never change the order.
+            // Caller keys replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument();
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (KeyValuePair<string, int> kv in orderby)
                 {
                     sortby.Add(kv.Key, kv.Value);
@@ -183,11 +183,12 @@ namespace CYVATEC.SesameSpell.DAL
             out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0,
             string[] fields = null)
         {
-            // _id descending again leads the sort ahead of any orderby entries.
+            // As in the expression overload, orderby entries replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument();
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (KeyValuePair<string, int> kv in orderby)
                 {
                     sortby.Add(kv.Key, kv.Value);

@@ -97,12 +97,12 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_Role> FindAsPage(Expression<Func<TB_Role, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby
             , int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // _id descending comes first here, so it leads the sort and caller keys only follow
-            // it.
+            // Caller keys replace the default _id descending sort.
             var dOrderby = new SortByDocument().Add("_id", -1);
 
             if (orderby != null && orderby.Count > 0)
             {
+                dOrderby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     dOrderby.Add(item.Key, item.Value);
@@ -125,6 +125,7 @@ namespace CYVATEC.SesameSpell.DAL
 
             if (orderby != null && orderby.Count > 0)
             {
+                dOrderby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     dOrderby.Add(item.Key, item.Value);

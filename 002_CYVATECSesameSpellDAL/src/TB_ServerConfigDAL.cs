@@ -79,14 +79,14 @@ namespace CYVATEC.SesameSpell.DAL
         }
 
         /// <summary>
-        /// CreateDate descending is always the first sort key. Caller keys are appended after it
-        /// and only order records that share a CreateDate.
+        /// CreateDate descending is the default sort; caller keys replace it.
         /// </summary>
         public IList<TB_ServerConfig> FindAsPage(Expression<Func<TB_ServerConfig, Boolean>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             SortByDocument orderbySort = new SortByDocument { { "CreateDate", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                orderbySort.Remove("CreateDate");
                 foreach (var p in orderby)
                 {
                     orderbySort.Add(p.Key, p.Value);
@@ -102,13 +102,13 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument orderbySort = new SortByDocument { { "CreateDate", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                orderbySort.Remove("CreateDate");
                 foreach (var p in orderby)
                 {
                     orderbySort.Add(p.Key, p.Value);
                 }
             }
-            // The fields projection is not passed on by this overload.
-            var list = dal.FindAsPage(query, out recordCountcount, orderbySort, page, itemCount);
+            var list = dal.FindAsPage(query, out recordCountcount, orderbySort, page, itemCount, fields);
             return list;
         }
         #endregion

@@ -100,8 +100,8 @@ namespace CYVATEC.SesameSpell.DAL
 
         #region FindAsPage(分页封装成IList对象)
         /// <summary>
-        /// The sort document starts with _id descending, and caller keys such as Sort or CreateDate
-        /// are added after it. The total match count comes back through recordCountcount.
+        /// The sort is _id descending unless the caller gives keys such as Sort or CreateDate,
+        /// which replace it. The total match count comes back through recordCountcount.
         /// </summary>
         public IList<TB_SesameDynamic> FindAsPage(System.Linq.Expressions.Expression<Func<TB_SesameDynamic, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
@@ -111,6 +111,7 @@ namespace CYVATEC.SesameSpell.DAL
             };
             if (orderby != null && orderby.Count > 0)
             {
+                orderBy.Remove("_id");
                 foreach (var item in orderby)
                 {
                     orderBy.Add(item.Key, item.Value);
@@ -132,6 +133,7 @@ namespace CYVATEC.SesameSpell.DAL
             };
             if (orderby != null && orderby.Count > 0)
             {
+                orderBy.Remove("_id");
                 foreach (var item in orderby)
                 {
                     orderBy.Add(item.Key, item.Value);

@@ -136,13 +136,12 @@ namespace CYVATEC.SesameSpell.DAL
             out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0,
             string[] fields = null)
         {
-            // _id descending is always added first, so it is the primary sort key here. Because
-            // _id values are unique, any orderby keys appended after it never change the resulting
-            // order.
+            // Caller keys replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument();
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (KeyValuePair<string, int> kv in orderby)
                 {
                     sortby.Add(kv.Key, kv.Value);
@@ -168,12 +167,12 @@ namespace CYVATEC.SesameSpell.DAL
             out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0,
             string[] fields = null)
         {
-            // As in the expression overload, _id descending comes first and takes precedence over
-            // every orderby entry.
+            // As in the expression overload, orderby entries replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument();
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (KeyValuePair<string, int> kv in orderby)
                 {
                     sortby.Add(kv.Key, kv.Value);

@@ -140,9 +140,7 @@ namespace CYVATEC.SesameSpell.DAL
             {
                 sortBy.Add("_id", -1);
             }
-            // The fields projection is not passed on here, so this overload ignores the fields
-            // argument.
-            var lists = dal.FindAsPage(query, out recordCountcount, sortBy, page, itemCount);
+            var lists = dal.FindAsPage(query, out recordCountcount, sortBy, page, itemCount, fields);
             return lists;
         }
 

@@ -136,8 +136,7 @@ namespace CYVATEC.SesameSpell.DAL
             {
                 sortBy.Add("_id", -1);
             }
-            // The fields projection is not passed to BaseDAL, so full documents are returned.
-            var lists = dal.FindAsPage(query, out recordCountcount, sortBy, page, itemCount);
+            var lists = dal.FindAsPage(query, out recordCountcount, sortBy, page, itemCount, fields);
             return lists;
         }
 

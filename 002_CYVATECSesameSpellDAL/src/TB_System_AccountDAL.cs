@@ -126,11 +126,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public IList<TB_System_Account> FindAsPage(System.Linq.Expressions.Expression<System.Func<TB_System_Account, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Unlike FindAsByWhere, _id descending is always the first sort key here, and the
-            // caller's keys are added after it.
+            // As in FindAsByWhere, caller keys replace the default _id descending sort.
             SortByDocument sortBy = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortBy.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortBy.Add(item.Key, item.Value);
@@ -146,11 +146,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public IList<TB_System_Account> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Same ordering as the expression overload: _id descending first, then the caller's
-            // keys.
+            // Same ordering as the expression overload.
             SortByDocument sortBy = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortBy.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortBy.Add(item.Key, item.Value);

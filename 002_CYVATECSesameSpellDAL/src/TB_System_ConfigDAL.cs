@@ -103,15 +103,15 @@ namespace CYVATEC.SesameSpell.DAL
         }
 
         /// <summary>
-        /// Unlike FindAsByWhere, the _id descending key is always first here, so caller sort keys
-        /// only break ties between equal _id values. Passing {"Name", 1} therefore does not sort
-        /// primarily by Name.
+        /// As in FindAsByWhere, caller sort keys replace the default _id descending key, so
+        /// passing {"Name", 1} sorts by Name.
         /// </summary>
         public IList<TB_System_Config> FindAsPage(Expression<Func<TB_System_Config, Boolean>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             SortByDocument orderbySort = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                orderbySort.Remove("_id");
                 foreach (var p in orderby)
                 {
                     orderbySort.Add(p.Key, p.Value);
@@ -127,14 +127,13 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument orderbySort = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                orderbySort.Remove("_id");
                 foreach (var p in orderby)
                 {
                     orderbySort.Add(p.Key, p.Value);
                 }
             }
-            // This overload does not pass fields on, so any projection the caller asks for is not
-            // applied.
-            var list = dal.FindAsPage(query, out recordCountcount, orderbySort, page, itemCount);
+            var list = dal.FindAsPage(query, out recordCountcount, orderbySort, page, itemCount, fields);
             return list;
         }
         #endregion

@@ -107,12 +107,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <param name="orderby">SortBy: { "createDate", Order.Descending }; .</param>
         /// <returns>IList<TB_System_Dealer></returns>
         public IList<TB_System_Dealer> FindAsPage(Expression<Func<TB_System_Dealer, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null) {
-            // The "_id" descending key is added before the caller's keys, so it sorts first and
-            // the caller's order only decides ties between equal ids; with unique ids it has no
-            // effect.
+            // Caller keys replace the default "_id" descending sort.
             SortByDocument sortby = new SortByDocument { { "_id", -1 } };
 
             if (orderby != null && orderby.Count > 0) {
+                sortby.Remove("_id");
                 foreach (var d in orderby) {
                     sortby.Add(d.Key, d.Value);
                 }
@@ -140,9 +139,7 @@ namespace CYVATEC.SesameSpell.DAL
                     sortby.Add(d.Key, d.Value);
             }
 
-            // The fields argument is not forwarded; null is passed instead, so any projection the
-            // caller asks for is ignored in this overload.
-            IList<TB_System_Dealer> list = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, null);
+            IList<TB_System_Dealer> list = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, fields);
             return list;
         }
 

@@ -131,12 +131,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_System_Department> FindAsPage(Expression<Func<TB_System_Department, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Unlike FindAsByWhere, _id descending is always the first sort key here, so any
-            // caller ordering only breaks ties between equal _id values, which cannot occur.
-            // Caller keys therefore do not change the page order.
+            // As in FindAsByWhere, caller keys replace the default _id descending sort.
             SortByDocument sort = new SortByDocument() { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (KeyValuePair<string, int> kvp in orderby)
                 {
                     sort.Add(kvp.Key, kvp.Value);
@@ -153,11 +152,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_System_Department> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Same as the expression overload: _id descending always leads, so the caller ordering
-            // has no visible effect on the result order.
+            // Same as the expression overload.
             SortByDocument sort = new SortByDocument() { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (KeyValuePair<string, int> kvp in orderby)
                 {
                     sort.Add(kvp.Key, kvp.Value);

@@ -125,11 +125,11 @@ namespace CYVATEC.SesameSpell.DAL
 		/// <returns></returns>
 		public IList<TB_System_Menu> FindAsPage(Expression<Func<TB_System_Menu, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
 		{
-			// _id descending is added first, so it is the primary sort key. Keys from orderby are
-			// only applied after it.
+			// Keys from orderby replace the default _id descending sort.
 			SortByDocument sort = new SortByDocument() { { "_id", -1 } };
 			if (orderby != null && orderby.Count > 0)
 			{
+				sort.Remove("_id");
 				foreach (var order in orderby)
 				{
 					sort.Add(order.Key, order.Value);
@@ -156,8 +156,7 @@ namespace CYVATEC.SesameSpell.DAL
 					sort.Add(order.Key, order.Value);
 				}
 			}
-			// The fields argument is not forwarded here, so this overload returns whole documents.
-			var o = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount);
+			var o = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
 			return o;
 		}
 

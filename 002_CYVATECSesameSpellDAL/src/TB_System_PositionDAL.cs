@@ -137,11 +137,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_System_Position> FindAsPage(Expression<Func<TB_System_Position, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // The default _id descending is always the first sort key here, and keys from orderby
-            // are appended after it, so they only come into play among documents with equal _id.
+            // Keys from orderby replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (KeyValuePair<string, int> pair in orderby)
                 {
                     sortby.Add(pair.Key, pair.Value);
@@ -174,7 +174,7 @@ namespace CYVATEC.SesameSpell.DAL
                     sortby.Add(pair.Key, pair.Value);
                 }
             }
-            var list = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, null);
+            var list = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, fields);
             return list;
         }
 

@@ -118,11 +118,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_System_Post> FindAsPage(System.Linq.Expressions.Expression<Func<TB_System_Post, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // _id descending is always the primary key and caller keys come after it, so because
-            // _id is unique they do not alter the page order.
+            // Caller keys replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var s in orderby)
                 {
                     sortby.Add(s.Key, s.Value);
@@ -138,11 +138,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_System_Post> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Same fixed _id-first order as the expression overload; orderby is effectively
-            // ignored.
+            // Same order as the expression overload.
             SortByDocument sortby = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var s in orderby)
                 {
                     sortby.Add(s.Key, s.Value);

@@ -128,12 +128,12 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_System_Role> FindAsPage(Expression<Func<TB_System_Role, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             var sortby = new SortByDocument();
-            // The _id descending key is added before any caller keys, so it is always the primary
-            // sort and caller keys only break ties, which on unique _id never happens. The
-            // non-paged FindAsByWhere overloads apply caller keys instead of _id.
+            // Caller keys replace the default _id descending sort. The non-paged FindAsByWhere
+            // overloads do the same.
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var temp in orderby)
                 {
                     sortby.Add(temp.Key, temp.Value);
@@ -156,11 +156,11 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_System_Role> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
             var sortby = new SortByDocument();
-            // _id descending comes first, so caller keys never change the order, since _id values
-            // are unique.
+            // Caller keys replace the default _id descending sort.
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var temp in orderby)
                 {
                     sortby.Add(temp.Key, temp.Value);

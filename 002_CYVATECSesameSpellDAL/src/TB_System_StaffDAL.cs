@@ -128,12 +128,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_System_Staff> FindAsPage(System.Linq.Expressions.Expression<Func<TB_System_Staff, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Unlike FindAsByWhere, _id descending is always the first sort key here and caller
-            // keys are appended after it; since _id is unique, any orderby entries never change
-            // the order.
+            // As in FindAsByWhere, caller keys replace the default _id descending sort.
             SortByDocument sortby = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var s in orderby)
                 {
                     sortby.Add(s.Key, s.Value);
@@ -151,11 +150,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_System_Staff> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Same fixed _id-first order as the expression overload, so a caller orderby has no
-            // effect on the page contents.
+            // Same order as the expression overload.
             SortByDocument sortby = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var s in orderby)
                 {
                     sortby.Add(s.Key, s.Value);

@@ -116,11 +116,11 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<TB_System_SubSys> FindAsPage(Expression<Func<TB_System_SubSys, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // _id descending is always the first sort key, so the caller ordering only breaks ties
-            // between equal _id values and does not change the page order.
+            // Caller keys replace the default _id descending sort.
             SortByDocument sort = new SortByDocument() { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (KeyValuePair<string, int> kvp in orderby)
                 {
                     sort.Add(kvp.Key, kvp.Value);

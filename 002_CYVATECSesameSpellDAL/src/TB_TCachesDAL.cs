@@ -97,12 +97,12 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public IList<CYVATEC.SesameSpell.Entity.TB_TCaches> FindAsPage(Expression<Func<CYVATEC.SesameSpell.Entity.TB_TCaches, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // Unlike FindAsByWhere, _id descending is always the first sort key here. Caller keys
-            // are appended after it, so they only decide ties on _id. For example, orderby {Key:
-            // 1} gives {_id: -1, Key: 1}.
+            // As in FindAsByWhere, caller keys replace the default _id descending sort. For
+            // example, orderby {Key: 1} gives {Key: 1}.
             var order = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                order.Remove("_id");
                 foreach (KeyValuePair<string, int> item in orderby)
                 {
                     order.Add(item.Key, item.Value);
@@ -116,18 +116,17 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public IList<CYVATEC.SesameSpell.Entity.TB_TCaches> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            // As in the expression overload, _id descending stays the primary sort and orderby
-            // only adds secondary keys.
+            // As in the expression overload, orderby replaces the default _id descending sort.
             var order = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                order.Remove("_id");
                 foreach (KeyValuePair<string, int> item in orderby)
                 {
                     order.Add(item.Key, item.Value);
                 }
             }
-            // The fields argument is not passed on here; null goes to the underlying call instead.
-            IList<CYVATEC.SesameSpell.Entity.TB_TCaches> list = dal.FindAsPage(query, out recordCountcount, order, page, itemCount, null);
+            IList<CYVATEC.SesameSpell.Entity.TB_TCaches> list = dal.FindAsPage(query, out recordCountcount, order, page, itemCount, fields);
             return list;
         }
 

@@ -136,9 +136,7 @@ namespace CYVATEC.SesameSpell.DAL
         }
 
         /// <summary>
-        /// Here _id descending is always the first sort key and orderby keys come after it. Since
-        /// _id is unique, any orderby entries never change the order. An orderby containing "_id"
-        /// would add that key twice.
+        /// Caller keys replace the default _id descending sort.
         /// </summary>
         public IList<TB_Visitor> FindAsPage(Expression<Func<TB_Visitor, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
@@ -146,6 +144,7 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sort = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sort.Add(item.Key, item.Value);
@@ -157,8 +156,7 @@ namespace CYVATEC.SesameSpell.DAL
             return result;
         }
         /// <summary>
-        /// Same sort rule as the expression overload: _id descending comes first, so orderby does
-        /// not affect the order.
+        /// Same sort rule as the expression overload.
         /// </summary>
         public IList<TB_Visitor> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
@@ -166,6 +164,7 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sort = new SortByDocument { { "_id", -1 } };
             if (orderby != null && orderby.Count > 0)
             {
+                sort.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sort.Add(item.Key, item.Value);

@@ -117,14 +117,14 @@ namespace CYVATEC.SesameSpell.DAL
 		/// </summary>
 		public IList<TB_Visitor_Logs> FindAsPage(Expression<Func<TB_Visitor_Logs, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page =0, int itemCount = 0, string[] fields = null)
 		{
-			// The _id key is placed ahead of caller sort keys, so it decides the order and the
-			// caller keys have no effect on it.
+			// Caller keys replace the default _id descending sort.
 			var orderby1 = new SortByDocument 
 		    {
 		        {"_id" , -1}
 		    };
 			if (null != orderby && orderby.Count > 0)
 			{
+				orderby1.Remove("_id");
 				foreach (var item in orderby)
 				{
 					orderby1.Add(item.Key, item.Value);
@@ -146,6 +146,7 @@ namespace CYVATEC.SesameSpell.DAL
 		    };
 			if (null != orderby && orderby.Count > 0)
 			{
+				orderby1.Remove("_id");
 				foreach (var item in orderby)
 				{
 					orderby1.Add(item.Key, item.Value);

@@ -128,13 +128,11 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_YWGCharCount> FindAsPage(Expression<Func<TB_YWGCharCount, bool>> queryExpression, out long recordCount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
 
-            // Unlike FindAsByWhere, _id descending is always added first here, and any caller keys
-            // are appended after it. The sort therefore starts with _id even when an ordering is
-            // supplied.
+            // As in FindAsByWhere, caller keys replace the default _id descending sort.
             var sortby = new SortByDocument();
             sortby.Add("_id", -1); 
             if (orderby != null && orderby.Count>0) {
-                sortby.Remove("Id");
+                sortby.Remove("_id");
                 foreach (var item  in orderby)
                 {
                     sortby.Add(item.Key, item.Value);
@@ -142,7 +140,7 @@ namespace CYVATEC.SesameSpell.DAL
             }
            // recordCount is set by the wrapper. page and itemCount are passed through unchanged,
            // with 0 as their defaults.
-           var l= dal.FindAsPage(queryExpression, out recordCount, sortby, page, itemCount);
+           var l= dal.FindAsPage(queryExpression, out recordCount, sortby, page, itemCount, fields);
             return l;
         }
 
@@ -158,18 +156,18 @@ namespace CYVATEC.SesameSpell.DAL
         public IList<TB_YWGCharCount> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
 
-            // _id descending always leads the sort, and the caller's keys follow in enumeration
-            // order.
+            // Caller keys replace the default _id descending sort, in enumeration order.
             var sortby = new SortByDocument();
             sortby.Add("_id", -1);
             if (orderby != null && orderby.Count > 0)
             {
+                sortby.Remove("_id");
                 foreach (var item in orderby)
                 {
                     sortby.Add(item.Key, item.Value);
                 }
             }
-            var l = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount); 
+            var l = dal.FindAsPage(query, out recordCountcount, sortby, page, itemCount, fields); 
             return l;
         }
 
