@@ -59,6 +59,9 @@ namespace CYVATEC.SesameSpell.Tests
 
             Assert.False(Login(agent.Email, "wrong"));
             Assert.Equal(1, errors);
+            accounts.UpdateDocs(Query.EQ("_id", agent.Id), new UpdateBuilder().Set("OpenId", "openid-" + id));
+            Assert.False(Login("openid-" + id, "wrong"));   // an OpenId names the account; the password is still checked
+            Assert.Equal(2, errors);
             Assert.True(Login(agent.Email, "secret", 2));
             Assert.Equal(id, user.ServerId);
             Assert.Equal((int)EnumConst.UserType.客服用户, user.userType);
@@ -75,6 +78,8 @@ namespace CYVATEC.SesameSpell.Tests
             // One session per account: a second login drops the first one and hands back its connection.
             new ChatBaseBLL().AddService(id, 0).SS.ConnectionId = "conn-1";
             var second = Host.NewRequest();
+            Assert.False(Login(agent.Email, "wrong"));   // a wrong password leaves the old session alone
+            Assert.Equal(agent.Email, SessionHelperBLL.LoginName(first));
             Assert.True(Login(agent.Email, "secret"));
             Assert.Equal("conn-1", connectionId);
             Assert.Equal(-1257986, SessionHelperBLL.UserType(first));

@@ -27,6 +27,10 @@ namespace CYVATEC.SesameSpell.Tests
             Assert.StartsWith(DateTime.Now.ToString("yyMMdd"), o1.OrderNo);
             Assert.Equal(int.Parse(o1.OrderNo.Substring(8)) + 1, int.Parse(o2.OrderNo.Substring(8)));
             Assert.Equal(o2.Id, orders.GetByOrderNo(o2.OrderNo).Id);
+            // Orders made at the same time still get numbers of their own.
+            var together = new TB_Order[8];
+            System.Threading.Tasks.Parallel.For(0, together.Length, i => together[i] = new TB_OrderBLL().Create(new TB_Order { AccountId = owner.Id.ToString(), SetId = setId, CreateDate = DateTime.Now }));
+            Assert.Equal(together.Length, together.Select(o => o.OrderNo).Distinct().Count());
             Assert.Equal(1, orders.Del(o1.Id.ToString()));
             Assert.True(orders.GetByID(o1.Id.ToString()).IsDel);
 
@@ -110,10 +114,18 @@ namespace CYVATEC.SesameSpell.Tests
             Assert.Equal(role.Id.ToString(), user.Per.Single().RoleId);
             SessionHelperBLL.SetLoginInfomation(ctx, null, user);
             Assert.Equal("a" + u, SessionHelperBLL.LoginName(ctx));
+            SessionID_LoginID refused;
+            Assert.False(staffAccounts.Login(out refused, out errors, "a" + u, "bad", "10.0.0.9"));
+            Assert.Equal("a" + u, SessionHelperBLL.LoginName(ctx));   // a wrong password leaves the session alone
 
             long total;
             var staff = new TB_System_StaffBLL().FindAsPage(Query.EQ("JobNumber", "J" + u), out total, null).Single();
             Assert.Equal(new[] { "Manager", "Sales", "Team A" }, new[] { staff.Post, staff.Department[0].One, staff.Department[0].Second });
+            // A sub-department code with no entry keeps its code; a staff with no department keeps none.
+            new TB_System_StaffBLL().Create(new TB_System_Staff { JobNumber = "K" + u, Post = "P" + u, Department = new List<Department> { new Department { One = "D" + u, Second = "X" + u } } });
+            new TB_System_StaffBLL().Create(new TB_System_Staff { JobNumber = "L" + u, Post = "P" + u, Department = new List<Department>() });
+            var others = new TB_System_StaffBLL().FindAsPage(Query.In("JobNumber", new MongoDB.Bson.BsonValue[] { "K" + u, "L" + u }), out total, null);
+            Assert.Equal(new[] { "X" + u }, others.SelectMany(s => s.Department).Select(d => d.Second));
 
             staffAccounts.LogOut("a" + u);
             Assert.Equal(-1257986, SessionHelperBLL.UserType(ctx));

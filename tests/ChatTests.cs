@@ -72,6 +72,10 @@ namespace CYVATEC.SesameSpell.Tests
             TB_ChatHistory stored = new TB_ChatHistoryBLL().GetByID(chat.GetChat(v.GroupId).Id.ToString());
             Assert.Equal(new[] { "visitor:有货吗", "service:Yes" }, stored.Msgs.Select(m => m.Sort + ":" + m.SrcLangTxt));
             Assert.Equal(new[] { agentId }, stored.AccountIds);
+
+            Assert.Null(chat.VisitorSendMessage(Make.Id(), v.GroupId, "在吗", null, Make.Id(), null));   // a visitor nobody knows
+            chat.RemoveChat(v.GroupId);
+            Assert.Null(chat.ServiceSendMessage(agentId, v.GroupId, "Still there?", "en", null, v.CookiesId, out avatar, null));   // the chat has ended
         }
 
         [Fact]
@@ -94,6 +98,7 @@ namespace CYVATEC.SesameSpell.Tests
 
             Message stored = new TB_ChatHistoryBLL().GetByID(chat.GetChat(v.GroupId).Id.ToString()).Msgs.Single(m => m.Id == msg.Id);
             Assert.Equal(better, stored.Matrix.Single(m => m.Language == v.Language).Message);
+            Assert.Equal(0, new TB_ChatHistoryBLL().MonifyMessageTrans(chat.GetChat(v.GroupId).Id.ToString(), better, v.Language, "no-such-message", 0));
             Assert.Single(new TB_TCachesBLL().FindAsByWhere(Query.EQ("Matrix." + v.Language, better), 0));
             TB_Memory memory = new TB_MemoryBLL().FindAsByWhere(Query.And(Query.EQ("Key", company), Query.EQ("Matrix.en", src)), 0).Single();
             Assert.False(memory.Approve);

@@ -27,6 +27,8 @@ namespace CYVATEC.SesameSpell.Tests
             Assert.Equal(new[] { bob.Email }, new TB_AccountBLL().GetFriendList(FriendsOf(friends.GetByAccount(ann.Email))).Select(a => a.Email));
             Assert.True(friends.FriendRemoveGroup(bobId, "Team", ann.Email));
             Assert.Equal(new[] { "Team" }, friends.GetGroupList(ann.Email));
+            Assert.False(friends.FriendGroupRenaming("Nobody", "Empty", ann.Email));   // no friend in it: nothing is written
+            Assert.Equal(new[] { bob.Email }, FriendsOf(friends.GetByAccount(ann.Email)));
 
             var ims = new TB_IMMessageBLL();
             TB_IMMessage sent = ims.Create(new TB_IMMessage { SenderId = annId, RecipientsId = bobId, SrcLangTxt = "hi", Status = 0, OfflineUser = new[] { bobId }, Time = DateTime.Now });
@@ -60,6 +62,12 @@ namespace CYVATEC.SesameSpell.Tests
             Assert.True(friends.RemoveFriend(ann.Email, cat.Email, 1));
             Assert.Empty(FriendsOf(friends.GetByAccount(ann.Email)));
             Assert.Empty(FriendsOf(friends.GetByAccount(cat.Email)));
+            // Both sides asked for, but the friend has no friend list of its own.
+            TB_Account dan = Make.Agent(Make.Id());
+            friends.AddFriend(ann.Id.ToString(), dan.Id.ToString());
+            friends.RemoveDocs(f => f.Account == dan.Email);
+            Assert.True(friends.RemoveFriend(ann.Email, dan.Email, 1));
+            Assert.Empty(FriendsOf(friends.GetByAccount(ann.Email)));
         }
 
         [Fact]

@@ -63,6 +63,7 @@ namespace CYVATEC.SesameSpell.Tests
             string visitorName = v.Visitor;
             var chat = new ChatBaseBLL();
             chat.VisitorSendMessage(v.CookiesId, v.GroupId, "我想退货", null, v.ConnectionId, null);
+            chat.VisitorSendMessage(v.CookiesId, v.GroupId, "<b>急</b><br />谢谢", null, v.ConnectionId, null);
             chat.ServiceSendMessage(agent.Id.ToString(), v.GroupId, "Sure", "en", "好的", v.CookiesId, out avatar, null);
 
             using (var smtp = Host.StartSmtp())
@@ -72,6 +73,7 @@ namespace CYVATEC.SesameSpell.Tests
                 Assert.Equal("li@visitor.test", mail.To);
                 Assert.Equal("Li的对话记录", mail.Subject);
                 Assert.Contains("] " + visitorName + ":我想退货 ", mail.Body);
+                Assert.Contains(":&lt;b&gt;急&lt;/b&gt;<br />谢谢 ", mail.Body);   // the visitor's text, not markup
                 Assert.Contains("] " + agent.SS.UserName + ":Sure (好的)", mail.Body);
             }
             Assert.Equal("Li", new TB_VisitorBLL().GetByCookiesId(v.CookiesId).Visitor);

@@ -48,13 +48,13 @@ namespace CYVATEC.SesameSpell.Tests
             Assert.Equal("Expression: Thanks", English(Ask(phrase)));
             Assert.Equal("Memory: Bye", English(Ask(remembered)));
             Message first = Ask(fresh);
-            // The text goes to the hub, and into the cache, in lower case.
-            Assert.Equal("WCF: [en] " + fresh.ToLower(), English(first));
-            Assert.Single(new TB_TCachesBLL().FindAsByWhere(Query.EQ("Matrix." + lang, fresh.ToLower()), 0));
-            Assert.Equal("Caches: [en] " + fresh.ToLower(), English(Ask(fresh)));
+            // The text goes to the hub, and into the cache, as it was written.
+            Assert.Equal("WCF: [en] " + fresh, English(first));
+            Assert.Single(new TB_TCachesBLL().FindAsByWhere(Query.EQ("Matrix." + lang, fresh), 0));
+            Assert.Equal("Caches: [en] " + fresh, English(Ask(fresh)));
 
             Message stored = new TB_ChatHistoryBLL().GetByID(chat.GetChat(visitor.GroupId).Id.ToString()).Msgs.Single(m => m.Id == first.Id);
-            Assert.Equal("WCF: [en] " + fresh.ToLower(), English(stored));
+            Assert.Equal("WCF: [en] " + fresh, English(stored));
         }
 
         [Fact]
@@ -151,6 +151,8 @@ namespace CYVATEC.SesameSpell.Tests
                     { "en", new TSeg { Txt = "Shipping?", Answer = new List<AnswerItem> { new AnswerItem { Code = "1", Value = "Free shipping" } } } }
                 }
             });
+            // A phrase with no English entry gives no English answer, and the others still come back.
+            phrases.Create(new TB_Expression { AccountId = account, AppKey = company, Identity = "agent", Matrix = new Dictionary<string, TSeg> { { "zh-CN", new TSeg { Txt = question } } } });
             Assert.Equal(new[] { "Free shipping" }, phrases.GetExpression(question, "agent", "zh-CN", "en", false, false, account, company));
             KeyValueObj byType = phrases.GetExpressionByType("zh-CN", "agent", account, company).Single();
             Assert.Equal("运费", byType.Key);

@@ -24,9 +24,9 @@ namespace CYVATEC.SesameSpell.BLL
         protected string IP { get { return HttpContext.Current.Request.UserHostAddress; } }
 
         /// <summary>
-        /// Shared by every thread and request, so the last lookup on any thread overwrites it for
-        /// all.
+        /// One per thread, so a request reads back its own lookup and not another thread's.
         /// </summary>
+        [System.ThreadStatic]
         protected static TB_Language _LanguageInfo = null;
         /// <summary>
         /// 当前多语言

@@ -191,7 +191,7 @@ namespace CYVATEC.SesameSpell.BLL
                     ModifyVisitorLog(visitor.CookiesId, visitor.CurrentCompany, false);
 
                 }
-                ChatBaseDAL.Visitors.Add(visitor);
+                lock (ChatBaseDAL.Visitors) ChatBaseDAL.Visitors.Add(visitor);
                 CreateChat(visitor);
             }
             else
@@ -228,7 +228,7 @@ namespace CYVATEC.SesameSpell.BLL
                 visitor.Status = 0;
                 visitor.ConnectionId = connectionId;
                 visitor.Visits += 1;
-                ChatBaseDAL.Visitors.Add(visitor);
+                lock (ChatBaseDAL.Visitors) ChatBaseDAL.Visitors.Add(visitor);
                 CreateChat(visitor);
             }
             return visitor;
@@ -248,7 +248,7 @@ namespace CYVATEC.SesameSpell.BLL
             chat.CookiesId = visitor.CookiesId;
             chat.VisitorLocation = visitor.Location;
             ChatHistoryManager.Create(chat);
-            ChatBaseDAL.ChatHistorys.Add(chat);
+            lock (ChatBaseDAL.ChatHistorys) ChatBaseDAL.ChatHistorys.Add(chat);
         }
 
         public void ModifyVisitorLog(string CookiesId, string CompanyKey, bool IsFirst)
@@ -322,7 +322,7 @@ namespace CYVATEC.SesameSpell.BLL
         /// </summary>
         public int RemoveChat(string GroupId)
         {
-            return ChatBaseDAL.ChatHistorys.RemoveAll(p => p.GroupId == GroupId);
+            lock (ChatBaseDAL.ChatHistorys) return ChatBaseDAL.ChatHistorys.RemoveAll(p => p.GroupId == GroupId);
         }
 
         /// <summary>
@@ -369,6 +369,8 @@ namespace CYVATEC.SesameSpell.BLL
             var Visitor = dal.GetVisitor(CookiesId);
             if (Visitor == null)
                 Visitor = ReconnectVisitor(connectionId);
+            if (Visitor == null)
+                return null;
 
             TB_ChatHistory chat = ChatBaseDAL.ChatHistorys.Find(p => p.GroupId == group && p.Msgs.Any(i => i.SenderId == CookiesId));
             if (chat == null)
@@ -421,6 +423,8 @@ namespace CYVATEC.SesameSpell.BLL
         public void ServiceAddChat(TB_Account Server, string group)
         {
             TB_ChatHistory chat = ChatBaseDAL.ChatHistorys.Find(p => p.GroupId == group);
+            if (chat == null)
+                return;
             if (chat.AccountIds==null)
             {
                 chat.AccountIds = new string[0];
@@ -530,6 +534,8 @@ namespace CYVATEC.SesameSpell.BLL
             }
             //保存访客聊天记录
             TB_ChatHistory chat = ChatBaseDAL.ChatHistorys.Find(p => p.GroupId == group);
+            if (chat == null)
+                return null;
             if (chat.Msgs == null)
                 chat.Msgs = new System.Collections.Generic.List<Message>();
             chat.Msgs.Add(msg);
@@ -779,9 +785,17 @@ namespace CYVATEC.SesameSpell.BLL
 
         private string IMGRemove(string str)
         {
-            Regex regex = new Regex(@"\[img[^\]]+img]");
-            str = regex.Replace(str.ToLower(), " ");
+            Regex regex = new Regex(@"\[img[^\]]+img]", RegexOptions.IgnoreCase);
+            str = regex.Replace(str, " ");
             return str;
+        }
+
+        /// <summary>
+        /// Chat text as it goes into an HTML mail: encoded, with its line breaks kept.
+        /// </summary>
+        private string HtmlText(string str)
+        {
+            return HttpUtility.HtmlEncode(str).Replace("&lt;br /&gt;", "<br />");
         }
         /// <summary>
         /// 翻译结果保存
@@ -941,7 +955,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public List<TB_Visitor> GetDisconnectVisitor()
         {
-            List<TB_Visitor> list = ChatBaseDAL.Visitors.FindAll(p => p.Status == 3 && p.LeaveTime.AddSeconds(15) <= DateTime.Now);
+            List<TB_Visitor> list;
+            lock (ChatBaseDAL.Visitors) list = ChatBaseDAL.Visitors.FindAll(p => p.Status == 3 && p.LeaveTime.AddSeconds(15) <= DateTime.Now);
             return list;
         }
         public void RemoveVisitor(List<TB_Visitor> list)
@@ -950,8 +965,8 @@ namespace CYVATEC.SesameSpell.BLL
             {
                 //更新访客信息
                 VisitorManager.UpdateDocs(info);
-                ChatBaseDAL.Visitors.Remove(info);
-                ChatBaseDAL.ChatHistorys.RemoveAll(p => p.GroupId == info.GroupId);
+                lock (ChatBaseDAL.Visitors) ChatBaseDAL.Visitors.Remove(info);
+                lock (ChatBaseDAL.ChatHistorys) ChatBaseDAL.ChatHistorys.RemoveAll(p => p.GroupId == info.GroupId);
             }
         }
 
@@ -1072,9 +1087,9 @@ namespace CYVATEC.SesameSpell.BLL
                         foreach (var item in msg.Matrix)
                         {
                             if (item.Language != msg.SrcLangCode)
-                                transText = transText + "(" + item.Message + ")";
+                                transText = transText + "(" + HtmlText(item.Message) + ")";
                         }
-                         strbuilder.Append("<li style='display:block; padding:5px 0;'>[" + msg.Time.ToString("yyyy-MM-dd HH:mm:ss") + "] " + msg.Sender + ":" + msg.SrcLangTxt + " " + transText + "\n\r</li>");
+                         strbuilder.Append("<li style='display:block; padding:5px 0;'>[" + msg.Time.ToString("yyyy-MM-dd HH:mm:ss") + "] " + HtmlText(msg.Sender) + ":" + HtmlText(msg.SrcLangTxt) + " " + transText + "\n\r</li>");
                     }
                 }
             }

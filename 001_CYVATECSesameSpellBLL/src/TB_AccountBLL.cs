@@ -413,17 +413,21 @@ namespace CYVATEC.SesameSpell.BLL
             }
             else
             {
-                LoginInfo = loginList.Find(p => p.LoginName == user.Email);
-
-                if (LoginInfo == null)
+                lock (loginList)
                 {
-                    LoginInfo = new LoginLog();
-                    LoginInfo.LoginName = user.Email;
-                    LoginInfo.LastFailLoginDate = DateTime.Now;
-                    loginList.Add(LoginInfo);
+                    LoginInfo = loginList.Find(p => p.LoginName == user.Email);
+
+                    if (LoginInfo == null)
+                    {
+                        LoginInfo = new LoginLog();
+                        LoginInfo.LoginName = user.Email;
+                        LoginInfo.LastFailLoginDate = DateTime.Now;
+                        loginList.Add(LoginInfo);
+                    }
                 }
                 // 判断账号是否已登录
-                bool IsExists = SessionHelperBLL.ExistsByAccountId(user.Id.ToString());
+                // Only a login that will succeed ends the old session.
+                bool IsExists = user.Pw == Security.DESEncrypt(pwd) && user.SS.IsUsed && SessionHelperBLL.ExistsByAccountId(user.Id.ToString());
                 if (IsExists)
                 {
                     // 获取Service
@@ -437,9 +441,9 @@ namespace CYVATEC.SesameSpell.BLL
                     SessionHelperBLL.LogOut(user.Id.ToString());
                 }
 
-                if ((user.Pw == Security.DESEncrypt(pwd) || loginName == user.OpenId) && user.SS.IsUsed)
+                if (user.Pw == Security.DESEncrypt(pwd) && user.SS.IsUsed)
                 {
-                    loginList.Remove(loginList.Find(p => p.LoginName == user.Email));
+                    lock (loginList) loginList.Remove(loginList.Find(p => p.LoginName == user.Email));
                     loginuser.ServerId = user.Id.ToString();
                     loginuser.userType = (int)EnumConst.UserType.客服用户;
 
@@ -470,18 +474,21 @@ namespace CYVATEC.SesameSpell.BLL
                 }
                 else
                 {
-                    if (LoginInfo.LastFailLoginDate.AddMinutes(5) < DateTime.Now)
+                    lock (LoginInfo)
                     {
-                        LoginInfo.HasFailLoginNums = 1;
-                        LoginInfo.LastFailLoginDate = DateTime.Now;
-                    }
-                    else
-                    {
-                        LoginInfo.HasFailLoginNums = LoginInfo.HasFailLoginNums + 1;
-                    }
-                    LoginInfo.LastFailLoginIP = IP;
+                        if (LoginInfo.LastFailLoginDate.AddMinutes(5) < DateTime.Now)
+                        {
+                            LoginInfo.HasFailLoginNums = 1;
+                            LoginInfo.LastFailLoginDate = DateTime.Now;
+                        }
+                        else
+                        {
+                            LoginInfo.HasFailLoginNums = LoginInfo.HasFailLoginNums + 1;
+                        }
+                        LoginInfo.LastFailLoginIP = IP;
 
-                    errorNum = LoginInfo.HasFailLoginNums;
+                        errorNum = LoginInfo.HasFailLoginNums;
+                    }
                     return false;
                 }
             }

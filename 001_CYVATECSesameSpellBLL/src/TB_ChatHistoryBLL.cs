@@ -112,9 +112,9 @@ namespace CYVATEC.SesameSpell.BLL
             // from an update count.
             if (chat == null) return -1;
 
-            // If no message has this id, Find returns null and IndexOf gives -1, so the path
-            // becomes "Msgs.-1..."; check msg before building the path.
+            // If no message has this id, nothing is updated and 0 comes back.
             var msg = chat.Msgs.Find(p => p.Id == MsgId);
+            if (msg == null) return result;
             int msgIndex = chat.Msgs.IndexOf(msg);
 
             // ObjectId.Parse throws on a string that is not a 24-digit hex id; GetByID above has

@@ -175,9 +175,9 @@ namespace CYVATEC.SesameSpell.BLL
                 List<string> list4=null;
                 foreach (var type in list1)
                 {
-                    // Phrases with no entry for this language are skipped here instead of throwing
-                    // on the dictionary lookup.
-                    list3=reuslt.FindAll(p => p.Type.ContainsKey(lang) && p.Type[lang] == type);
+                    // Phrases with no category, or none for this language, are skipped here instead
+                    // of throwing on the dictionary lookup.
+                    list3=reuslt.FindAll(p => p.Type != null && p.Type.ContainsKey(lang) && p.Type[lang] == type);
                     if (list3 != null && list3.Count > 0)
                     {
                         list4 = new List<string>();
@@ -274,14 +274,15 @@ namespace CYVATEC.SesameSpell.BLL
                 query2 = MongoDB.Driver.Builders.Query.EQ("Matrix." + lang + ".Txt", Problem);
                 query4 = MongoDB.Driver.Builders.Query.And(query, query2, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
                 // Limit 0 means no cap in exact mode. Answers are read in AnswerLang, which can
-                // differ from the question's language, and a missing AnswerLang entry throws.
+                // differ from the question's language; a phrase with no AnswerLang answers adds none.
                 result = dal.FindAsByWhere(query4, 0, sort);
                 if (result != null && result.Count > 0)
                 {
                     foreach (var p in result)
                     {
-                        foreach (var pp in p.Matrix[AnswerLang].Answer)
-                            answers.Add(pp.Value);
+                        if (p.Matrix.ContainsKey(AnswerLang) && p.Matrix[AnswerLang].Answer != null)
+                            foreach (var pp in p.Matrix[AnswerLang].Answer)
+                                answers.Add(pp.Value);
                     }
                 }
             }

@@ -201,6 +201,9 @@ namespace CYVATEC.SesameSpell.BLL
 				update = new UpdateBuilder();
 				query = MongoDB.Driver.Builders.Query.EQ("Account", Friend);
 				f = dal.GetByAccount(Friend);
+				// A friend with no friend document has no side to remove.
+				if (f == null)
+					return true;
 				intk = f.Friends.Find(p => p.Friend == Account);
 				update.PullWrapped("Friends", intk);
 				count = dal.Update(query, update);
@@ -256,10 +259,10 @@ namespace CYVATEC.SesameSpell.BLL
 			TB_Friend friend = dal.GetByAccount(Account);
 			IMongoQuery query = MongoDB.Driver.Builders.Query.EQ("Account", Account);
 			var update = new UpdateBuilder();
+			int index = -1;
 			if (friend != null)
 			{
 				List<Friends> FriendsList = new List<Friends>();
-				int index = -1;
 				// An empty old name stands for the default group, so friends with a null or empty
 				// GroupName are renamed too.
 				if (string.IsNullOrEmpty(oldval))
@@ -284,8 +287,8 @@ namespace CYVATEC.SesameSpell.BLL
 				}
 			}
 			// When the account has no document or no friend matches, the update holds no
-			// operations and is still sent.
-			long count = dal.Update(query, update);
+			// operations and is not sent, as an empty update would replace the document.
+			long count = index >= 0 ? dal.Update(query, update) : 0;
 			if (count > 0)
 				return true;
 			else

@@ -17,6 +17,8 @@ namespace CYVATEC.SesameSpell.BLL
     {
         //数据层
         private TB_OrderDAL dal = new TB_OrderDAL();
+        // Numbering and saving run one order at a time, so two orders never get the same number.
+        private static readonly object OrderNoLock = new object();
 
         /// <summary>
         /// 保存数据 
@@ -27,10 +29,13 @@ namespace CYVATEC.SesameSpell.BLL
         {
             // The order number is set here, before the save. Any OrderNo the caller put on the
             // model is overwritten.
-            model.OrderNo = GetOrderID();
-            // The model the DAL returns replaces the one passed in, so callers should use the
-            // return value.
-            model = dal.Create(model);
+            lock (OrderNoLock)
+            {
+                model.OrderNo = GetOrderID();
+                // The model the DAL returns replaces the one passed in, so callers should use the
+                // return value.
+                model = dal.Create(model);
+            }
 
             return model;
         }
@@ -206,13 +211,13 @@ namespace CYVATEC.SesameSpell.BLL
             string strNum = "";
 
             Dictionary<string, int> orderby = new Dictionary<string, int>();
-            orderby.Add("CreateDate", -1);
+            orderby.Add("OrderNo", -1);
             IMongoQuery query = Query.Null;
             // The window is today's local midnight (inclusive) to tomorrow's midnight (exclusive).
             // The counter therefore runs across hours and restarts each day.
             query = Query.And(Query.LT("CreateDate", DateTime.Now.Date.AddDays(1)), Query.GTE("CreateDate", DateTime.Now.Date));
-            // Sorting by CreateDate descending with a limit of 1 picks the newest order created
-            // today.
+            // Sorting by OrderNo descending with a limit of 1 picks today's highest number, even
+            // when orders made at the same time were saved out of CreateDate order.
             IList<TB_Order> models = dal.FindAsByWhere(query, 1, orderby);
 
             if (models != null && models.Count > 0)

@@ -165,15 +165,19 @@ namespace CYVATEC.SesameSpell.BLL
             else
             {
 
-                loginobj = loginList.Find(p => p.LoginName == user.Account);
-                if (loginobj == null)
+                lock (loginList)
                 {
-                    loginobj = new LoginLog();
-                    loginobj.LoginName = user.Account;
-                    loginobj.LastFailLoginDate = DateTime.Now;
-                    loginList.Add(loginobj);
+                    loginobj = loginList.Find(p => p.LoginName == user.Account);
+                    if (loginobj == null)
+                    {
+                        loginobj = new LoginLog();
+                        loginobj.LoginName = user.Account;
+                        loginobj.LastFailLoginDate = DateTime.Now;
+                        loginList.Add(loginobj);
+                    }
                 }
-                bool isloging = SessionHelperBLL.ExistsByAccountId(user.Id.ToString());
+                // Only the right password ends the session of a user who is logged in.
+                bool isloging = user.Password == Library.Security.DESEncrypt(pwd) && SessionHelperBLL.ExistsByAccountId(user.Id.ToString());
                 if (isloging)
                 {
                     LogOut(user.Account);
@@ -194,7 +198,7 @@ namespace CYVATEC.SesameSpell.BLL
                     if (resulte == null)
                         return false;
                     loginuser.Per = resulte.ToList();
-                    loginList.Remove(loginList.Find(p => p.LoginName == user.Account));
+                    lock (loginList) loginList.Remove(loginList.Find(p => p.LoginName == user.Account));
                     loginuser.ServerId = user.Id.ToString();
                     loginuser.userType = 100;
                     loginuser.userName = staffinfo.Name;
@@ -209,17 +213,20 @@ namespace CYVATEC.SesameSpell.BLL
                 }
                 else
                 {
-                    if (loginobj.LastFailLoginDate.AddMinutes(5)<DateTime.Now)
+                    lock (loginobj)
                     {
-                        loginobj.HasFailLoginNums = 1;
-                        loginobj.LastFailLoginDate = DateTime.Now;
+                        if (loginobj.LastFailLoginDate.AddMinutes(5)<DateTime.Now)
+                        {
+                            loginobj.HasFailLoginNums = 1;
+                            loginobj.LastFailLoginDate = DateTime.Now;
+                        }
+                        else
+                        {
+                            loginobj.HasFailLoginNums = loginobj.HasFailLoginNums + 1;
+                        } 
+                        loginobj.LastFailLoginIP = IP;
+                        errorNum = loginobj.HasFailLoginNums;
                     }
-                    else
-                    {
-                        loginobj.HasFailLoginNums = loginobj.HasFailLoginNums + 1;
-                    } 
-                    loginobj.LastFailLoginIP = IP;
-                    errorNum = loginobj.HasFailLoginNums;
                     return false;
                 }
             }

@@ -144,9 +144,8 @@ namespace CYVATEC.SesameSpell.BLL
                 if (tbPosition != null)
                     item.Post = tbPosition.PositionName;
 
-				// Only the first department entry is translated, and a non-null but empty
-				// Department list makes [0] throw.
-				if(item.Department!=null)
+				// Only the first department entry is translated.
+				if(item.Department!=null && item.Department.Count>0)
 				{
 					tbdepart=bllDepart.GetByCode(item.Department[0].One);
 					if(tbdepart!=null)
@@ -154,9 +153,10 @@ namespace CYVATEC.SesameSpell.BLL
 						// One is replaced with the name here, before Second is looked up by code,
 						// so the lookup on the next line must use Second and not One.
 						item.Department[0].One=tbdepart.DepName;
-						// Find returns null when no sub-item has this code, and reading .Name on
-						// that null throws, which also happens when Sub is null.
-						item.Department[0].Second = tbdepart.Sub.Find(p => p.Code == item.Department[0].Second).Name;
+						// When no sub-item has this code, or there is no Sub list, Second keeps its code.
+						var sub = tbdepart.Sub == null ? null : tbdepart.Sub.Find(p => p.Code == item.Department[0].Second);
+						if (sub != null)
+							item.Department[0].Second = sub.Name;
 					}
 				}
             }
