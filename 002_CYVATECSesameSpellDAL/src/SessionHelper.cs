@@ -15,23 +15,28 @@ namespace CYVATEC.SesameSpell.DAL
         private static DateTime lastCheck_SessionID_LoginID = DateTime.Now;
         public bool Contains(string sessionID)
         {
-            return list_SessionID.Exists(p => p.SessionId == sessionID);
+            lock (list_SessionID)
+                return list_SessionID.Exists(p => p.SessionId == sessionID);
         }
 
         public bool ExistsByAccountId(string Id)
         {
-            return list_SessionID.Exists(p => p.ServerId == Id);
+            lock (list_SessionID)
+                return list_SessionID.Exists(p => p.ServerId == Id);
         }
 
 
         public SessionID_LoginID GetById(string Id)
         {
-            if (ExistsByAccountId(Id))
+            lock (list_SessionID)
             {
-                return list_SessionID.Find(p => p.ServerId == Id);
+                if (ExistsByAccountId(Id))
+                {
+                    return list_SessionID.Find(p => p.ServerId == Id);
+                }
+                else
+                    return null;
             }
-            else
-                return null;
         }
 
         /// <summary>
@@ -39,9 +44,12 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public bool LogOut(string sessionID)
         {
-            if (Contains(sessionID))
+            lock (list_SessionID)
             {
-                list_SessionID.RemoveAll(p => p.SessionId == sessionID);
+                if (Contains(sessionID))
+                {
+                    list_SessionID.RemoveAll(p => p.SessionId == sessionID);
+                }
             }
             return true;
         }
@@ -50,20 +58,23 @@ namespace CYVATEC.SesameSpell.DAL
         {
             // A session id already in the list keeps its existing entry, token and login time; the
             // call still returns true.
-            if (Contains(sessionID)) { /*不允许同用户登陆两次*/ }
-            else
+            lock (list_SessionID)
             {
+                if (Contains(sessionID)) { /*不允许同用户登陆两次*/ }
+                else
+                {
 
-                // The caller's object itself is stored and modified, so the caller sees the new
-                // token and login time.
-                SessionID_LoginID session_login = loginuser;
-                session_login.loginDateTime = DateTime.Now;
-                // The token is a new upper-case GUID on every login, independent of the session
-                // id.
-                session_login.token = getGuidString();
-                session_login.SessionId = sessionID;
-                list_SessionID.Add(session_login);
-                Clear();
+                    // The caller's object itself is stored and modified, so the caller sees the new
+                    // token and login time.
+                    SessionID_LoginID session_login = loginuser;
+                    session_login.loginDateTime = DateTime.Now;
+                    // The token is a new upper-case GUID on every login, independent of the session
+                    // id.
+                    session_login.token = getGuidString();
+                    session_login.SessionId = sessionID;
+                    list_SessionID.Add(session_login);
+                    Clear();
+                }
             }
             return true;
         }
@@ -94,11 +105,14 @@ namespace CYVATEC.SesameSpell.DAL
         public SessionID_LoginID GetSessionLogin(string sessionID)
         {
             SessionID_LoginID sessionlogin;
-            if (Contains(sessionID))
+            lock (list_SessionID)
             {
-                sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
-                if (sessionlogin.loginDateTime.AddHours(48) > DateTime.Now)
-                    return sessionlogin;
+                if (Contains(sessionID))
+                {
+                    sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
+                    if (sessionlogin.loginDateTime.AddHours(48) > DateTime.Now)
+                        return sessionlogin;
+                }
             }
             // An expired or unknown session yields a placeholder rather than null, so callers must
             // check fields like status or SessionId instead of testing for null. Its loginDateTime
@@ -128,61 +142,76 @@ namespace CYVATEC.SesameSpell.DAL
         public int GetUserType(string sessionID)
         {
             SessionID_LoginID sessionlogin;
-            if (Contains(sessionID))
+            lock (list_SessionID)
             {
-                sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
-                if (sessionlogin.loginDateTime.AddHours(48) > DateTime.Now)
+                if (Contains(sessionID))
                 {
-                    return sessionlogin.userType;
+                    sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
+                    if (sessionlogin.loginDateTime.AddHours(48) > DateTime.Now)
+                    {
+                        return sessionlogin.userType;
+                    }
+                    else
+                    {
+                        return -1257986;
+                    }
                 }
                 else
                 {
                     return -1257986;
                 }
             }
-            else
-            {
-                return -1257986;
-            }
         }
         public void ChangeStatus(string sessionID, int status)
         {
             SessionID_LoginID sessionlogin;
-            if (Contains(sessionID))
+            lock (list_SessionID)
             {
-                sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
-                sessionlogin.status = status;
+                if (Contains(sessionID))
+                {
+                    sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
+                    sessionlogin.status = status;
+                }
             }
         }
         public void ChangeSSInfo(string sessionID, SSInfo ss)//,登陆后，修改ss中的信息
         {
             SessionID_LoginID sessionlogin;
-            if (Contains(sessionID))
+            lock (list_SessionID)
             {
-                sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
-                sessionlogin.SS = ss;
+                if (Contains(sessionID))
+                {
+                    sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
+                    sessionlogin.SS = ss;
+                }
             }
         }
         public void ChangeAccountLanguage(string sessionID, string[] language)
         {
             SessionID_LoginID sessionlogin;
-            if (Contains(sessionID))
+            lock (list_SessionID)
             {
-                sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
-                // Throws if the stored session has no SS or Config.
-                sessionlogin.SS.Config.Language = language;
+                if (Contains(sessionID))
+                {
+                    sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
+                    // Throws if the stored session has no SS or Config.
+                    sessionlogin.SS.Config.Language = language;
+                }
             }
         }
         public void ChangeExpiry(string Key, DateTime Expiry)
         {
             // Matches every session whose SS.BelongKeys contains the key, so several sessions can
             // get the new expiry at once; an entry with SS or BelongKeys null throws here.
-            var sessionlogin = list_SessionID.FindAll(p => p.SS.BelongKeys.Contains(Key));
-
-            foreach (var session in sessionlogin)
+            lock (list_SessionID)
             {
-                session.SS.AccountInfo.Expiry = Expiry;
-                session.Expiry = Expiry;
+                var sessionlogin = list_SessionID.FindAll(p => p.SS.BelongKeys.Contains(Key));
+
+                foreach (var session in sessionlogin)
+                {
+                    session.SS.AccountInfo.Expiry = Expiry;
+                    session.Expiry = Expiry;
+                }
             }
         }
 
@@ -191,11 +220,14 @@ namespace CYVATEC.SesameSpell.DAL
         /// </summary>
         public SessionID_LoginID GetTokenLogin(string tokenValue)
         {
-            var sessionlogin = list_SessionID.Find(p => p.token == tokenValue);
-            if (sessionlogin != null)
+            lock (list_SessionID)
             {
-                if (sessionlogin.loginDateTime.AddHours(48) > DateTime.Now)
-                    return sessionlogin;
+                var sessionlogin = list_SessionID.Find(p => p.token == tokenValue);
+                if (sessionlogin != null)
+                {
+                    if (sessionlogin.loginDateTime.AddHours(48) > DateTime.Now)
+                        return sessionlogin;
+                }
             }
             return new SessionID_LoginID
             {
@@ -216,10 +248,13 @@ namespace CYVATEC.SesameSpell.DAL
 
         public SessionID_LoginID ClearToken(string tokenValue)
         {
-            var sessionlogin = list_SessionID.Find(p => p.token == tokenValue);
-            if (sessionlogin != null)
+            lock (list_SessionID)
             {
-                list_SessionID.Remove(sessionlogin);
+                var sessionlogin = list_SessionID.Find(p => p.token == tokenValue);
+                if (sessionlogin != null)
+                {
+                    list_SessionID.Remove(sessionlogin);
+                }
             }
             // Always returns the placeholder, even when a session was removed, so the result does
             // not tell whether the token was found.
@@ -241,21 +276,24 @@ namespace CYVATEC.SesameSpell.DAL
         public string GetLoginName(string sessionID)
         {
             SessionID_LoginID sessionlogin;
-            if (Contains(sessionID))
+            lock (list_SessionID)
             {
-                sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
-                if (sessionlogin.loginDateTime.AddHours(48) > DateTime.Now)
+                if (Contains(sessionID))
                 {
-                    return sessionlogin.loginName;
+                    sessionlogin = list_SessionID.Find(p => p.SessionId == sessionID);
+                    if (sessionlogin.loginDateTime.AddHours(48) > DateTime.Now)
+                    {
+                        return sessionlogin.loginName;
+                    }
+                    else
+                    {
+                        return "";
+                    }
                 }
                 else
                 {
                     return "";
                 }
-            }
-            else
-            {
-                return "";
             }
         }
         private string getGuidString()
