@@ -122,6 +122,8 @@ namespace CYVATEC.SesameSpell.Tests
             caches.MonifyCachesTrans(src, "zh-CN", "Cost " + tag, "en", key);
             Assert.Equal(1, caches.MonifyCachesTrans("Price " + tag, "en", "Cost " + tag));
             Assert.Equal("Price " + tag, caches.FindAsByWhere(Query.EQ("Key", key), 0).Single().Matrix["en"]);
+            Assert.Equal(0, caches.UpdateDocs(c => c.Key == key, new TB_TCaches { Key = key }));   // no Matrix: nothing to write
+            Assert.Equal("Price " + tag, caches.FindAsByWhere(Query.EQ("Key", key), 0).Single().Matrix["en"]);
 
             Assert.Equal(1, new Eng_mtcacheBLL().MonifyCachesTrans(src, "zh-CN", "Price", "en"));
             IMongoQuery stored = Query.EQ("Matrix.zh-CN.Text", src);

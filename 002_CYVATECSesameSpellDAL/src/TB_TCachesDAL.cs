@@ -149,9 +149,11 @@ namespace CYVATEC.SesameSpell.DAL
             // Only Matrix is written; every other property of model is ignored.
             var builder = new UpdateBuilder();
 
-            // When Matrix is null, no Set is added, so the builder holds no field changes.
+            // A null Matrix leaves nothing to write, so nothing is sent and 0 is returned.
             if (model.Matrix != null)
                 builder.SetWrapped("Matrix", model.Matrix);
+            else
+                return 0;
           
             long aa = dal.UpdateDocs(queryExpression, builder);
             return aa;
