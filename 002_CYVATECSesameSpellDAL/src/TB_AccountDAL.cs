@@ -223,9 +223,8 @@ namespace CYVATEC.SesameSpell.DAL
             if (model.IDNo != null) update.Set("IDNo", model.IDNo);
             if (model.OpenId != null) update.Set("OpenId", model.OpenId);
             if (model.Gid != null) update.Set("Gid", model.Gid);
-            // CreatDate is written unconditionally, so an unset model value replaces the stored
-            // creation date.
-            update.Set("CreatDate", model.CreatDate);
+            // CreatDate is written only when set; the DateTime default keeps the stored date.
+            if (model.CreatDate != default(DateTime)) update.Set("CreatDate", model.CreatDate);
 
             long result = dal.UpdateDocs(queryExpression, update);
             return result;

@@ -215,9 +215,10 @@ namespace CYVATEC.SesameSpell.DAL
                 list.Set("CreateUser", model.CreateUser);
             if (model.GroupUser != null)
                 list.SetWrapped<string[]>("GroupUser", model.GroupUser);
-            // CreateDate is written on every call, so a model with an unset date overwrites the
-            // stored date with the DateTime default.
-            list.Set("CreateDate", model.CreateDate);
+            // CreateDate is written only when set; a model left at the DateTime default keeps the
+            // stored date.
+            if (model.CreateDate != default(DateTime))
+                list.Set("CreateDate", model.CreateDate);
             //更新所有的文档  
             long q = dal.UpdateDocs(queryExpression, list);
             return q;

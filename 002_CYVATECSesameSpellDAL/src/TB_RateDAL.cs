@@ -234,9 +234,8 @@ namespace CYVATEC.SesameSpell.DAL
             UpdateBuilder update = new UpdateBuilder();
             // Code and Name are written only when non-null; a null keeps the stored value.
             if (model.Code != null) update.Set("Code", model.Code);
-            // Sesame is always written, so leaving it unset on the model writes its default value
-            // to every matched document.
-            update.Set("Sesame", model.Sesame);
+            // Sesame is written only when non-zero, so leaving it unset keeps the stored value.
+            if (model.Sesame != 0) update.Set("Sesame", model.Sesame);
             if (model.Name != null) update.Set("Name", model.Name);
 
             // The same $set is applied to all documents that match the filter.

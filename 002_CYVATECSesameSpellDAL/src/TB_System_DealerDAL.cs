@@ -246,10 +246,8 @@ namespace CYVATEC.SesameSpell.DAL
             if (model.Address != null) update.Set("Address", model.Address);
             if (model.Contacter != null) update.Set("Contacter", model.Contacter);
             if (model.CreateAdmin != null) update.Set("CreateAdmin", model.CreateAdmin);
-            // CreateDate is set even when the caller never assigned it, so every partial update
-            // also overwrites CreateDate with whatever the model holds, including its default
-            // value.
-            update.Set("CreateDate", model.CreateDate);
+            // CreateDate is written only when the caller assigned it (not the DateTime default).
+            if (model.CreateDate != default(DateTime)) update.Set("CreateDate", model.CreateDate);
             if (model.Email != null) update.Set("Email", model.Email);
             // Only a null check on Prov itself; when Prov is present, all three sub-fields are
             // written, so a null City or Area inside it overwrites the stored value with null.
