@@ -120,6 +120,38 @@ namespace CYVATEC.SesameSpell.Tests
         }
 
         [Fact]
+        public void J17_master_data_saves_replace_lists_or_conditions_match_any_and_an_area_save_keeps_to_its_record()
+        {
+            string u = Make.Id();
+            var departments = new TB_System_DepartmentBLL();
+            var dep = departments.Create(new TB_System_Department { DepCode = "D" + u, Sub = new List<Sub_sector> { new Sub_sector { Code = "S" + u, Name = "Team A" } } });
+            dep.Sub.Add(new Sub_sector { Code = "T" + u, Name = "Team B" });
+            departments.UpdateDocs(dep);
+            Assert.Equal(new[] { "Team A", "Team B" }, departments.GetByID(dep.Id.ToString()).Sub.Select(s => s.Name));
+
+            var menus = new TB_System_MenuBLL();
+            var menu = menus.Create(new TB_System_Menu { Code = "M" + u, Fun = new List<System_Function> { new System_Function() }, ChildMenu = new List<System_Menu> { new System_Menu() } });
+            menu.Fun.Add(new System_Function());
+            menus.UpdateDocs(menu);
+            var savedMenu = menus.GetByID(menu.Id.ToString());
+            Assert.Equal(new[] { 2, 1 }, new[] { savedMenu.Fun.Count, savedMenu.ChildMenu.Count });
+
+            var positions = new TB_System_PositionBLL();
+            positions.Create(new TB_System_Position { PositionCode = "C" + u, PositionName = "Clerk" });
+            var sales = positions.Create(new TB_System_Position { PositionCode = "S" + u, PositionName = "Sales" });
+            var either = new List<MongoDBQuery> { new MongoDBQuery { Fields = "PositionCode", Operate = "=", Vlaue = "C" + u, Requirement = "or" }, new MongoDBQuery { Fields = "PositionCode", Operate = "=", Vlaue = "S" + u, Requirement = "or" } };
+            Assert.Equal(2, positions.Update(either, new List<MongoDBUpdate> { new MongoDBUpdate { Fields = "PositionName", Value = "Staff" } }));
+            Assert.Equal("Staff", positions.GetByID(sales.Id.ToString()).PositionName);
+
+            var areas = new TB_System_ProvCityAreaBLL();
+            var here = areas.Create(new TB_System_ProvCityArea { Prov = "Jiangsu", City = "Nanjing", Area = "Gulou " + u });
+            var there = areas.Create(new TB_System_ProvCityArea { Prov = "Fujian", City = "Fuzhou", Area = "Gulou " + u });
+            here.City = "Xuzhou";
+            Assert.Equal(1, areas.UpdateDocs(here));
+            Assert.Equal("Fuzhou", areas.GetByID(there.Id.ToString()).City);
+        }
+
+        [Fact]
         public void J18_language_news_feedback_widget_config_and_newest_bao_config()
         {
             Host.NewRequest(culture: "mt-MT");

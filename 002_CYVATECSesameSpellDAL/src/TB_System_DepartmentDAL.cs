@@ -260,10 +260,9 @@ namespace CYVATEC.SesameSpell.DAL
                 update.Set("DepName", model.DepName);
             if (!string.IsNullOrEmpty(model.DepCode))
                 update.Set("DepCode", model.DepCode);
-            // Sub entries are appended to the stored array rather than replacing it, so calling
-            // this twice with the same model adds the sub-sectors twice.
+            // Sub replaces the stored array with the model's list.
             if (model.Sub != null)
-                update.PushEachWrapped<Sub_sector>("Sub", model.Sub.ToArray());
+                update.SetWrapped<List<Sub_sector>>("Sub", model.Sub);
             long result = dal.UpdateDocs(queryExpression, update);
             return result;
         }

@@ -249,13 +249,12 @@ namespace CYVATEC.SesameSpell.DAL
 			}
 			if (model.Fun != null)//功能
 			{
-				// These two calls append to the stored arrays rather than replacing them, so
-				// repeating the call adds the same items again.
-				builder.PushEachWrapped("Fun", model.Fun.ToArray<System_Function>());
+				// These two replace the stored arrays with the model's lists.
+				builder.SetWrapped("Fun", model.Fun);
 			}
 			if (model.ChildMenu != null)//子菜单
 			{
-				builder.PushEachWrapped("ChildMenu", model.ChildMenu.ToArray<System_Menu>());
+				builder.SetWrapped("ChildMenu", model.ChildMenu);
 			}
 
 			var o = dal.UpdateDocs(queryExpression, builder);

@@ -251,9 +251,8 @@ namespace CYVATEC.SesameSpell.DAL
             }
             else if (lstQ.Count <= 0 && lstN.Count > 0)
             {
-                // With only non-"and" conditions, they are still joined with And, so all of them
-                // must match; the Or grouping applies only alongside at least one "and" condition.
-                query = Query.And(lstN);
+                // With only non-"and" conditions, any one of them must match.
+                query = Query.Or(lstN);
             }
             UpdateBuilder update = new UpdateBuilder();
 

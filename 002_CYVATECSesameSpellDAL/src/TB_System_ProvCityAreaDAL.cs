@@ -237,9 +237,10 @@ namespace CYVATEC.SesameSpell.DAL
 		/// <param name="model">更新数据实体</param>
 		public long UpdateDocs(TB_System_ProvCityArea model)
 		{
-            // Matches on Area rather than Id, so every document with the same Area name is
-            // updated. Area itself is rewritten with the same value.
-            var o = UpdateDocs(p => p.Area == model.Area, model);
+            // Matches on Id; only a model without Id (the BLL's by-Area overload) matches on Area,
+            // and then every document with the same Area name is updated.
+            var o = model.Id == ObjectId.Empty ? UpdateDocs(p => p.Area == model.Area, model)
+                : UpdateDocs(p => p.Id == model.Id, model);
 			return o;
 		}
 		/// <summary>
