@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using CYVATEC.SesameSpell.BLL;
@@ -78,8 +79,42 @@ namespace CYVATEC.SesameSpell.Tests
         }
 
         [Fact]
-        public void Json_id_given_as_the_text_of_its_parts_reads_back_as_that_ObjectId()
+        public void Partial_updates_keep_the_dates_and_rate_that_the_model_leaves_unset()
         {
+            var made = new DateTime(2020, 1, 2, 3, 4, 5);
+            var account = accounts.Create(new TB_Account { Email = Make.Id() + "@example.com", CreatDate = made });
+            Assert.Equal(1, accounts.UpdateDocs(account.Id.ToString(), new TB_Account { FirstName = "Ann" }));
+            Assert.Equal(made, accounts.GetByID(account.Id.ToString()).CreatDate.ToLocalTime());
+
+            var groups = new TB_IMChatGroupBLL();
+            var group = groups.Create(new TB_IMChatGroup { GroupName = "sales", CreateDate = made });
+            Assert.Equal(1, groups.UpdateDocs(new TB_IMChatGroup { Id = group.Id, GroupName = "support" }));
+            Assert.Equal(made, groups.GetByID(group.Id.ToString()).CreateDate.ToLocalTime());
+
+            var dealers = new TB_System_DealerBLL();
+            var dealer = dealers.Create(new TB_System_Dealer { Name = "Shop", CreateDate = made });
+            Assert.Equal(1, dealers.UpdateDocs(dealer.Id.ToString(), new TB_System_Dealer { Mobile = "13800000000" }));
+            Assert.Equal(made, dealers.GetByID(dealer.Id.ToString()).CreateDate.ToLocalTime());
+
+            var rates = new TB_RateBLL();
+            var rate = rates.Create(new TB_Rate { Code = "R" + Make.Id(), Name = "chat", Sesame = 5 });
+            Assert.Equal(1, rates.UpdateDocs(new TB_Rate { Id = rate.Id, Name = "chat message" }));
+            Assert.Equal(5, rates.GetByID(rate.Id.ToString()).Sesame);
+        }
+
+        [Fact]
+        public void An_empty_condition_list_matches_every_document()
+        {
+            var news = new TB_SesameDynamicBLL();
+            var made = news.Create(new TB_SesameDynamic { Title = Make.Id() });
+            Assert.Contains(made.Id, news.FindAsByWhere(MongoDBQuery.MongoDBQueryData(new List<MongoDBQuery>()), 0).Select(n => n.Id));
+        }
+
+        [Fact]
+        public void Json_id_reads_back_from_the_string_it_is_written_as_and_from_the_text_of_its_parts()
+        {
+            var written = new TB_Customer { Id = MongoDB.Bson.ObjectId.GenerateNewId() };
+            Assert.Equal(written.Id, Newtonsoft.Json.JsonConvert.DeserializeObject<TB_Customer>(Newtonsoft.Json.JsonConvert.SerializeObject(written)).Id);
             var customer = Newtonsoft.Json.JsonConvert.DeserializeObject<TB_Customer>(
                 "{Id: '{_timestamp: 1700000000, _machine: 1, _pid: 2, _increment: 3}'}");
             Assert.Equal(1700000000, customer.Id.Timestamp);

@@ -142,7 +142,7 @@ namespace CYVATEC.SesameSpell.Entity
 
             }
             // The result is all AND conditions plus at least one OR condition. For example, "a
-            // and, b or, c or" gives a AND (b OR c).
+            // and, b or, c or" gives a AND (b OR c). No condition at all gives Query.Null (all).
             if (andList.Count > 0 && orList.Count > 0)
                 querys = Query.And(
                     new IMongoQuery[]
@@ -153,7 +153,7 @@ namespace CYVATEC.SesameSpell.Entity
                     );
             else if (andList.Count > 0 && orList.Count <= 0)
                 querys = Query.And(andList);
-            else
+            else if (orList.Count > 0)
                 querys = Query.Or(orList);
             return querys;
         }

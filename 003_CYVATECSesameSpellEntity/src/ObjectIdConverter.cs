@@ -21,6 +21,9 @@ namespace CYVATEC.SesameSpell.Entity
              // For any other type, the raw token value is returned unchanged.
              if(CanConvert(objectType))
              {
+                // WriteJson's plain string reads back directly; other text holds the id's parts.
+                ObjectId id;
+                if (ObjectId.TryParse(reader.Value.ToString(), out id)) return id;
                 JObject jobj = JsonConvert.DeserializeObject<JObject>(reader.Value.ToString());
                 return new ObjectId(int.Parse(jobj["_timestamp"].ToString()), int.Parse(jobj["_machine"].ToString()), short.Parse(jobj["_pid"].ToString()), int.Parse(jobj["_increment"].ToString()));
              }else
