@@ -955,9 +955,7 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public List<TB_Visitor> GetDisconnectVisitor()
         {
-            List<TB_Visitor> list;
-            lock (ChatBaseDAL.Visitors) list = ChatBaseDAL.Visitors.FindAll(p => p.Status == 3 && p.LeaveTime.AddSeconds(15) <= DateTime.Now);
-            return list;
+            lock (ChatBaseDAL.Visitors) return ChatBaseDAL.Visitors.FindAll(p => p.Status == 3 && p.LeaveTime.AddSeconds(15) <= DateTime.Now);
         }
         public void RemoveVisitor(List<TB_Visitor> list)
         {

@@ -425,9 +425,10 @@ namespace CYVATEC.SesameSpell.BLL
                         loginList.Add(LoginInfo);
                     }
                 }
+                bool IsPassed = user.Pw == Security.DESEncrypt(pwd) && user.SS.IsUsed;
                 // 判断账号是否已登录
                 // Only a login that will succeed ends the old session.
-                bool IsExists = user.Pw == Security.DESEncrypt(pwd) && user.SS.IsUsed && SessionHelperBLL.ExistsByAccountId(user.Id.ToString());
+                bool IsExists = IsPassed && SessionHelperBLL.ExistsByAccountId(user.Id.ToString());
                 if (IsExists)
                 {
                     // 获取Service
@@ -441,7 +442,7 @@ namespace CYVATEC.SesameSpell.BLL
                     SessionHelperBLL.LogOut(user.Id.ToString());
                 }
 
-                if (user.Pw == Security.DESEncrypt(pwd) && user.SS.IsUsed)
+                if (IsPassed)
                 {
                     lock (loginList) loginList.Remove(loginList.Find(p => p.LoginName == user.Email));
                     loginuser.ServerId = user.Id.ToString();

@@ -176,15 +176,16 @@ namespace CYVATEC.SesameSpell.BLL
                         loginList.Add(loginobj);
                     }
                 }
+                bool isPassed = user.Password == Library.Security.DESEncrypt(pwd);
                 // Only the right password ends the session of a user who is logged in.
-                bool isloging = user.Password == Library.Security.DESEncrypt(pwd) && SessionHelperBLL.ExistsByAccountId(user.Id.ToString());
+                bool isloging = isPassed && SessionHelperBLL.ExistsByAccountId(user.Id.ToString());
                 if (isloging)
                 {
                     LogOut(user.Account);
                     SessionHelperBLL.LogOut(user.Id.ToString());
                 }
 
-                if (user.Password == Library.Security.DESEncrypt(pwd))
+                if (isPassed)
                 {
                     var staffinfo = new TB_System_StaffBLL().GetByJobNumber(user.JobNumber);
                     if (staffinfo == null)
