@@ -49,7 +49,7 @@ namespace CYVATEC.SesameSpell.Entity
             // field is null.
             if (info.Vlaue == null)
             {
-                VlaueBson = BsonValue.Create(BsonNull.Value);
+                VlaueBson = BsonNull.Value;
             }
             switch (info.Operate)
             {
