@@ -24,7 +24,7 @@ namespace CYVATEC.SesameSpell.DAL
         /// <summary>
         /// 连接字符串
         /// </summary>
-        public static string ConnString = (string)connectionString[0] + "/" + connectionString[1];
+        public static string ConnString = connectionString[0] + "/" + connectionString[1];
         /// <summary>
         /// 数据库名
         /// </summary>
@@ -39,7 +39,7 @@ namespace CYVATEC.SesameSpell.DAL
         /// <summary>
         /// 引擎连接字符串
         /// </summary>
-        public static string ConnString2 = (string)connectionString2[0] + "/" + connectionString2[1];
+        public static string ConnString2 = connectionString2[0] + "/" + connectionString2[1];
         /// <summary>
         /// 引擎数据库名
         /// </summary>

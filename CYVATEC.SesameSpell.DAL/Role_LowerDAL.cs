@@ -33,7 +33,7 @@ namespace CYVATEC.SesameSpell.DAL
         public Role_Lower GetByID(string Id)
         {
             SortByDocument sort = new SortByDocument();
-            ((SortByDocument)sort).Add("_id", -1);
+            sort.Add("_id", -1);
             // ObjectId.Parse throws on a malformed Id. Only one document is fetched, so the sort
             // here has no effect on which id matches.
             IList<Role_Lower> wst = dal.FindAsByWhere(p => p.Id == MongoDB.Bson.ObjectId.Parse(Id), 1, sort);
@@ -56,12 +56,12 @@ namespace CYVATEC.SesameSpell.DAL
             {
                 foreach (KeyValuePair<string, int> map in orderby)
                 {
-                    ((SortByDocument)sort).Add(map.Key, map.Value);
+                    sort.Add(map.Key, map.Value);
                 }
             }
             else
             {
-                ((SortByDocument)sort).Add("_id", -1);
+                sort.Add("_id", -1);
             }
             // Passing null as the comparer skips client-side de-duplication.
             IList<Role_Lower> list = dal.FindAsByWhere(query, limit, sort, fields, null);
