@@ -208,9 +208,7 @@ namespace CYVATEC.SesameSpell.DAL
             // PushEachWrapped appends the QQ entries to the stored array rather than replacing it,
             // so calling this again with the same list adds them again.
             if (model.QQ != null) timEntity.PushEachWrapped<string>("QQ", model.QQ);
-            // The object cast makes this a reference null check whatever the property's declared
-            // type is.
-            if ((object)model.SesameKey != null) timEntity.Set("SesameKey", model.SesameKey);
+            if (model.SesameKey != null) timEntity.Set("SesameKey", model.SesameKey);
             // If neither field is set, the update document is empty; how BaseDAL handles that is
             // up to BaseDAL.
             long i = dal.UpdateDocs(queryExpression, timEntity);

@@ -173,8 +173,8 @@ namespace CYVATEC.SesameSpell.DAL
         {
             var timEntity = new UpdateBuilder();
             // Title and Content are skipped when null, so existing text is kept.
-            if ((object)model.Title != null) timEntity.Set("Title", model.Title);
-            if ((object)model.Content != null) timEntity.Set("Content", model.Content);
+            if (model.Title != null) timEntity.Set("Title", model.Title);
+            if (model.Content != null) timEntity.Set("Content", model.Content);
             // CreateDate and Sort are always written, so a model left at default values overwrites
             // the stored date and order.
             timEntity.Set("CreateDate", model.CreateDate);

@@ -223,9 +223,9 @@ namespace CYVATEC.SesameSpell.DAL
             // BalanceSesame and Sesame are always written, with no null check, and are stored as
             // doubles. A model built with only AccountId set would still overwrite both, for
             // example with 0.
-            update.Set("BalanceSesame", (double)model.BalanceSesame);
+            update.Set("BalanceSesame", model.BalanceSesame);
             if (model.OrderNo != null) update.Set("OrderNo", model.OrderNo);
-            update.Set("Sesame", (double)model.Sesame);
+            update.Set("Sesame", model.Sesame);
 
             // Every document that matches queryExpression receives the same $set, not just the
             // first one.
