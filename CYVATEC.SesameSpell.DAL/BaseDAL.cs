@@ -153,19 +153,19 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public IList<T> Insert(IList<T> t)
         {
-            IList<T> reslut = null;
+            IList<T> result = null;
             try
             {
                 // On success the input list itself is returned. On any failure, including a
                 // partial batch, the result is null.
                 var inserts = mCollection.InsertBatch<T>(t, WriteConcern.Acknowledged);
-                reslut = t;
+                result = t;
             }
             catch (Exception ex)
             {
-                reslut = null;
+                result = null;
             }
-            return reslut;
+            return result;
         }
 
         #endregion

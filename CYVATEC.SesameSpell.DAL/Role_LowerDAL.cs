@@ -36,9 +36,9 @@ namespace CYVATEC.SesameSpell.DAL
             sort.Add("_id", -1);
             // ObjectId.Parse throws on a malformed Id. Only one document is fetched, so the sort
             // here has no effect on which id matches.
-            IList<Role_Lower> wst = dal.FindAsByWhere(p => p.Id == MongoDB.Bson.ObjectId.Parse(Id), 1, sort);
-            if (wst != null && wst.Count > 0)
-                return wst[0];
+            IList<Role_Lower> list = dal.FindAsByWhere(p => p.Id == MongoDB.Bson.ObjectId.Parse(Id), 1, sort);
+            if (list != null && list.Count > 0)
+                return list[0];
             else
                 return null;
         }

@@ -152,8 +152,8 @@ namespace CYVATEC.SesameSpell.DAL
             if (model.Matrix != null)
                 builder.SetWrapped("Matrix", model.Matrix);
           
-            long aa = dal.UpdateDocs(queryExpression, builder);
-            return aa;
+            long resID = dal.UpdateDocs(queryExpression, builder);
+            return resID;
         }
 
         /// <summary>

@@ -154,8 +154,8 @@ namespace CYVATEC.SesameSpell.DAL
             else
                 return 0;
           
-            long aa = dal.UpdateDocs(queryExpression, builder);
-            return aa;
+            long resID = dal.UpdateDocs(queryExpression, builder);
+            return resID;
         }
 
         /// <summary>

@@ -221,8 +221,8 @@ namespace CYVATEC.SesameSpell.DAL
              
 
          
-            var resullt = dal.UpdateDocs(queryExpression, update);
-            return resullt;
+            var result = dal.UpdateDocs(queryExpression, update);
+            return result;
         }
 
         /// <summary>
