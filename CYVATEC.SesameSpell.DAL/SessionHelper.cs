@@ -123,7 +123,7 @@ namespace CYVATEC.SesameSpell.DAL
                 userName = string.Empty,
                 ServerId = string.Empty,
 
-                userType = -1257986,
+                userType = (int)EnumConst.UserType.游客,
                 userGroup = string.Empty,
                 status = -1000,
                 BelongKeys = null,
@@ -153,12 +153,12 @@ namespace CYVATEC.SesameSpell.DAL
                     }
                     else
                     {
-                        return -1257986;
+                        return (int)EnumConst.UserType.游客;
                     }
                 }
                 else
                 {
-                    return -1257986;
+                    return (int)EnumConst.UserType.游客;
                 }
             }
         }
@@ -235,7 +235,7 @@ namespace CYVATEC.SesameSpell.DAL
                 userName = string.Empty,
                 ServerId = string.Empty,
 
-                userType = -1257986,
+                userType = (int)EnumConst.UserType.游客,
                 userGroup = string.Empty,
                 status = -1000,
                 BelongKeys = null,
@@ -263,7 +263,7 @@ namespace CYVATEC.SesameSpell.DAL
                 loginName = string.Empty,
                 userName = string.Empty,
                 ServerId = string.Empty,
-                userType = -1257986,
+                userType = (int)EnumConst.UserType.游客,
                 userGroup = string.Empty,
                 status = -1000,
                 BelongKeys = null,
