@@ -146,7 +146,7 @@ namespace CYVATEC.SesameSpell.BLL
         {
             loginuser = new SessionID_LoginID();
             loginuser.IsActived = false;
-            loginuser.userType = -1257986;
+            loginuser.userType = (int)EnumConst.UserType.游客;
             errorNum = 0;
             if (string.IsNullOrEmpty(loginName))
             {
@@ -201,7 +201,7 @@ namespace CYVATEC.SesameSpell.BLL
                     loginuser.Per = resulte.ToList();
                     lock (loginList) loginList.Remove(loginList.Find(p => p.LoginName == user.Account));
                     loginuser.ServerId = user.Id.ToString();
-                    loginuser.userType = 100;
+                    loginuser.userType = (int)EnumConst.UserType.系统用户;
                     loginuser.userName = staffinfo.Name;
                     loginuser.loginName = user.Account;
                     loginuser.JobNumber = user.JobNumber;
