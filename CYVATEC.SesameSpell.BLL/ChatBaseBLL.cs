@@ -154,7 +154,7 @@ namespace CYVATEC.SesameSpell.BLL
                     visitor.Platform = visitordata.SystemVis;
                     visitor.IsBlack = false;
                     visitor.Visitor = r.Next(1000000).ToString();
-                    visitor.Status = 0;
+                    visitor.Status = (int)EnumConst.VisitorStatus.浏览中;
                     visitor.Visits = 1;
                     visitor.Referrer = visitordata.referrer;
                     visitor.LastPage = visitordata.url;
@@ -172,7 +172,7 @@ namespace CYVATEC.SesameSpell.BLL
                 {
                     visitor.Visitor = visitor.Visitor.Split('(')[0]+(currentcustomer != null ? "(" + currentcustomer.ContactInfo.Contact + ")" : string.Empty);
                     visitor.EnterTime = DateTime.Now;
-                    visitor.Status = 0;
+                    visitor.Status = (int)EnumConst.VisitorStatus.浏览中;
                     visitor.CurrentCompany = visitordata.account;
                     visitor.ConnectionId = connectionId;
                     visitor.Ip = IP;
@@ -197,7 +197,7 @@ namespace CYVATEC.SesameSpell.BLL
             else
             {
                 visitor.Visitor = visitor.Visitor.Split('(')[0]+(currentcustomer != null ? "(" + currentcustomer.ContactInfo.Contact + ")" : string.Empty);
-                visitor.Status = 0;
+                visitor.Status = (int)EnumConst.VisitorStatus.浏览中;
                 visitor.Ip = IP;
                 visitor.Location = IPLocation;
                 visitor.Browser = visitordata.Browser;
@@ -225,7 +225,7 @@ namespace CYVATEC.SesameSpell.BLL
             {
                 visitor = List[0];
                 visitor.EnterTime = DateTime.Now;
-                visitor.Status = 0;
+                visitor.Status = (int)EnumConst.VisitorStatus.浏览中;
                 visitor.ConnectionId = connectionId;
                 visitor.Visits += 1;
                 lock (ChatBaseDAL.Visitors) ChatBaseDAL.Visitors.Add(visitor);
@@ -347,7 +347,7 @@ namespace CYVATEC.SesameSpell.BLL
             int count = 0;
             List<TB_Account> acclist = null;
             if (Status < 0)
-                acclist = ChatBaseDAL.Servers.FindAll(p => p.SS.BelongKeys.Contains(Company) && !ExistsIsOnlyPE(p.Id.ToString()) && (p.SS.Status == 0 || p.SS.Status == 2));
+                acclist = ChatBaseDAL.Servers.FindAll(p => p.SS.BelongKeys.Contains(Company) && !ExistsIsOnlyPE(p.Id.ToString()) && (p.SS.Status == (int)EnumConst.AgentStatus.在线 || p.SS.Status == (int)EnumConst.AgentStatus.忙碌));
             else
                 acclist = ChatBaseDAL.Servers.FindAll(p => p.SS.BelongKeys.Contains(Company) && !ExistsIsOnlyPE(p.Id.ToString()) && p.SS.Status == Status);
             if (acclist != null)
@@ -376,8 +376,8 @@ namespace CYVATEC.SesameSpell.BLL
             if (chat == null)
                 Visitor.Chats += 1;
 
-            if (Visitor.Status != 1)
-                Visitor.Status = 1;//问话状态
+            if (Visitor.Status != (int)EnumConst.VisitorStatus.发起对话)
+                Visitor.Status = (int)EnumConst.VisitorStatus.发起对话;//问话状态
             sort = string.IsNullOrEmpty(sort) ? "visitor" : sort;
             var SrcLangCode = Visitor.Language;
             Message msg = MessageSave(Visitor.Visitor, CookiesId, message, group, sort, SrcLangCode, TgtLangTxt);
@@ -397,7 +397,7 @@ namespace CYVATEC.SesameSpell.BLL
             //判断此服务是否存在
             var server = GetService(serverId);
             if (server == null)
-                server = AddService(serverId, 0);
+                server = AddService(serverId, (int)EnumConst.AgentStatus.在线);
             avatar = server.SS.Avatar;
             if (!string.IsNullOrEmpty(avatar))
                 avatar = avatar.Replace("\\", "/");
@@ -894,7 +894,7 @@ namespace CYVATEC.SesameSpell.BLL
             if (visitor == null)
                 return 0;
             visitor.Status = status;
-            if (status == 3)//离线
+            if (status == (int)EnumConst.VisitorStatus.断开)//离线
                 visitor.LeaveTime = DateTime.Now;
             return 1;
         }
@@ -955,7 +955,7 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public List<TB_Visitor> GetDisconnectVisitor()
         {
-            lock (ChatBaseDAL.Visitors) return ChatBaseDAL.Visitors.FindAll(p => p.Status == 3 && p.LeaveTime.AddSeconds(15) <= DateTime.Now);
+            lock (ChatBaseDAL.Visitors) return ChatBaseDAL.Visitors.FindAll(p => p.Status == (int)EnumConst.VisitorStatus.断开 && p.LeaveTime.AddSeconds(15) <= DateTime.Now);
         }
         public void RemoveVisitor(List<TB_Visitor> list)
         {

@@ -307,7 +307,7 @@ namespace CYVATEC.SesameSpell.BLL
             var user = GetByEmail(LoginName);
             UpdateBuilder update = new UpdateBuilder();
             update.Set("SS.IsLogged", false);
-            update.Set("SS.Status", 1);
+            update.Set("SS.Status", (int)EnumConst.AgentStatus.离线);
             this.UpdateDocs(Query.EQ("_id", user.Id), update);
 
             chatbase.RemoveService(user.Id.ToString());
