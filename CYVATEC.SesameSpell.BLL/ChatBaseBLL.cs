@@ -749,7 +749,6 @@ namespace CYVATEC.SesameSpell.BLL
         public List<string> WCFTranslation(List<string> SrcLangTxt, string SrcLangCode, string TgtLangCode)
         {
             List<string> TgtLangTxt = null;
-            string transtring = string.Empty;
             try
             {
                 //2.调用WCF翻译
@@ -853,7 +852,7 @@ namespace CYVATEC.SesameSpell.BLL
             IMongoQuery query = Query.Or(Query.EQ("Matrix." + lang + ".Txt", txt), Query.EQ("Matrix." + lang + ".Answer.Code", txt));
             UpdateBuilder update = new UpdateBuilder();
             update.Inc("Count", 1);
-            long num = expressionbll.UpdateDocs(query, update);
+            expressionbll.UpdateDocs(query, update);
         }
         /// <summary>
         /// 修改message的翻译结果
@@ -875,13 +874,13 @@ namespace CYVATEC.SesameSpell.BLL
                 IMongoQuery query = Query.EQ("Msgs._id", msg.Id);
                 UpdateBuilder update = new UpdateBuilder();
                 update.SetWrapped<List<MseesageMatrix>>("Msgs.$.Matrix", msg.Matrix);//指定更新聊天对话的matrix
-                long num = ChatHistoryManager.UpdateDocs(query, update);
+                ChatHistoryManager.UpdateDocs(query, update);
             }else if(tablename=="IMMessage")
             {
                 TB_IMMessageBLL mmoel = new TB_IMMessageBLL();
                 CYVATEC.SesameSpell.Entity.TB_IMMessage immsg= mmoel.GetByID(msg.Id);
                 immsg.Matrix = msg.Matrix;
-               long num= mmoel.UpdateDocs(immsg);
+               mmoel.UpdateDocs(immsg);
             }
           
         }
@@ -979,7 +978,6 @@ namespace CYVATEC.SesameSpell.BLL
             var serverlist = ChatBaseDAL.Servers.FindAll(p => chat.CurrentAgent.Contains(p.Id.ToString()));
             //存储在线服务集合以供刷新
             string html = string.Empty;
-            string chatlist = "";
             var strbuild = new StringBuilder();
             TB_Language lanmodel = null;
             string lang = string.Empty;
@@ -1274,10 +1272,10 @@ namespace CYVATEC.SesameSpell.BLL
 
             index = re.Matrix.IndexOf(matr);
 
-            long num = ChatHistoryManager.MonifyMessageTrans(id, transtext, language, MsgId, index);
+            ChatHistoryManager.MonifyMessageTrans(id, transtext, language, MsgId, index);
             //修改翻译备忘(存储语料)
             TB_TCachesBLL tcachesbll = new TB_TCachesBLL();
-            num = tcachesbll.MonifyCachesTrans(transtext, language, str);
+            tcachesbll.MonifyCachesTrans(transtext, language, str);
             TB_MemoryBLL memorybll = new TB_MemoryBLL();
             memorybll.MonifyMemoryTrans(transtext, language, re.SrcLangCode, re.SrcLangTxt, str, Key);
         }
