@@ -576,10 +576,10 @@ namespace CYVATEC.SesameSpell.BLL
                     chat = ChatBaseDAL.ChatHistorys.Find(p => p.GroupId == msg.Group);
                     if (chat != null)
                     {
-                        IList<TB_ChatHistory> ViList = ChatHistoryManager.FindAsByWhere(Query.And(Query.EQ("_id", chat.Id), Query.EQ("Msgs._id", msg.Id), Query.EQ("Msgs.Matrix.Language", msg.TgtLangCode)), 1, null, new string[] { "Msgs" });
-                        if (ViList != null && ViList.Count > 0)
+                        IList<TB_ChatHistory> chatList = ChatHistoryManager.FindAsByWhere(Query.And(Query.EQ("_id", chat.Id), Query.EQ("Msgs._id", msg.Id), Query.EQ("Msgs.Matrix.Language", msg.TgtLangCode)), 1, null, new string[] { "Msgs" });
+                        if (chatList != null && chatList.Count > 0)
                         {
-                            Cachemsg = ViList[0].Msgs.Find(i => i.Id == msg.Id && i.Matrix.Any(o => o.Language == msg.TgtLangCode));
+                            Cachemsg = chatList[0].Msgs.Find(i => i.Id == msg.Id && i.Matrix.Any(o => o.Language == msg.TgtLangCode));
                         }
                     }
                 }
@@ -608,12 +608,12 @@ namespace CYVATEC.SesameSpell.BLL
                 IMongoQuery isinner = Query.EQ("IsInner", true);
                 IMongoQuery userexp = Query.And(Query.EQ("AccountId", msg.SenderId), Query.EQ("AppKey", appkey));
                 IMongoQuery innerquery = Query.Or(isinner, userexp);
-                IMongoQuery query1 = Query.EQ("Matrix." + SrcLangCode + ".Txt", sourcestring);
-                IMongoQuery query2 = Query.EQ("Matrix." + SrcLangCode + ".Answer.Value", sourcestring);
-                IMongoQuery query3 = Query.Or(query1, query2);
-                IMongoQuery query4 = Query.And(innerquery, query3, Query.Exists("Matrix." + msg.TgtLangCode));
+                IMongoQuery txtquery = Query.EQ("Matrix." + SrcLangCode + ".Txt", sourcestring);
+                IMongoQuery answerquery = Query.EQ("Matrix." + SrcLangCode + ".Answer.Value", sourcestring);
+                IMongoQuery matchquery = Query.Or(txtquery, answerquery);
+                IMongoQuery expquery = Query.And(innerquery, matchquery, Query.Exists("Matrix." + msg.TgtLangCode));
                 //查询扩展语库
-                IList<TB_Expression> ExpressionList = tbexpbll.FindAsByWhere(query4, 1, null, new string[] { "Matrix" });
+                IList<TB_Expression> ExpressionList = tbexpbll.FindAsByWhere(expquery, 1, null, new string[] { "Matrix" });
                 if (ExpressionList != null && ExpressionList.Count > 0)
                 {
                     string tstr = string.Empty;
@@ -822,15 +822,15 @@ namespace CYVATEC.SesameSpell.BLL
             {
                 key = (appkeys != null && appkeys.Length > 0) ? appkeys[0] : string.Empty;
             }
-            IMongoQuery query1 = Query.And(Query.EQ("Matrix." + SrcLangCode, IMGRemove(SrcLangTxt)),Query.EQ("Key",key));
-            IList<TB_TCaches> tcacheslist = tcachesbll.FindAsByWhere(query1, 0, null, null);
-            IMongoQuery update = Query.Null;
+            IMongoQuery query = Query.And(Query.EQ("Matrix." + SrcLangCode, IMGRemove(SrcLangTxt)),Query.EQ("Key",key));
+            IList<TB_TCaches> tcacheslist = tcachesbll.FindAsByWhere(query, 0, null, null);
+            IMongoQuery idquery = Query.Null;
             if (tcacheslist != null && tcacheslist.Count > 0)
             {
-                update = Query.EQ("_id", tcacheslist[0].Id);
+                idquery = Query.EQ("_id", tcacheslist[0].Id);
                 UpdateBuilder updatebuilder = new UpdateBuilder();
                 updatebuilder.Set("Matrix." + TgtLangCode, transText);
-                tcachesbll.UpdateDocs(update, updatebuilder);
+                tcachesbll.UpdateDocs(idquery, updatebuilder);
             }
             else
             {
@@ -1065,7 +1065,7 @@ namespace CYVATEC.SesameSpell.BLL
                 id = chatmodel.Id.ToString();
             chatmodel = ChatHistoryManager.GetByID(id);
             List<Message> msgList = null;
-            string str = "";
+            string body = "";
 
             StringBuilder strbuilder = new StringBuilder();
             if (chatmodel != null)
@@ -1089,7 +1089,7 @@ namespace CYVATEC.SesameSpell.BLL
                     }
                 }
             }
-            str = "<div><ul>" + strbuilder.ToString() + "</ul></div>";
+            body = "<div><ul>" + strbuilder.ToString() + "</ul></div>";
             System.Configuration.Configuration cfg = WebConfigurationManager.OpenWebConfiguration("~/web.config");
             SmtpSection smtpSetting = ((NetSectionGroup)cfg.GetSectionGroup("system.net")).MailSettings.Smtp;
             MailMessage email = new MailMessage();
@@ -1097,7 +1097,7 @@ namespace CYVATEC.SesameSpell.BLL
             email.Subject = Name + "的对话记录";                                   //主题 
             email.SubjectEncoding = System.Text.Encoding.UTF8;      //主题编码 
             email.IsBodyHtml = true;
-            email.Body = str;                                             //内容 
+            email.Body = body;                                            //内容 
             email.BodyEncoding = System.Text.Encoding.UTF8;
             SmtpClient MySmtp = new SmtpClient();
             MySmtp.DeliveryMethod = SmtpDeliveryMethod.Network;         //指定电子邮件发送方式 
@@ -1257,27 +1257,27 @@ namespace CYVATEC.SesameSpell.BLL
         public void ModifyMessageTrans(string transtext, string language, string MsgId, string group, string Key)
         {
             TB_ChatHistory c = ChatBaseDAL.ChatHistorys.Find(p => p.GroupId == group);
-            Message re = c.Msgs.Find(p => p.Id == MsgId);
+            Message msg = c.Msgs.Find(p => p.Id == MsgId);
             string id = c.Id.ToString();
-            string str = string.Empty;
+            string oldtranstext = string.Empty;
             int index = -1;
-            if (re == null)
+            if (msg == null)
             {
                 c = ChatHistoryManager.GetByID(id);
-                re = c.Msgs.Find(p => p.Id == MsgId);
+                msg = c.Msgs.Find(p => p.Id == MsgId);
             }
-            MseesageMatrix matr = re.Matrix.Find(p => p.Language == language);
-            str = matr.Message;
+            MseesageMatrix matr = msg.Matrix.Find(p => p.Language == language);
+            oldtranstext = matr.Message;
             matr.Message = transtext;
 
-            index = re.Matrix.IndexOf(matr);
+            index = msg.Matrix.IndexOf(matr);
 
             ChatHistoryManager.MonifyMessageTrans(id, transtext, language, MsgId, index);
             //修改翻译备忘(存储语料)
             TB_TCachesBLL tcachesbll = new TB_TCachesBLL();
-            tcachesbll.MonifyCachesTrans(transtext, language, str);
+            tcachesbll.MonifyCachesTrans(transtext, language, oldtranstext);
             TB_MemoryBLL memorybll = new TB_MemoryBLL();
-            memorybll.MonifyMemoryTrans(transtext, language, re.SrcLangCode, re.SrcLangTxt, str, Key);
+            memorybll.MonifyMemoryTrans(transtext, language, msg.SrcLangCode, msg.SrcLangTxt, oldtranstext, Key);
         }
 
         #endregion
