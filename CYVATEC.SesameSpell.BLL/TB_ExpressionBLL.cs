@@ -161,33 +161,32 @@ namespace CYVATEC.SesameSpell.BLL
             // Builds one entry per category, pairing the category name with the phrase texts in
             // that language.
             var list = new List<KeyValueObj>();
-            var query1 = MongoDB.Driver.Builders.Query.Null;
             // Categories come from all accounts, but only those with at least one phrase for this
             // account and app key are added below.
-            var list1 = FindTypes(lang);
+            var types = FindTypes(lang);
             // Contains on Identity is a substring test, so an Identity value that is part of a
             // longer one also matches.
-            var list2 = dal.FindAsByWhere(p => p.AccountId==accountId&&p.AppKey==appkey&&p.Identity.Contains(Identity), 0);
-            if (list2 != null && list2.Count > 0)
+            var expressions = dal.FindAsByWhere(p => p.AccountId==accountId&&p.AppKey==appkey&&p.Identity.Contains(Identity), 0);
+            if (expressions != null && expressions.Count > 0)
             {
-                var reuslt = list2.ToList();
-                List<TB_Expression> list3 = null;
-                List<string> list4=null;
-                foreach (var type in list1)
+                var reuslt = expressions.ToList();
+                List<TB_Expression> typeList = null;
+                List<string> txtList=null;
+                foreach (var type in types)
                 {
                     // Phrases with no category, or none for this language, are skipped here instead
                     // of throwing on the dictionary lookup.
-                    list3=reuslt.FindAll(p => p.Type != null && p.Type.ContainsKey(lang) && p.Type[lang] == type);
-                    if (list3 != null && list3.Count > 0)
+                    typeList=reuslt.FindAll(p => p.Type != null && p.Type.ContainsKey(lang) && p.Type[lang] == type);
+                    if (typeList != null && typeList.Count > 0)
                     {
-                        list4 = new List<string>();
-                        foreach (var t in list3)
+                        txtList = new List<string>();
+                        foreach (var t in typeList)
                         {
                             // Assumes every phrase with a Type for lang also has a Matrix entry
                             // for lang; if it does not, the lookup throws.
-                            list4.Add(t.Matrix[lang].Txt);
+                            txtList.Add(t.Matrix[lang].Txt);
                         }
-                        list.Add(new KeyValueObj() { Key = type, Value = list4 });
+                        list.Add(new KeyValueObj() { Key = type, Value = txtList });
                     }
                 }
                 return list;
@@ -210,14 +209,14 @@ namespace CYVATEC.SesameSpell.BLL
         {
             var answers = new List<string>();
             var lang=language;
-            var query1 = MongoDB.Driver.Builders.Query.EQ("IsInner", true);
-            var query5 = MongoDB.Driver.Builders.Query.And(MongoDB.Driver.Builders.Query.EQ("AccountId", ServerId), MongoDB.Driver.Builders.Query.EQ("AppKey", UserGroup));
+            var isinner = MongoDB.Driver.Builders.Query.EQ("IsInner", true);
+            var userexp = MongoDB.Driver.Builders.Query.And(MongoDB.Driver.Builders.Query.EQ("AccountId", ServerId), MongoDB.Driver.Builders.Query.EQ("AppKey", UserGroup));
             // Scope is built-in entries OR this account's entries; each search below ANDs its own
             // text condition onto this.
-            var query = MongoDB.Driver.Builders.Query.Or(query1, query5);
-            var query2 = MongoDB.Driver.Builders.Query.Null;
-            var query3 = MongoDB.Driver.Builders.Query.Null;
-            var query4 = MongoDB.Driver.Builders.Query.Null;
+            var query = MongoDB.Driver.Builders.Query.Or(isinner, userexp);
+            var txtquery = MongoDB.Driver.Builders.Query.Null;
+            var codequery = MongoDB.Driver.Builders.Query.Null;
+            var fullquery = MongoDB.Driver.Builders.Query.Null;
             IList<TB_Expression> result = null;
             var sort = new Dictionary<string, int>();
             // Results are sorted by "Count" in descending order, so the highest counts come first.
@@ -228,21 +227,21 @@ namespace CYVATEC.SesameSpell.BLL
                 {
                     // Regex.Escape makes the question a literal substring match; for example,
                     // "a+b" matches the text "a+b" and not "aab".
-                    query2 = MongoDB.Driver.Builders.Query.Matches("Matrix." + lang + ".Txt", new BsonRegularExpression(new Regex(Regex.Escape(Problem))));
-                    // Visitors search phrase text only; query3 stays Null so the answer-code pass
+                    txtquery = MongoDB.Driver.Builders.Query.Matches("Matrix." + lang + ".Txt", new BsonRegularExpression(new Regex(Regex.Escape(Problem))));
+                    // Visitors search phrase text only; codequery stays Null so the answer-code pass
                     // below is skipped.
-                    query3 = MongoDB.Driver.Builders.Query.Null;
-                    query4 = MongoDB.Driver.Builders.Query.And(query, query2, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
+                    codequery = MongoDB.Driver.Builders.Query.Null;
+                    fullquery = MongoDB.Driver.Builders.Query.And(query, txtquery, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
                 }
                 else
                 {
-                    query2 = MongoDB.Driver.Builders.Query.Matches("Matrix." + lang + ".Txt", new BsonRegularExpression(new Regex(Regex.Escape(Problem))));
-                    query3 = MongoDB.Driver.Builders.Query.Matches("Matrix." + lang + ".Answer.Code", new BsonRegularExpression(new Regex(Regex.Escape(Problem))));
-                    query4 = MongoDB.Driver.Builders.Query.And(query, query2, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
+                    txtquery = MongoDB.Driver.Builders.Query.Matches("Matrix." + lang + ".Txt", new BsonRegularExpression(new Regex(Regex.Escape(Problem))));
+                    codequery = MongoDB.Driver.Builders.Query.Matches("Matrix." + lang + ".Answer.Code", new BsonRegularExpression(new Regex(Regex.Escape(Problem))));
+                    fullquery = MongoDB.Driver.Builders.Query.And(query, txtquery, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
                 }
                 // Each fuzzy pass returns at most 5 documents, so a non-visitor can get up to 10
                 // strings.
-                result = dal.FindAsByWhere(query4, 5, sort);
+                result = dal.FindAsByWhere(fullquery, 5, sort);
                 if (result != null && result.Count > 0)
                 {
                     foreach (var p in result)
@@ -252,10 +251,10 @@ namespace CYVATEC.SesameSpell.BLL
                 }
                 // This reference comparison against Query.Null only fails for the non-visitor
                 // branch, which assigned a real query.
-                if (query3 != MongoDB.Driver.Builders.Query.Null)
+                if (codequery != MongoDB.Driver.Builders.Query.Null)
                 {
-                    query4 = MongoDB.Driver.Builders.Query.And(query, query3, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
-                    result = dal.FindAsByWhere(query4, 5, sort);
+                    fullquery = MongoDB.Driver.Builders.Query.And(query, codequery, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
+                    result = dal.FindAsByWhere(fullquery, 5, sort);
                     if (result != null && result.Count > 0)
                     {
                         foreach (var p in result)
@@ -271,11 +270,11 @@ namespace CYVATEC.SesameSpell.BLL
             {
                 // Exact mode requires the phrase text to equal the question, matching case as
                 // well.
-                query2 = MongoDB.Driver.Builders.Query.EQ("Matrix." + lang + ".Txt", Problem);
-                query4 = MongoDB.Driver.Builders.Query.And(query, query2, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
+                txtquery = MongoDB.Driver.Builders.Query.EQ("Matrix." + lang + ".Txt", Problem);
+                fullquery = MongoDB.Driver.Builders.Query.And(query, txtquery, MongoDB.Driver.Builders.Query.Matches("Identity", new BsonRegularExpression(new Regex(Regex.Escape(Identity)))));
                 // Limit 0 means no cap in exact mode. Answers are read in AnswerLang, which can
                 // differ from the question's language; a phrase with no AnswerLang answers adds none.
-                result = dal.FindAsByWhere(query4, 0, sort);
+                result = dal.FindAsByWhere(fullquery, 0, sort);
                 if (result != null && result.Count > 0)
                 {
                     foreach (var p in result)
