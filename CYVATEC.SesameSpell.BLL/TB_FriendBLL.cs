@@ -112,17 +112,17 @@ namespace CYVATEC.SesameSpell.BLL
 			long count = 0;
 			List<Friends> Friends = new List<Friends>();
 			// One timestamp is shared so both sides of the friendship record the same CreateTime.
-			DateTime somethingTime = DateTime.Now;
-			Friends.Add(new Friends { Friend = friendId, CreateTime = somethingTime });
+			DateTime createTime = DateTime.Now;
+			Friends.Add(new Friends { Friend = friendId, CreateTime = createTime });
 			// Both documents are read up front; a null result means that account has no friend
 			// document yet and one is created below.
-			TB_Friend f = dal.GetByAccount(personId);
-			TB_Friend f1 = dal.GetByAccount(friendId);
-			if (f != null)
+			TB_Friend personDoc = dal.GetByAccount(personId);
+			TB_Friend friendDoc = dal.GetByAccount(friendId);
+			if (personDoc != null)
 			{
-				var q = f.Friends.Any(i => i.Friend == friendId);
+				var linked = personDoc.Friends.Any(i => i.Friend == friendId);
 				// Already linked on this side: return before touching the other side.
-				if (q)
+				if (linked)
 				{
 					return false;
 				}
@@ -139,11 +139,11 @@ namespace CYVATEC.SesameSpell.BLL
 				entity.Add(new TB_Friend { Friends = Friends, Account = personId });
 			}
 			Friends = new List<Friends>();
-			Friends.Add(new Friends { Friend = personId, CreateTime = somethingTime });
-			if (f1 != null)
+			Friends.Add(new Friends { Friend = personId, CreateTime = createTime });
+			if (friendDoc != null)
 			{
-				var s = f1.Friends.Any(i => i.Friend == personId);
-				if (s)
+				var linked = friendDoc.Friends.Any(i => i.Friend == personId);
+				if (linked)
 				{
 					// This return comes after the first side may already have been pushed, so a
 					// half-existing link leaves the first side updated while false is returned.
@@ -192,8 +192,8 @@ namespace CYVATEC.SesameSpell.BLL
 				return false;
 			// Pull matches the whole embedded entry, so the stored entry is looked up first and
 			// passed in as it stands.
-			var intk = f.Friends.Find(p => p.Friend == Friend);
-			update.PullWrapped("Friends", intk);
+			var entry = f.Friends.Find(p => p.Friend == Friend);
+			update.PullWrapped("Friends", entry);
 			long count = dal.Update(query, update);
 			// The reverse side is only attempted when the first pull changed a document.
 			if (RemoveType == 1&&count>0)
@@ -204,8 +204,8 @@ namespace CYVATEC.SesameSpell.BLL
 				// A friend with no friend document has no side to remove.
 				if (f == null)
 					return true;
-				intk = f.Friends.Find(p => p.Friend == Account);
-				update.PullWrapped("Friends", intk);
+				entry = f.Friends.Find(p => p.Friend == Account);
+				update.PullWrapped("Friends", entry);
 				count = dal.Update(query, update);
 			}
 			if(count>0)
@@ -307,14 +307,14 @@ namespace CYVATEC.SesameSpell.BLL
 			// FriendId is an account id and must be turned into an email, since Friends entries
 			// store emails; Account is already the owner's email.
 			TB_AccountBLL AccountBLL = new TB_AccountBLL();
-			TB_Account Account1 = AccountBLL.GetByID(FriendId);
-			if (Account1 == null)
+			TB_Account friendAccount = AccountBLL.GetByID(FriendId);
+			if (friendAccount == null)
 				return false;
 
 			IMongoQuery query = MongoDB.Driver.Builders.Query.Null;
 			var update = new UpdateBuilder();
 			query = MongoDB.Driver.Builders.Query.And(MongoDB.Driver.Builders.Query.EQ("Account", Account),
-				MongoDB.Driver.Builders.Query.EQ("Friends.Friend", Account1.Email));
+				MongoDB.Driver.Builders.Query.EQ("Friends.Friend", friendAccount.Email));
 			update.Set("Friends.$.GroupName", Gname);
 			long count = dal.Update(query, update);
 			if (count > 0)
