@@ -275,10 +275,10 @@ namespace CYVATEC.SesameSpell.BLL
                 UpdateBuilder update = new UpdateBuilder();
                 // Writes to all matching unapproved entries, not only the first.
                 update.Set("Matrix." + language, transtext);
-                long flag = dal.Update(query, update);
+                long count = dal.Update(query, update);
                 // false means the update reported 0 documents changed, for example when another
                 // writer removed the match after the lookup.
-                if (flag > 0)
+                if (count > 0)
                     result = true;
             }
             else

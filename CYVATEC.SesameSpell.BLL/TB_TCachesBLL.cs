@@ -234,17 +234,17 @@ namespace CYVATEC.SesameSpell.BLL
             }
             else
             {
-                TB_TCaches memory = new TB_TCaches();
+                TB_TCaches cache = new TB_TCaches();
 
-                memory.IsChat = IsChat;
+                cache.IsChat = IsChat;
                 // A null key leaves Key unset. An empty key is stored as empty, and later lookups
                 // with an empty key match by text alone.
                 if (key != null)
-                    memory.Key = key;
+                    cache.Key = key;
                 // The dictionary initializer throws on a duplicate key, so equal srcLangCode and
                 // tgtLangCode with different texts raise an exception here.
-                memory.Matrix = new Dictionary<string, string>() { { srcLangCode, srcText }, { tgtLangCode, tgtText } };
-                dal.Create(memory);
+                cache.Matrix = new Dictionary<string, string>() { { srcLangCode, srcText }, { tgtLangCode, tgtText } };
+                dal.Create(cache);
                 // Returns 1 for a create whatever dal.Create returns, so it cannot be told apart
                 // from an update that changed one document.
                 return 1;
