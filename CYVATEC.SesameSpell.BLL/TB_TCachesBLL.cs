@@ -182,7 +182,7 @@ namespace CYVATEC.SesameSpell.BLL
         {
 
             // -1 is the value returned if the update is never reached.
-            long result = -1l;
+            long result = -1;
             // Matches every cache entry whose translation in this language equals oldtranstext,
             // not just one document. All of them are rewritten to transtext.
             IMongoQuery query = Query.EQ("Matrix." + language, oldtranstext);
