@@ -53,7 +53,7 @@ namespace CYVATEC.SesameSpell.BLL
         }
  
         
-        private SessionID_LoginID SessionID_LoginID__ = null;
+        private SessionID_LoginID loginUser = null;
         /// <summary>
         /// //当前用户所拥有的权限
         /// </summary>
@@ -61,13 +61,13 @@ namespace CYVATEC.SesameSpell.BLL
         {
             get
             {
-                if (SessionID_LoginID__ == null)
+                if (loginUser == null)
                 {
                   // Loaded once per instance from the session; if no login is found, reading
                   // Permissions below throws.
-                  SessionID_LoginID__ = SessionHelperBLL.GetSessionLogin(SessionHelperBLL.GetSessionID(HttpContext.Current));
+                  loginUser = SessionHelperBLL.GetSessionLogin(SessionHelperBLL.GetSessionID(HttpContext.Current));
                 }
-                return SessionID_LoginID__.Permissions; 
+                return loginUser.Permissions; 
             }
         }
 
@@ -80,16 +80,16 @@ namespace CYVATEC.SesameSpell.BLL
         public bool PurviewDetermine(string _ItemURL, string _Permission)
         {
             //验证权限
-            bool blue = false;
+            bool allowed = false;
 
             // Maps a configured alias to its real item URL; unknown keys are used as given.
             _ItemURL = GlobalConfigManage.ItemURL.ContainsKey(_ItemURL) ? GlobalConfigManage.ItemURL[_ItemURL] : _ItemURL;
 
             // Permissions is read twice here; both reads return the same cached session entry.
             if (Permissions != null)
-                blue = Permissions.Any(p => p.ItemURL == _ItemURL && p.ItemPermission.Any(i => i.Key == _Permission));
+                allowed = Permissions.Any(p => p.ItemURL == _ItemURL && p.ItemPermission.Any(i => i.Key == _Permission));
 
-            return blue;
+            return allowed;
         }
 
         
