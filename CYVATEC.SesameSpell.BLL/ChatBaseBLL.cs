@@ -437,9 +437,9 @@ namespace CYVATEC.SesameSpell.BLL
                 AccountIdList.Add(Server.Id.ToString());
                 chat.AccountIds = AccountIdList.ToArray();
 
-                var Aentlist = chat.Agents.ToList();
-                Aentlist.Add(Server.SS.UserName);
-                chat.Agents = Aentlist.ToArray();
+                var agentList = chat.Agents.ToList();
+                agentList.Add(Server.SS.UserName);
+                chat.Agents = agentList.ToArray();
 
             }
         }
@@ -877,10 +877,10 @@ namespace CYVATEC.SesameSpell.BLL
                 ChatHistoryManager.UpdateDocs(query, update);
             }else if(tablename=="IMMessage")
             {
-                TB_IMMessageBLL mmoel = new TB_IMMessageBLL();
-                CYVATEC.SesameSpell.Entity.TB_IMMessage immsg= mmoel.GetByID(msg.Id);
+                TB_IMMessageBLL immessagebll = new TB_IMMessageBLL();
+                CYVATEC.SesameSpell.Entity.TB_IMMessage immsg= immessagebll.GetByID(msg.Id);
                 immsg.Matrix = msg.Matrix;
-               mmoel.UpdateDocs(immsg);
+               immessagebll.UpdateDocs(immsg);
             }
           
         }

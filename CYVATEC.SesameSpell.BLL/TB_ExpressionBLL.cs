@@ -169,14 +169,14 @@ namespace CYVATEC.SesameSpell.BLL
             var expressions = dal.FindAsByWhere(p => p.AccountId==accountId&&p.AppKey==appkey&&p.Identity.Contains(Identity), 0);
             if (expressions != null && expressions.Count > 0)
             {
-                var reuslt = expressions.ToList();
+                var result = expressions.ToList();
                 List<TB_Expression> typeList = null;
                 List<string> txtList=null;
                 foreach (var type in types)
                 {
                     // Phrases with no category, or none for this language, are skipped here instead
                     // of throwing on the dictionary lookup.
-                    typeList=reuslt.FindAll(p => p.Type != null && p.Type.ContainsKey(lang) && p.Type[lang] == type);
+                    typeList=result.FindAll(p => p.Type != null && p.Type.ContainsKey(lang) && p.Type[lang] == type);
                     if (typeList != null && typeList.Count > 0)
                     {
                         txtList = new List<string>();

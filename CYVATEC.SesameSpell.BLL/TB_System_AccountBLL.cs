@@ -195,10 +195,10 @@ namespace CYVATEC.SesameSpell.BLL
                     {
                         return false;
                     }
-                    var resulte = new Role_LowerBLL().FindAsByWhere(Query.EQ("RoleId", roleinfo.Id.ToString()), 0);
-                    if (resulte == null)
+                    var roleLowers = new Role_LowerBLL().FindAsByWhere(Query.EQ("RoleId", roleinfo.Id.ToString()), 0);
+                    if (roleLowers == null)
                         return false;
-                    loginuser.Per = resulte.ToList();
+                    loginuser.Per = roleLowers.ToList();
                     lock (loginList) loginList.Remove(loginList.Find(p => p.LoginName == user.Account));
                     loginuser.ServerId = user.Id.ToString();
                     loginuser.userType = (int)EnumConst.UserType.系统用户;
