@@ -140,10 +140,10 @@ namespace CYVATEC.SesameSpell.DAL
         {
             // Only Matrix is written, and only when it is non-null. A model with a null Matrix
             // builds an empty update and leaves the stored value unchanged.
-            UpdateBuilder uqb = new UpdateBuilder();
-            if (model.Matrix != null) uqb.SetWrapped("Matrix", model.Matrix);
+            UpdateBuilder update = new UpdateBuilder();
+            if (model.Matrix != null) update.SetWrapped("Matrix", model.Matrix);
 
-            long count = dal.UpdateDocs(queryExpression, uqb);
+            long count = dal.UpdateDocs(queryExpression, update);
             return count;
         }
 

@@ -204,14 +204,14 @@ namespace CYVATEC.SesameSpell.DAL
         {
             // Only fields that are not null are written, so a null property leaves the stored
             // value unchanged.
-            var timEntity = new UpdateBuilder();
+            var update = new UpdateBuilder();
             // PushEachWrapped appends the QQ entries to the stored array rather than replacing it,
             // so calling this again with the same list adds them again.
-            if (model.QQ != null) timEntity.PushEachWrapped<string>("QQ", model.QQ);
-            if (model.SesameKey != null) timEntity.Set("SesameKey", model.SesameKey);
+            if (model.QQ != null) update.PushEachWrapped<string>("QQ", model.QQ);
+            if (model.SesameKey != null) update.Set("SesameKey", model.SesameKey);
             // If neither field is set, the update document is empty; how BaseDAL handles that is
             // up to BaseDAL.
-            long i = dal.UpdateDocs(queryExpression, timEntity);
+            long i = dal.UpdateDocs(queryExpression, update);
             return i;
         }
         /// <summary>

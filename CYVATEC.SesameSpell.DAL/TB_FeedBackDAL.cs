@@ -41,8 +41,8 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sortby = new SortByDocument().Add("_id", -1);
             // ObjectId.Parse throws on null or on text that is not a valid ObjectId. Invalid input
             // therefore fails here instead of returning null, while an unmatched Id returns null.
-            var pp = dal.FindAsByWhere(p => p.Id==ObjectId.Parse(Id), 1,sortby).FirstOrDefault();
-            return pp;
+            var model = dal.FindAsByWhere(p => p.Id==ObjectId.Parse(Id), 1,sortby).FirstOrDefault();
+            return model;
         }
 
         /// <summary>

@@ -50,8 +50,8 @@ namespace CYVATEC.SesameSpell.DAL
             // result.
             SortByDocument sortby = new SortByDocument().Add("_id", -1);
             // ObjectId.Parse throws on null or malformed text. An Id with no match returns null.
-            var pp = dal.FindAsByWhere(p => p.Id == ObjectId.Parse(Id), 1, sortby).FirstOrDefault();
-            return pp;
+            var model = dal.FindAsByWhere(p => p.Id == ObjectId.Parse(Id), 1, sortby).FirstOrDefault();
+            return model;
         }
         /// <summary>
         /// 根据Code获取
@@ -64,8 +64,8 @@ namespace CYVATEC.SesameSpell.DAL
             SortByDocument sortby = new SortByDocument().Add("_id", -1);
             // The Code comparison is exact and case-sensitive, unlike GetByRegional, which
             // lowercases its input.
-            var pp = dal.FindAsByWhere(p => p.Code == Code, 1, sortby).FirstOrDefault();
-            return pp;
+            var model = dal.FindAsByWhere(p => p.Code == Code, 1, sortby).FirstOrDefault();
+            return model;
         }
         /// <summary>
         /// 根据Regional获取

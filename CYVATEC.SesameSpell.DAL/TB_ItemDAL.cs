@@ -67,8 +67,8 @@ namespace CYVATEC.SesameSpell.DAL
                 // the same as null.
                 dOrderby.Add("_id", -1);//默认排序
             }
-            var deploys = dal.FindAsByWhere(queryExpression, limit, dOrderby, fields);
-            return deploys;
+            var list = dal.FindAsByWhere(queryExpression, limit, dOrderby, fields);
+            return list;
         }
 
         /// <summary>
@@ -89,9 +89,9 @@ namespace CYVATEC.SesameSpell.DAL
             {
                 dOrderby.Add("_id", -1);//默认排序
             }
-            var deploys = dal.FindAsByWhere(query, limit, dOrderby, fields);
+            var list = dal.FindAsByWhere(query, limit, dOrderby, fields);
 
-            return deploys;
+            return list;
         }
 
         /// <summary>
@@ -114,9 +114,9 @@ namespace CYVATEC.SesameSpell.DAL
 
             // The total match count comes back through recordCountcount, separately from the
             // returned page.
-            var deploys = dal.FindAsPage(queryExpression, out recordCountcount, dOrderby, page, itemCount
+            var list = dal.FindAsPage(queryExpression, out recordCountcount, dOrderby, page, itemCount
                 , fields);
-            return deploys;
+            return list;
         }
 
         /// <summary>
@@ -135,9 +135,9 @@ namespace CYVATEC.SesameSpell.DAL
                     dOrderby.Add(item.Key, item.Value);
                 }
             }
-            var deploys = dal.FindAsPage(query, out recordCountcount, dOrderby, page, itemCount
+            var list = dal.FindAsPage(query, out recordCountcount, dOrderby, page, itemCount
                 , null);
-            return deploys;
+            return list;
         }
         #endregion
 

@@ -56,9 +56,9 @@ namespace CYVATEC.SesameSpell.DAL
              else
                  sort.Add("_id", -1);
 
-            var tpf = dal.FindAsByWhere(queryExpression, limit, sort, fields);
+            var list = dal.FindAsByWhere(queryExpression, limit, sort, fields);
 
-            return tpf;
+            return list;
 
          }
 
@@ -76,9 +76,9 @@ namespace CYVATEC.SesameSpell.DAL
              else
                  sort.Add("_id", -1);
 
-             var tpf = dal.FindAsByWhere(query, limit, sort, fields);
+             var list = dal.FindAsByWhere(query, limit, sort, fields);
 
-            return tpf;
+            return list;
 
          }
 
@@ -95,9 +95,9 @@ namespace CYVATEC.SesameSpell.DAL
                      sort.Add(item.Key, item.Value);
              }
             
-             var tpf = dal.FindAsPage(queryExpression, out recordCountcount, sort, page, itemCount, fields);
+             var list = dal.FindAsPage(queryExpression, out recordCountcount, sort, page, itemCount, fields);
 
-             return tpf;
+             return list;
          }
 
 
@@ -113,9 +113,9 @@ namespace CYVATEC.SesameSpell.DAL
                      sort.Add(item.Key, item.Value);
              }
 
-             var tpf = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
+             var list = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
 
-             return tpf;
+             return list;
          }
          /// <summary>
          /// vList values pair with updateExpression selectors as BaseDAL.UpdateDocs defines; this

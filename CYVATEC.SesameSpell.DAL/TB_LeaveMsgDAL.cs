@@ -56,9 +56,9 @@ namespace CYVATEC.SesameSpell.DAL
              else
                  sort.Add("_id", -1);
 
-             var tpf = dal.FindAsByWhere(queryExpression, limit, sort, fields);
+             var list = dal.FindAsByWhere(queryExpression, limit, sort, fields);
 
-             return tpf;
+             return list;
 
          }
 
@@ -75,9 +75,9 @@ namespace CYVATEC.SesameSpell.DAL
              else
                  sort.Add("_id", -1);
 
-             var tpf = dal.FindAsByWhere(query, limit, sort, fields);
+             var list = dal.FindAsByWhere(query, limit, sort, fields);
 
-             return tpf;
+             return list;
 
          }
 
@@ -94,9 +94,9 @@ namespace CYVATEC.SesameSpell.DAL
                      sort.Add(item.Key, item.Value);
              }
 
-             var tpf = dal.FindAsPage(queryExpression, out recordCountcount, sort, page, itemCount, fields);
+             var list = dal.FindAsPage(queryExpression, out recordCountcount, sort, page, itemCount, fields);
 
-             return tpf;
+             return list;
          }
 
 
@@ -112,9 +112,9 @@ namespace CYVATEC.SesameSpell.DAL
                      sort.Add(item.Key, item.Value);
              }
 
-             var tpf = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
+             var list = dal.FindAsPage(query, out recordCountcount, sort, page, itemCount, fields);
 
-             return tpf;
+             return list;
          }
          public long Update(System.Linq.Expressions.Expression<Func<TB_LeaveMsg, bool>> queryExpression, List<object> vList, params System.Linq.Expressions.Expression<Func<TB_LeaveMsg, object>>[] updateExpression)
          {

@@ -64,8 +64,8 @@ namespace CYVATEC.SesameSpell.DAL
             {
                 dOrderby.Add("_id", -1);//默认排序
             }
-            var deploys = dal.FindAsByWhere(queryExpression, limit, dOrderby, fields);
-            return deploys;
+            var list = dal.FindAsByWhere(queryExpression, limit, dOrderby, fields);
+            return list;
         }
 
         /// <summary>
@@ -86,9 +86,9 @@ namespace CYVATEC.SesameSpell.DAL
             {
                 dOrderby.Add("_id", -1);//默认排序
             }
-            var deploys = dal.FindAsByWhere(query, limit, dOrderby, fields);
+            var list = dal.FindAsByWhere(query, limit, dOrderby, fields);
 
-            return deploys;
+            return list;
         }
 
         /// <summary>
@@ -110,9 +110,9 @@ namespace CYVATEC.SesameSpell.DAL
             }
 
             // recordCountcount receives the total match count for computing the number of pages.
-            var deploys = dal.FindAsPage(queryExpression, out recordCountcount, dOrderby, page, itemCount
+            var list = dal.FindAsPage(queryExpression, out recordCountcount, dOrderby, page, itemCount
                 , fields);
-            return deploys;
+            return list;
         }
 
         /// <summary>
@@ -131,9 +131,9 @@ namespace CYVATEC.SesameSpell.DAL
                     dOrderby.Add(item.Key, item.Value);
                 }
             }
-            var deploys = dal.FindAsPage(query, out recordCountcount, dOrderby, page, itemCount
+            var list = dal.FindAsPage(query, out recordCountcount, dOrderby, page, itemCount
                 , null);
-            return deploys;
+            return list;
         }
         #endregion
 

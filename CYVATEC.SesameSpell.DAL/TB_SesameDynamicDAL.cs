@@ -171,15 +171,15 @@ namespace CYVATEC.SesameSpell.DAL
         /// <returns></returns>
         public long UpdateDocs(System.Linq.Expressions.Expression<Func<TB_SesameDynamic, bool>> queryExpression, TB_SesameDynamic model)
         {
-            var timEntity = new UpdateBuilder();
+            var update = new UpdateBuilder();
             // Title and Content are skipped when null, so existing text is kept.
-            if (model.Title != null) timEntity.Set("Title", model.Title);
-            if (model.Content != null) timEntity.Set("Content", model.Content);
+            if (model.Title != null) update.Set("Title", model.Title);
+            if (model.Content != null) update.Set("Content", model.Content);
             // CreateDate and Sort are always written, so a model left at default values overwrites
             // the stored date and order.
-            timEntity.Set("CreateDate", model.CreateDate);
-            timEntity.Set("Sort", model.Sort);
-            long i = dal.UpdateDocs(queryExpression, timEntity);
+            update.Set("CreateDate", model.CreateDate);
+            update.Set("Sort", model.Sort);
+            long i = dal.UpdateDocs(queryExpression, update);
             return i;
         }
         /// <summary>

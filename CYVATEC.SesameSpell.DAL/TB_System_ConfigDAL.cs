@@ -162,9 +162,9 @@ namespace CYVATEC.SesameSpell.DAL
         {
             // Only SOIsFree is written. Other changed properties on model stay as they are in the
             // database.
-            UpdateBuilder uqb = new UpdateBuilder();
-            uqb.Set("SOIsFree", model.SOIsFree);
-            long count = dal.UpdateDocs(queryExpression, uqb);
+            UpdateBuilder update = new UpdateBuilder();
+            update.Set("SOIsFree", model.SOIsFree);
+            long count = dal.UpdateDocs(queryExpression, update);
             return count;
         }
 
