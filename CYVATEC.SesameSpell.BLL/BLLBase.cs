@@ -38,10 +38,10 @@ namespace CYVATEC.SesameSpell.BLL
                 // Starts from the thread's culture name and is returned unchanged when no language
                 // row matches it.
                 string clanguage = Thread.CurrentThread.CurrentCulture.Name; //默认语言
-                TB_LanguageBLL Tb = new TB_LanguageBLL();
+                TB_LanguageBLL languagebll = new TB_LanguageBLL();
                
                     // A fresh lookup runs on every read; the result is not cached between calls.
-                    _LanguageInfo = Tb.GetByRegional(clanguage);
+                    _LanguageInfo = languagebll.GetByRegional(clanguage);
 
                 if (_LanguageInfo != null)
                 {

@@ -220,10 +220,10 @@ namespace CYVATEC.SesameSpell.BLL
         public TB_Visitor ReconnectVisitor(string connectionId)
         {
             TB_Visitor visitor = null;
-            IList<TB_Visitor> List = VisitorManager.FindAsByWhere(p => p.ConnectionId == connectionId, 1);
-            if (List != null && List.Count > 0)
+            IList<TB_Visitor> list = VisitorManager.FindAsByWhere(p => p.ConnectionId == connectionId, 1);
+            if (list != null && list.Count > 0)
             {
-                visitor = List[0];
+                visitor = list[0];
                 visitor.EnterTime = DateTime.Now;
                 visitor.Status = (int)EnumConst.VisitorStatus.浏览中;
                 visitor.ConnectionId = connectionId;
@@ -430,8 +430,8 @@ namespace CYVATEC.SesameSpell.BLL
                 chat.AccountIds = new string[0];
                 chat.Agents = new string[0];
             }
-            var exits = chat.AccountIds.Contains(Server.Id.ToString());
-            if (!exits)
+            var exists = chat.AccountIds.Contains(Server.Id.ToString());
+            if (!exists)
             {
                 var AccountIdList = chat.AccountIds.ToList();
                 AccountIdList.Add(Server.Id.ToString());
@@ -834,13 +834,13 @@ namespace CYVATEC.SesameSpell.BLL
             }
             else
             {
-                TB_TCaches cchesModel = new TB_TCaches();
-                cchesModel.Matrix = new Dictionary<string, string>();
-                cchesModel.Matrix[SrcLangCode] = IMGRemove(SrcLangTxt);
-                cchesModel.Matrix[TgtLangCode] = transText;
-                cchesModel.Key = key;
-                cchesModel.IsChat = true;
-                tcachesbll.Create(cchesModel);
+                TB_TCaches cachesModel = new TB_TCaches();
+                cachesModel.Matrix = new Dictionary<string, string>();
+                cachesModel.Matrix[SrcLangCode] = IMGRemove(SrcLangTxt);
+                cachesModel.Matrix[TgtLangCode] = transText;
+                cachesModel.Key = key;
+                cachesModel.IsChat = true;
+                tcachesbll.Create(cachesModel);
             }
         }
 
@@ -1181,9 +1181,9 @@ namespace CYVATEC.SesameSpell.BLL
             var langs = chat.Language;
             if (langs == null)
                 return flag;
-            var lis = langs.ToList<string>();
-            lis.Add(Lang);
-            langs = lis.ToArray();
+            var langList = langs.ToList<string>();
+            langList.Add(Lang);
+            langs = langList.ToArray();
             var list = server.SS.Config.Language.Intersect(langs);
             if (list != null && list.Count() > 1)
                 flag = true;

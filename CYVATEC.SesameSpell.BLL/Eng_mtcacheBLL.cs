@@ -127,12 +127,12 @@ namespace CYVATEC.SesameSpell.BLL
             if (existlist.Count > 0)
             {
                 var update = new UpdateBuilder();
-                var newcach = new cacheinfo()
+                var newcache = new cacheinfo()
                 {
                     Text = tgtText,
                     Time = DateTime.Now
                 };
-                update.SetWrapped<cacheinfo>("Matrix." + tgtLangCode, newcach);
+                update.SetWrapped<cacheinfo>("Matrix." + tgtLangCode, newcache);
                 return dal.Update(query, update);
             }
             else

@@ -939,15 +939,15 @@ namespace CYVATEC.SesameSpell.BLL
             model = Create(model);
 
             // 赠送好友
-            TB_CYVATECAgentsBLL tua = new TB_CYVATECAgentsBLL();
-            var AgentsObj = tua.GetNoUsed();
+            TB_CYVATECAgentsBLL agentsbll = new TB_CYVATECAgentsBLL();
+            var AgentsObj = agentsbll.GetNoUsed();
 
             AgentsObj.IsUsed = true;
             // 添加好友
             TB_FriendBLL fbll = new TB_FriendBLL();
             fbll.AddFriend(model.Id.ToString(), AgentsObj.AccountId);
             
-            tua.UpdateDocs(AgentsObj);
+            agentsbll.UpdateDocs(AgentsObj);
 
             return model;
         }

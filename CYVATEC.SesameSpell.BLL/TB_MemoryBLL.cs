@@ -55,8 +55,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public IList<TB_Memory> FindAsByWhere(Expression<Func<TB_Memory, bool>> queryExpression, int limit, Dictionary<string, int> orderby = null, string[] fields = null)
         {
-            IList<TB_Memory> IList = dal.FindAsByWhere(queryExpression, limit, orderby, fields);
-            return IList;
+            IList<TB_Memory> list = dal.FindAsByWhere(queryExpression, limit, orderby, fields);
+            return list;
         }
 
         /// <summary>
@@ -69,8 +69,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public IList<TB_Memory> FindAsByWhere(IMongoQuery query, int limit, Dictionary<string, int> orderby = null, string[] fields = null)
         {
-            IList<TB_Memory> IList = dal.FindAsByWhere(query, limit, orderby, fields);
-            return IList;
+            IList<TB_Memory> list = dal.FindAsByWhere(query, limit, orderby, fields);
+            return list;
         }
 
         /// <summary>
@@ -85,8 +85,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public IList<TB_Memory> FindAsPage(Expression<Func<TB_Memory, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            IList<TB_Memory> IList = dal.FindAsPage(queryExpression, out recordCountcount, orderby, page, itemCount, fields);
-            return IList;
+            IList<TB_Memory> list = dal.FindAsPage(queryExpression, out recordCountcount, orderby, page, itemCount, fields);
+            return list;
         }
 
         /// <summary>
@@ -101,8 +101,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public IList<TB_Memory> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            IList<TB_Memory> IList = dal.FindAsPage(query, out  recordCountcount, orderby, page, itemCount, fields);
-            return IList;
+            IList<TB_Memory> list = dal.FindAsPage(query, out  recordCountcount, orderby, page, itemCount, fields);
+            return list;
         }
 
         /// <summary>

@@ -69,12 +69,12 @@ namespace CYVATEC.SesameSpell.BLL
             var reData = dal.FindAsByWhere(query, limit, orderby, fields);
             // One department lookup per returned position, so a result of n items costs n extra
             // queries.
-            TB_System_DepartmentBLL depblll = new TB_System_DepartmentBLL();
+            TB_System_DepartmentBLL depbll = new TB_System_DepartmentBLL();
             TB_System_Department dep = null;
             foreach (TB_System_Position p in reData)
             {
                 //部门名称
-                dep = depblll.GetByCode(p.DepCode);
+                dep = depbll.GetByCode(p.DepCode);
                 // When no department matches, DepCode keeps the code, so callers may get either a
                 // name or a code in this field.
                 if (dep != null)
@@ -99,12 +99,12 @@ namespace CYVATEC.SesameSpell.BLL
         {
             // Paged results get the same code-to-name rewrite, one lookup per item on the page.
             var reData = dal.FindAsPage(query, out recordCountcount, orderby, page, itemCount, fields);
-            TB_System_DepartmentBLL depblll = new TB_System_DepartmentBLL();
+            TB_System_DepartmentBLL depbll = new TB_System_DepartmentBLL();
             TB_System_Department dep = null;
             foreach (TB_System_Position p in reData)
             {
                 //部门名称
-                dep = depblll.GetByCode(p.DepCode);
+                dep = depbll.GetByCode(p.DepCode);
                 if (dep != null)
                     p.DepCode = dep.DepName;
             }

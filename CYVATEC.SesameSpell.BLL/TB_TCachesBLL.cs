@@ -54,8 +54,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public IList<TB_TCaches> FindAsByWhere(Expression<Func<TB_TCaches, bool>> queryExpression, int limit, Dictionary<string, int> orderby = null, string[] fields = null)
         {
-            IList<TB_TCaches> IList = dal.FindAsByWhere(queryExpression, limit, orderby, fields);
-            return IList;
+            IList<TB_TCaches> list = dal.FindAsByWhere(queryExpression, limit, orderby, fields);
+            return list;
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public IList<TB_TCaches> FindAsByWhere(IMongoQuery query, int limit, Dictionary<string, int> orderby = null, string[] fields = null)
         {
-            IList<TB_TCaches> IList = dal.FindAsByWhere(query, limit, orderby, fields);
-            return IList;
+            IList<TB_TCaches> list = dal.FindAsByWhere(query, limit, orderby, fields);
+            return list;
         }
 
         /// <summary>
@@ -84,8 +84,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public IList<TB_TCaches> FindAsPage(Expression<Func<TB_TCaches, bool>> queryExpression, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            IList<TB_TCaches> IList = dal.FindAsPage(queryExpression, out recordCountcount, orderby, page, itemCount, fields);
-            return IList;
+            IList<TB_TCaches> list = dal.FindAsPage(queryExpression, out recordCountcount, orderby, page, itemCount, fields);
+            return list;
         }
 
         /// <summary>
@@ -100,8 +100,8 @@ namespace CYVATEC.SesameSpell.BLL
         /// <returns></returns>
         public IList<TB_TCaches> FindAsPage(IMongoQuery query, out long recordCountcount, Dictionary<string, int> orderby, int page = 0, int itemCount = 0, string[] fields = null)
         {
-            IList<TB_TCaches> IList = dal.FindAsPage(query, out  recordCountcount, orderby, page, itemCount, fields);
-            return IList;
+            IList<TB_TCaches> list = dal.FindAsPage(query, out  recordCountcount, orderby, page, itemCount, fields);
+            return list;
         }
 
         /// <summary>
